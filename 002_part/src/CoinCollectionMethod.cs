@@ -1,0 +1,7 @@
+/// <summary>
+/// Tap is 0, so it is the default for an unset field.
+/// </summary>
+public enum CoinCollectionMethod {
+	Tap, 
+	Block
+}

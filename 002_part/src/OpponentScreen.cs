@@ -1,0 +1,7 @@
+using UnityEngine;
+public class OpponentScreen : MonoBehaviour
+{
+	public virtual void Update()
+	{
+	}
+}

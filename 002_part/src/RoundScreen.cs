@@ -1,0 +1,7 @@
+using UnityEngine;
+public class RoundScreen : MonoBehaviour
+{
+	public virtual void Update()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum DialogueType{Prematch, PostmatchWin, PostmatchLoss};
+
+/// <summary>
+/// A struct, so assignment copies it; message is null when left unset.
+/// </summary>
+public struct DialogueItem{
+	public int charIndex;
+	public int spriteIndex;
+	public string message;
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class EquippedInventoryPanel : MonoBehaviour {
+
+    public UISprite armorSprite;
+    public UISprite pantsSprite;
+    public UISprite glovesSprite;
+    public UISprite shouldersSprite;
+    public UISprite armBandsSprite;
+    public UISprite accessorySprite;
+
+    public OutfitStoreItems items;
+
+    private void Start() {
+        Refresh();
+    }
+
+    /// <summary>
+    /// Each equipped id updates the icon and tooltip for its slot. A slot with no entry keeps the
+    /// sprite it had before.
+    /// </summary>
+    public void Refresh() {
+        foreach (KeyValuePair<string, string> entry in PlayerInventory.instance.equippedGearIds) {
+            // GetItemById returns null for an unknown id, and reading item.type would then throw.
+            var item = items.GetItemById(entry.Value);
+            switch(item.type) {
+                case OutfitItem.Type.Accessory:
+                    this.accessorySprite.spriteName = item.iconSpriteName;
+                    this.accessorySprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    break;
+                case OutfitItem.Type.ArmBand:
+                    this.armBandsSprite.spriteName = item.iconSpriteName;
+                    this.armBandsSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    break;
+                case OutfitItem.Type.Armor:
+                    this.armorSprite.spriteName = item.iconSpriteName;
+                    this.armorSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    break;
+                case OutfitItem.Type.Gloves:
+                    this.glovesSprite.spriteName = item.iconSpriteName;
+                    this.glovesSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    break;
+                case OutfitItem.Type.Pants:
+                    this.pantsSprite.spriteName = item.iconSpriteName;
+                    this.pantsSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    break;
+                case OutfitItem.Type.Shoulders:
+                    this.shouldersSprite.spriteName = item.iconSpriteName;
+                    this.shouldersSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    break;
+            }
+        }
+    }
+}

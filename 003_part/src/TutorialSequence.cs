@@ -1,0 +1,60 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TutorialStep
+{
+	/// <summary>
+	/// Steps are serialized by enum index, so new values must be appended at the end. Inserting or
+	/// reordering them would change which step a saved asset refers to.
+	/// </summary>
+	public enum StepType
+	{
+		showMessage,
+		doJabWakeup,
+		doJabTraining,
+		doDodgeTraining,
+		doHookTraining,
+		doUppercutTraining,
+		doBlockTraining,
+		doCounterPunchTraining,
+		doCounterPunchDefenseTraining,
+		doOneTwoComboTraining,
+		doJabHookComboTraining,
+		doFatigueTraining,
+		doFastJabTraining,
+		doComboRhythmTraining,
+		doEnemyDefensiveTraining,
+		doEnemyLearningTraining,
+		doJabInterruptTraining,
+		doLeadHandTraining,
+		doGuardMeterTraining,
+		doRangeTraining,
+		doOnFireTraining,
+		doAccuracyTraining,
+		doBlockAcrossRangeTraining,
+		doHeavyBreaksBlockTraining,
+		doStaggerTraining
+	};
+	
+	public StepType type;
+	public string message = string.Empty;
+	
+	public string instructions = string.Empty;
+	public string spriteName = string.Empty;
+
+	public override string ToString ()
+	{
+		return type.ToString()+" | Msg: "+message+" | Instr: "+instructions+" | Sprite: "+spriteName;
+	}
+}
+
+/// <summary>
+/// This is an asset holding an ordered list of tutorial steps plus the character presentation for
+/// that tutorial.
+/// </summary>
+public class TutorialSequence : ScriptableObject {
+	public TutorialStep[] steps;
+	public AudioClip characterHeySound;
+	public string title = "Tips";
+	public string characterModel = "Pig";
+}
