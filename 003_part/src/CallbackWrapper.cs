@@ -10,3 +10,7 @@ public delegate void ContextCallback(UnityEngine.Object callContext);
 /// The returned IEnumerator can be started as a Unity coroutine.
 /// </summary>
 public delegate IEnumerator CallbackCoroutine();
+/// <summary>
+/// A plain notification with no arguments.
+/// </summary>
+public delegate void Callback();

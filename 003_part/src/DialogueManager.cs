@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public enum DialogueType{Prematch, PostmatchWin, PostmatchLoss};
-
 /// <summary>
 /// A struct, so assignment copies it; message is null when left unset.
 /// </summary>

@@ -10,7 +10,6 @@ public enum GHNetworkMode{Disconnected, Host, Searching, Client, Busy};
 /// Values step by 100, leaving room for orders between layers.
 /// </summary>
 public enum DrawLayer { Background = 0, Foreground = 100, UIBackground = 200, UIForegroundUnderlay = 300, UIForeground = 400, UIOverlayBackground = 500, UIOverlayForeground = 600 }
-public enum GameMode {Prematch, Fight, Intermission, Train}
 /// <summary>
 /// Numbering starts at 1 here and in Difficulty, so default 0 matches no member.
 /// </summary>

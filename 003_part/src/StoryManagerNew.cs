@@ -8,7 +8,13 @@ public enum DialogueType
 	PreFightDialogue,
 	PostFightDialogue,
 	FlashbackDialogue,
-	TutorialDialogue
+	TutorialDialogue,
+	Prematch,
+	PostmatchWin,
+	PostmatchLoss,
+	Intro,
+	Victory,
+	Defeat
 };
 
 public class StoryManagerNew : MonoBehaviour {

@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Plays the engine's part: loads a scene by level name and carries out the steps a player takes.
+/// </summary>
+public class GameHost
+{
+	/// <summary>Where the game's web services are: GAME_SERVER, else the stand-in's port on this machine.</summary>
+	public static string ServerUrl = Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:8642";
+
+	public GameHost()
+	{
+		EngineLoop.Reset();
+		Application.levels = typeof(GLO).GetFields(BindingFlags.Public | BindingFlags.Static)
+			.Where(f => f.FieldType == typeof(string) && f.Name.EndsWith("Level")).Select(f => (string)f.GetValue(null)).ToArray();
+		EngineLoop.sceneBuilder = Scenes.Build;
+		Scenes.RegisterPrefabs();
+		// Every URL the game calls points at the server stand-in on this machine.
+		GLO.apiEndpoint = ServerUrl.TrimEnd('/') + "/bbapi/";
+	}
+
+	public string Scene { get { return Application.loadedLevelName; } }
+
+	public void Start(string scene)
+	{
+		EngineLoop.LoadLevelNow(string.IsNullOrEmpty(scene) ? GLO.splashLevel : scene);
+	}
+
+	/// <summary>Carries out one step; false when the game should stop.</summary>
+	public bool Step(string step)
+	{
+		string[] p = step.Split(new[] { ':' }, 2);
+		string arg = p.Length > 1 ? p[1] : "";
+		switch (p[0])
+		{
+			case "key":
+				Input.Queue(Key(arg), true);
+				EngineLoop.Frame();
+				Input.Queue(Key(arg), false);
+				EngineLoop.Frame();
+				break;
+			case "hold":
+				int colon = arg.LastIndexOf(':');
+				KeyCode held = Key(arg.Substring(0, colon));
+				Input.Queue(held, true);
+				EngineLoop.Run(float.Parse(arg.Substring(colon + 1), System.Globalization.CultureInfo.InvariantCulture));
+				Input.Queue(held, false);
+				EngineLoop.Frame();
+				break;
+			case "click":
+				GameObject target = GameObject.Find(arg);
+				if (target == null) Console.WriteLine("[host] no active object named " + arg);
+				else
+				{
+					target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+					EngineLoop.Frame();
+				}
+				break;
+			case "gui":
+				EngineLoop.guiClicks.Add(arg);
+				EngineLoop.Frame();
+				break;
+			case "add":
+				Type type = typeof(GLO).Assembly.GetType(arg);
+				if (type == null || !typeof(Component).IsAssignableFrom(type)) Console.WriteLine("[host] no script named " + arg);
+				else
+				{
+					GameObject go = new GameObject(arg);
+					Scenes.Fill(go.AddComponent(type));
+					EngineLoop.Frame();
+				}
+				break;
+			case "wait":
+				EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+				break;
+			case "show":
+				foreach (string line in Labels()) Console.WriteLine("[label] " + line);
+				break;
+			case "quit":
+				return false;
+			default:
+				Console.WriteLine("[host] unknown step " + step);
+				break;
+		}
+		return !EngineLoop.QuitRequested;
+	}
+
+	static KeyCode Key(string name)
+	{
+		KeyCode k = Input.KeyFromName(name);
+		if (k == KeyCode.None) Console.WriteLine("[host] unknown key " + name);
+		return k;
+	}
+
+	/// <summary>The text of every active, enabled UILabel, as "Object: text".</summary>
+	public static string[] Labels()
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.enabled)
+			.Select(l => l.name + ": " + l.text.Replace("\n", "\\n")).ToArray();
+	}
+
+	public void Quit()
+	{
+		EngineLoop.Quit();
+	}
+}

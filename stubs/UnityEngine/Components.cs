@@ -1,0 +1,465 @@
+// Stand-in for the Unity engine (not the engine itself): assets and components. Art and sound are
+// blank placeholders with their properties; the legacy Animation plays clips over time and fires
+// their events; the immediate-mode GUI answers the buttons the host clicks.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public string text { get; private set; }
+		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
+		public TextAsset() { text = ""; }
+		public TextAsset(string text) { this.text = text; }
+	}
+
+	public class Texture : Object
+	{
+		public int width = 64, height = 64;
+		public FilterMode filterMode;
+		public TextureWrapMode wrapMode;
+	}
+	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum TextureWrapMode { Repeat, Clamp }
+	public class Texture2D : Texture
+	{
+		public Texture2D() { }
+		public Texture2D(int w, int h) { width = w; height = h; }
+	}
+	/// <summary>A blank movie: it plays for its duration (scaled time), then stops unless it loops.</summary>
+	public class MovieTexture : Texture
+	{
+		bool playing;
+		float started;
+		public float duration = 10f;
+		public bool loop;
+		public bool isPlaying { get { return playing && (loop || Time.time - started < duration); } }
+		public void Play() { playing = true; started = Time.time; }
+		public void Stop() { playing = false; }
+		public void Pause() { playing = false; }
+	}
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		public Shader shader;
+		public Material() { }
+		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; name = source.name; }
+		public void SetColor(string n, Color c) { color = c; }
+		public Color GetColor(string n) { return color; }
+		public void SetFloat(string n, float v) { }
+		public void SetTextureOffset(string n, Vector2 v) { mainTextureOffset = v; }
+	}
+	public class Font : Object { public Material material = new Material(); }
+	public class Mesh : Object { }
+
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f, time;
+		public bool loop, mute, playOnAwake = true, ignoreListenerVolume;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = clip != null; }
+		public void Play(ulong delay) { Play(); }
+		public void Stop() { isPlaying = false; }
+		public void Pause() { isPlaying = false; }
+		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c, float volumeScale) { }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 p, float v) { }
+	}
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+	public enum AudioReverbPreset { Off, Generic, PaddedCell, Room, Bathroom, Livingroom, Stoneroom, Auditorium, Concerthall, Cave, Arena, Hangar, CarpetedHallway, Hallway, StoneCorridor, Alley, Forest, City, Mountains, Quarry, Plain, ParkingLot, SewerPipe, Underwater, Drugged, Dizzy, Psychotic, User }
+	public class AudioReverbFilter : Behaviour { public AudioReverbPreset reverbPreset; }
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public bool castShadows, receiveShadows;
+		Material mMaterial;
+		public Material material { get { return mMaterial ?? (mMaterial = new Material()); } set { mMaterial = value; } }
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
+		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
+		public bool isVisible { get { return true; } }
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
+	}
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { public bool updateWhenOffscreen; }
+	public class LineRenderer : Renderer { }
+	public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
+
+	public class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
+	}
+	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
+	public class SphereCollider : Collider { public float radius = 0.5f; }
+	public class MeshCollider : Collider { }
+	public class Rigidbody : Component { public bool isKinematic; public Vector3 velocity; }
+
+	public static class Physics
+	{
+		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, Mathf.Infinity); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int mask) { return Raycast(ray, out hit, distance); }
+	}
+
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public bool orthographic;
+		public int cullingMask = -1;
+		public Color backgroundColor = Color.black;
+		public CameraClearFlags clearFlags;
+		public Rect rect = new Rect(0, 0, 1, 1);
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
+		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g != null ? g.camera : (Camera)FindObjectOfType(typeof(Camera)); } }
+		public static Camera current { get { return main; } }
+		public static Camera[] allCameras { get { return FindObjectsOfType(typeof(Camera)).Cast<Camera>().ToArray(); } }
+
+		// A plain projection: one world unit is a hundredth of the screen height, centred on the camera.
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 d = p - transform.position;
+			float scale = Screen.height / (2f * (orthographic ? orthographicSize : 5f));
+			return new Vector3(Screen.width * 0.5f + d.x * scale, Screen.height * 0.5f + d.y * scale, d.z);
+		}
+		public Vector3 ScreenToWorldPoint(Vector3 s)
+		{
+			float scale = Screen.height / (2f * (orthographic ? orthographicSize : 5f));
+			return transform.position + new Vector3((s.x - Screen.width * 0.5f) / scale, (s.y - Screen.height * 0.5f) / scale, s.z);
+		}
+		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
+		public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z)); }
+		public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
+		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
+		public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(s), transform.forward); }
+	}
+
+	public enum LightType { Spot, Directional, Point }
+	public class Light : Behaviour
+	{
+		public float intensity = 1f, range = 10f;
+		public Color color = Color.white;
+		public LightType type = LightType.Point;
+	}
+
+	public class GUIElement : Behaviour
+	{
+		public Rect GetScreenRect() { return new Rect(0, 0, Screen.width, Screen.height); }
+		public bool HitTest(Vector3 p) { return GetScreenRect().Contains(p); }
+	}
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAlignment { Left, Center, Right }
+	public class GUIText : GUIElement
+	{
+		public string text = "";
+		public Material material = new Material();
+		public Font font;
+		public int fontSize;
+		public Vector2 pixelOffset;
+		public Color color = Color.white;
+		public TextAnchor anchor;
+		public TextAlignment alignment;
+		public float lineSpacing = 1f;
+	}
+	public class GUITexture : GUIElement
+	{
+		public Texture texture;
+		public Color color = Color.gray;
+		public Rect pixelInset;
+	}
+	public class GUILayer : Behaviour { }
+
+	public class GUIStyle
+	{
+		public Font font;
+		public int fontSize;
+		public TextAnchor alignment;
+		public bool wordWrap;
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other) { }
+	}
+	public class GUISkin : ScriptableObject
+	{
+		public Font font;
+		public GUIStyle box = new GUIStyle(), label = new GUIStyle(), button = new GUIStyle(), textField = new GUIStyle();
+	}
+	public class GUILayoutOption { }
+	public class GUIContent
+	{
+		public string text;
+		public GUIContent(string text) { this.text = text; }
+	}
+
+	/// <summary>Immediate-mode GUI: nothing is drawn; a button is pressed in the frame the host clicks its label.</summary>
+	public static class GUI
+	{
+		public static GUISkin skin = new GUISkin();
+		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+		public static Matrix4x4 matrix = Matrix4x4.identity;
+		public static int depth;
+		public static bool enabled = true;
+		internal static bool Clicked(string label) { return enabled && label != null && EngineLoop.guiClicks.Contains(label); }
+		public static bool Button(Rect r, string text) { return Clicked(text); }
+		public static bool Button(Rect r, string text, GUIStyle s) { return Clicked(text); }
+		public static bool Button(Rect r, Texture t) { return false; }
+		public static void Label(Rect r, string text) { }
+		public static void Label(Rect r, string text, GUIStyle s) { }
+		public static void Label(Rect r, Texture t) { }
+		public static void Box(Rect r, string text) { }
+		public static void Box(Rect r, string text, GUIStyle s) { }
+		public static void DrawTexture(Rect r, Texture t) { }
+		public static float HorizontalSlider(Rect r, float value, float min, float max) { return value; }
+		public static string TextField(Rect r, string text) { return text; }
+		public static bool Toggle(Rect r, bool value, string text) { return Clicked(text) ? !value : value; }
+		public static void BeginGroup(Rect r) { }
+		public static void EndGroup() { }
+	}
+	public static class GUILayout
+	{
+		public static void BeginArea(Rect r) { }
+		public static void EndArea() { }
+		public static void BeginHorizontal(params GUILayoutOption[] o) { }
+		public static void EndHorizontal() { }
+		public static void BeginVertical(params GUILayoutOption[] o) { }
+		public static void EndVertical() { }
+		public static void FlexibleSpace() { }
+		public static void Space(float pixels) { }
+		public static bool Button(string text, params GUILayoutOption[] o) { return GUI.Clicked(text); }
+		public static void Label(string text, params GUILayoutOption[] o) { }
+		public static string TextField(string text, params GUILayoutOption[] o) { return text; }
+		public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
+		public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
+	}
+	public static class Gizmos
+	{
+		public static Color color;
+		public static void DrawWireCube(Vector3 c, Vector3 s) { }
+		public static void DrawWireSphere(Vector3 c, float r) { }
+		public static void DrawLine(Vector3 a, Vector3 b) { }
+	}
+
+	public class ParticleEmitter : Component
+	{
+		public bool emit;
+		public float minEmission, maxEmission;
+		public void Emit() { }
+		public void Emit(int count) { }
+		public void ClearParticles() { }
+	}
+
+	// ---- legacy animation ----
+
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+	public enum AnimationBlendMode { Blend, Additive }
+	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
+
+	public sealed class AnimationEvent
+	{
+		public string functionName, stringParameter;
+		public float time, floatParameter;
+		public int intParameter;
+		public Object objectReferenceParameter;
+		public SendMessageOptions messageOptions;
+		public AnimationState animationState;
+	}
+
+	public class AnimationClip : Object
+	{
+		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		public float length = 1f;
+		public float frameRate = 30f;
+		public WrapMode wrapMode;
+		public void AddEvent(AnimationEvent e) { events.Add(e); }
+	}
+
+	public sealed class AnimationState
+	{
+		internal Animation owner;
+		internal bool playing;
+		public string name;
+		public AnimationClip clip;
+		public float time, speed = 1f, weight = 1f;
+		public int layer;
+		public WrapMode wrapMode;
+		public AnimationBlendMode blendMode;
+		public bool enabled { get { return playing; } set { playing = value; } }
+		public float length { get { return clip.length; } }
+		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
+		public float normalizedSpeed { get { return length > 0 ? speed / length : 0f; } set { speed = value * length; } }
+		public void AddMixingTransform(Transform t) { }
+		public static implicit operator bool(AnimationState s) { return s != null; }
+	}
+
+	/// <summary>Legacy Animation: clips play over scaled time (negative speed plays backwards), honour
+	/// their wrap mode and send each AnimationEvent by SendMessage when its time is crossed.</summary>
+	public class Animation : Behaviour, IEnumerable
+	{
+		readonly List<AnimationState> states = new List<AnimationState>();
+		public AnimationClip clip;
+		public bool playAutomatically = true, animatePhysics;
+		public WrapMode wrapMode;
+		public AnimationCullingType cullingType;
+
+		// Art is missing: a clip the scene would hold is a blank placeholder made on first use.
+		public AnimationState this[string name]
+		{
+			get
+			{
+				if (name == null) return null;
+				AnimationState s = states.FirstOrDefault(x => x.name == name);
+				if (s == null) AddClip(new AnimationClip { name = name }, name);
+				return states.First(x => x.name == name);
+			}
+		}
+		public void AddClip(AnimationClip c, string name)
+		{
+			states.RemoveAll(s => s.name == name);
+			states.Add(new AnimationState { owner = this, name = name, clip = c, wrapMode = c.wrapMode });
+		}
+		public void AddClip(AnimationClip c, string name, int first, int last) { AddClip(c, name); }
+		public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
+		public int GetClipCount() { return states.Count; }
+		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
+		public bool isPlaying { get { return states.Any(s => s.playing); } }
+		public bool IsPlaying(string name) { return states.Any(s => s.name == name && s.playing); }
+
+		public bool Play() { return Play(clip != null ? clip.name : states.Select(s => s.name).FirstOrDefault()); }
+		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
+		public bool Play(string name, PlayMode mode)
+		{
+			if (name == null) return false;
+			AnimationState s = this[name];
+			foreach (AnimationState o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) Stop(o);
+			if (!s.playing) s.time = s.speed < 0 ? s.length : 0f;
+			s.playing = true;
+			return true;
+		}
+		public bool Play(PlayMode mode) { return Play(clip != null ? clip.name : null, mode); }
+		public void CrossFade(string name) { Play(name); }
+		public void CrossFade(string name, float fade) { Play(name); }
+		public void CrossFade(string name, float fade, PlayMode mode) { Play(name, mode); }
+		public AnimationState CrossFadeQueued(string name, float fade, QueueMode q) { Play(name); return this[name]; }
+		public AnimationState PlayQueued(string name, QueueMode q) { Play(name); return this[name]; }
+		public void Blend(string name) { }
+		public void Blend(string name, float weight, float fade) { }
+		public void Stop() { foreach (AnimationState s in states) Stop(s); }
+		public void Stop(string name) { AnimationState s = states.FirstOrDefault(x => x.name == name); if (s != null) Stop(s); }
+		static void Stop(AnimationState s) { s.playing = false; s.time = 0f; }
+		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
+		public void Rewind(string name) { this[name].time = 0f; }
+		public void Sample() { }
+
+		WrapMode Mode(AnimationState s) { WrapMode m = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode; return m == WrapMode.Default ? WrapMode.Once : m; }
+
+		internal void Advance(float dt)
+		{
+			foreach (AnimationState s in states.ToList())
+			{
+				if (!s.playing || dt == 0f) continue;
+				float from = s.time, len = Mathf.Max(s.length, 1e-4f);
+				s.time += dt * s.speed;
+				WrapMode m = Mode(s);
+				bool ended = s.time > len || s.time < 0f;
+				Fire(s, from, Mathf.Clamp(s.time, 0f, len));
+				if (!ended || destroyed) continue;
+				if (m == WrapMode.Loop || m == WrapMode.PingPong)
+				{
+					float wrapped = Mathf.Repeat(s.time, len);
+					Fire(s, s.speed > 0 ? -1e-6f : len + 1e-6f, wrapped);
+					s.time = wrapped;
+				}
+				else if (m == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0f, len);
+				else Stop(s);
+			}
+		}
+
+		void Fire(AnimationState s, float from, float to)
+		{
+			foreach (AnimationEvent e in s.clip.events.ToList())
+			{
+				bool crossed = to >= from ? e.time > from && e.time <= to : e.time < from && e.time >= to;
+				if (!crossed || gameObject.destroyed) continue;
+				e.animationState = s;
+				if (!EngineLoop.Send(gameObject, e.functionName, e) && e.messageOptions == SendMessageOptions.RequireReceiver)
+					Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver!");
+			}
+		}
+	}
+
+	public class Animator : Behaviour { }
+
+	/// <summary>Reads a ScriptableObject asset kept as JSON text in Resources into its public fields.</summary>
+	internal static class ScriptableData
+	{
+		internal static Object Read(Type type, string json, string path)
+		{
+			Object o = (Object)Activator.CreateInstance(type, true);
+			o.name = System.IO.Path.GetFileName(path);
+			using (JsonDocument doc = JsonDocument.Parse(json)) Fill(o, doc.RootElement);
+			return o;
+		}
+
+		static void Fill(object target, JsonElement e)
+		{
+			foreach (JsonProperty p in e.EnumerateObject())
+			{
+				FieldInfo f = target.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (f != null) f.SetValue(target, Value(f.FieldType, p.Value));
+			}
+		}
+
+		static object Value(Type t, JsonElement e)
+		{
+			if (e.ValueKind == JsonValueKind.Null) return null;
+			if (t == typeof(string)) return e.GetString();
+			if (t == typeof(bool)) return e.GetBoolean();
+			if (t.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt32());
+			if (t.IsPrimitive) return Convert.ChangeType(e.GetDouble(), t, CultureInfo.InvariantCulture);
+			if (t.IsArray)
+			{
+				JsonElement[] items = e.EnumerateArray().ToArray();
+				Array a = Array.CreateInstance(t.GetElementType(), items.Length);
+				for (int i = 0; i < items.Length; i++) a.SetValue(Value(t.GetElementType(), items[i]), i);
+				return a;
+			}
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				IList l = (IList)Activator.CreateInstance(t);
+				foreach (JsonElement i in e.EnumerateArray()) l.Add(Value(t.GetGenericArguments()[0], i));
+				return l;
+			}
+			if (typeof(Object).IsAssignableFrom(t)) return Resources.Load(e.GetString(), t);
+			object o = Activator.CreateInstance(t, true);
+			Fill(o, e);
+			return o;
+		}
+	}
+}
