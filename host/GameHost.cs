@@ -55,6 +55,10 @@ public class GameHost
 				if (target == null) Console.WriteLine("[host] no active object named " + arg);
 				else
 				{
+					// As a mouse click: the pressed object becomes the selection, then press, release, click.
+					UICamera.selectedObject = target;
+					target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+					target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 					target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 					EngineLoop.Frame();
 				}
@@ -95,11 +99,12 @@ public class GameHost
 		return k;
 	}
 
-	/// <summary>The text of every active, enabled UILabel, as "Object: text".</summary>
+	/// <summary>The text of every active, enabled UILabel and GUIText, as "Object: text".</summary>
 	public static string[] Labels()
 	{
-		return UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.enabled)
-			.Select(l => l.name + ": " + l.text.Replace("\n", "\\n")).ToArray();
+		return UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.enabled).Select(l => l.name + ": " + l.text)
+			.Concat(UnityEngine.Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>().Where(t => t.enabled).Select(t => t.name + ": " + t.text))
+			.Select(line => line.Replace("\n", "\\n")).ToArray();
 	}
 
 	public void Quit()

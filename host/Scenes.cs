@@ -14,6 +14,10 @@ public static class Scenes
 		{ "Splash-Movie", SplashMovie },
 		{ "IntroInstructions", IntroInstructions },
 		{ "MainMenu", MainMenu },
+		{ "Intro-NGUI", IntroCrawl },
+		{ "SceneLoader", SceneLoader },
+		{ "SceneSelect", SceneSelect },
+		{ "Rematches", Rematches },
 	};
 
 	public static void Build(string level)
@@ -50,6 +54,15 @@ public static class Scenes
 		return label;
 	}
 
+	/// <summary>A button that sends its click to target's method, as NGUI's UIButtonMessage does.</summary>
+	public static GameObject Button(GameObject go, GameObject target, string functionName)
+	{
+		UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = functionName;
+		return go;
+	}
+
 	/// <summary>The UI root every menu scene has: a camera with NGUI's UICamera.</summary>
 	static GameObject UIRoot()
 	{
@@ -68,7 +81,8 @@ public static class Scenes
 		{
 			if (f.GetValue(c) as UnityEngine.Object) continue;
 			if (f.FieldType == typeof(GameObject)) f.SetValue(c, Obj(f.Name, c.gameObject));
-			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Transform))
+			else if (f.FieldType == typeof(Transform)) f.SetValue(c, Obj(f.Name, c.gameObject).transform);
+			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
 				f.SetValue(c, Obj(f.Name, c.gameObject).AddComponent(f.FieldType));
 		}
 	}
@@ -138,5 +152,83 @@ public static class Scenes
 		}
 		UIButtonControlledObject howToButton = Add<UIButtonControlledObject>("HowToPlay", menu);
 		howToButton.target = howTo;
+
+		GameObject play = Obj("Play", menu);
+		play.AddComponent<OnClick_Play>();
+		Label("PlayLabel", play);
+	}
+
+	// ---- J5-J7, J12: the career menus ----
+
+	static void IntroCrawl()
+	{
+		Obj("Camera").AddComponent<Camera>().tag = "MainCamera";
+		Intermission_Intro intro = Add<Intermission_Intro>("Intro");
+		intro.scrollText1 = Add<ScaledText>("ScrollText", intro.gameObject).guiText;
+		Fill(intro);
+	}
+
+	static void SceneLoader()
+	{
+		UIRoot();
+		SceneLoader loader = Add<SceneLoader>("Loader");
+		loader.cells = new EnemyLoadingCell[GLO.NUM_OPPONENTS];
+		for (int i = 0; i < loader.cells.Length; i++)
+		{
+			EnemyLoadingCell cell = Add<EnemyLoadingCell>("Cell" + (i + 1), loader.gameObject);
+			Fill(cell);
+			cell.characterSprite.name = "CellSprite" + (i + 1);
+			cell.selectedHighlight.AddComponent<TweenScale>().enabled = false;
+			cell.selectedHighlight.SetActive(false);
+			cell.bypassOverlay.AddComponent<TweenAlpha>().enabled = false;
+			cell.bypassOverlay.SetActive(false);
+			loader.cells[i] = cell;
+		}
+	}
+
+	static void SceneSelect()
+	{
+		GameObject root = UIRoot();
+		SceneSelect select = root.AddComponent<SceneSelect>();
+		GameObject nextFight = Button(Obj("NextFight", root), root, "NextFight");
+		nextFight.AddComponent<UIButtonKeys>().startsSelected = true;
+		nextFight.AddComponent<UIButtonTooltip>();
+		select.nextFightButton = nextFight;
+		select.nextFightLabel = Label("NextFightLabel", nextFight);
+		select.tutorialButton = Obj("Training", root);
+		select.tutorialButton.AddComponent<UIButtonKeys>();
+		select.rematchButton = Button(Obj("Rematch", root), root, "Rematch");
+		select.prepareButton = Button(Obj("Gear", root), root, "Gear");
+		select.mainMenuButton = Button(Obj("BackToMenu", root), root, "MainMenu");
+		Fill(select);
+		foreach (GameObject panel in new[] { select.gameOverPanel, select.titleBoutPanel, select.confirmPanel, select.normalRestartPanel, select.newTutorialPopup, select.fadeOutOverlay })
+			panel.SetActive(false);
+	}
+
+	static void Rematches()
+	{
+		GameObject root = UIRoot();
+		RematchScreen screen = root.AddComponent<RematchScreen>();
+		screen.selectionAnimations = new Animation[0];
+		Fill(screen);
+		screen.fadeOutOverlay.SetActive(false);
+		GameObject grid = Obj("Opponents", root);
+		BeastBoxingInfo.Instance.LoadCharacterData();
+		for (int i = 0; i < GLO.NUM_OPPONENTS; i++)
+		{
+			string character = BeastBoxingInfo.Instance.matchCharacters[i];
+			GameObject thumb = Obj((i + 1) + "." + character, grid);
+			thumb.tag = "ThumbnailImage";
+			UICheckbox checkbox = thumb.AddComponent<UICheckbox>();
+			checkbox.startsChecked = false;
+			checkbox.radioButtonRoot = grid.transform;
+			UICheckboxMessage active = thumb.AddComponent<UICheckboxMessage>();
+			active.target = root;
+			active.message = character;
+			UICheckboxSelectMessage selected = thumb.AddComponent<UICheckboxSelectMessage>();
+			selected.target = root;
+			selected.message = character;
+			Add<UISlicedSprite>("Portrait", thumb).spriteName = character;
+		}
 	}
 }

@@ -11,7 +11,7 @@ public class SceneSelect : MonoBehaviour
 		Screen.showCursor = true;
 		Screen.lockCursor = false;
 		BeastBoxingInfo.Instance.LoadCharacterData();
-		PlayerProfile.LoadProfile( PlayerProfile.activeProfileIndex );
+		PlayerProfile.LoadProfile( GameSession.activeProfileIndex );
 		UnityEngine.Debug.Log( "Loaded character data" );
 		// Title follows the playthrough count: 0 gives "Career Stats", 1 "NG+ Career Stats", 2
 		// "NG(2+) Career Stats"; the confirm label names the next one, so 2 gives "Begin NG(3+)?".
@@ -31,7 +31,7 @@ public class SceneSelect : MonoBehaviour
 			}
 			ngPlusConfirmPlaythroughLabel.text = "Begin NG(" + ( PlayerProfile.playthroughs + 1 ) + "+)?";
 		}
-		PlayerProfile.LoadProfile( PlayerProfile.activeProfileIndex );
+		PlayerProfile.LoadProfile( GameSession.activeProfileIndex );
 		// currentMatch indexes matchCharacters; at or past NUM_OPPONENTS the story is finished and
 		// the game-over panel replaces the opponent panel.
 		if( PlayerProfile.currentMatch < GLO.NUM_OPPONENTS )
@@ -76,7 +76,7 @@ public class SceneSelect : MonoBehaviour
 		}
 
 		// LoadStats also calls PrepareMenu, so the menu setup runs twice on start.
-		PlayerProfile.LoadProfile( PlayerProfile.activeProfileIndex );
+		PlayerProfile.LoadProfile( GameSession.activeProfileIndex );
 		LoadStats();
 		money.text = "$" + PlayerProfile.money.ToString( "N0" );
 		PrepareMenu();
@@ -173,8 +173,8 @@ public class SceneSelect : MonoBehaviour
 	/// </summary>
 	public virtual void LoadGameOverStats()
 	{
-		PlayerProfile.LoadProfile( PlayerProfile.activeProfileIndex );
-		stats.LoadStats( PlayerProfile.activeProfileIndex );
+		PlayerProfile.LoadProfile( GameSession.activeProfileIndex );
+		stats.LoadStats( GameSession.activeProfileIndex );
 		string pStats = string.Empty;
 		pStats = pStats + "[606060]W/L:[FFFFFF] " + stats.GetCareerStat( Stats.RECORD_WINS_KO ) + "/" + stats.GetCareerStat( Stats.RECORD_LOSSES_KO ) + "\n";
 		float tempStat = stats.GetCareerStat( Stats.JABS_HIT );

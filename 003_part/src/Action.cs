@@ -8,4 +8,7 @@ public enum ActionType {None=0, Jab=1, Hook=2, Uppercut=3, Special=4, JabLeft = 
 /// default(Side) is 0, which names no member.
 /// </summary>
 public enum Side {None = 3, Left = 1, Right = 2}
-public enum Special {None = 0, Stamina = 3, Slowmo = 4, Invincible = 5, HealthBoost = 6, HealthBoostTurkey = 7}
+/// <summary>
+/// QUICKTHINKING is the slow-motion special under the name the debug tester uses.
+/// </summary>
+public enum Special {None = 0, Stamina = 3, Slowmo = 4, Invincible = 5, HealthBoost = 6, HealthBoostTurkey = 7, QUICKTHINKING = Slowmo}

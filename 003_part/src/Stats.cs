@@ -63,9 +63,9 @@ public class Stats : MonoBehaviour {
 
  	/// <summary>
  	/// Array length for every tracked array. Index 0 is never set by the loops and holds no stat,
- 	/// so the valid indices are 1..15.
+ 	/// so the valid indices are 1..16.
  	/// </summary>
- 	private int numStatsTracked = 16;
+ 	private int numStatsTracked = 17;
   private static string statsFilename = "playerstats_";
 
 	void Awake() {
@@ -162,16 +162,16 @@ public class Stats : MonoBehaviour {
 	    if (playerFightStats[JABS_THROWN] != 0 || 
 	        playerFightStats[HOOKS_THROWN]!= 0 ||
 	        playerFightStats[UPPERCUTS_THROWN] !=0 ||
-	        playerFightStats[UPPERCUTS_THROWN]!=0) {
+	        playerFightStats[SPECIAL_THROWN]!=0) {
 	      success =(playerFightStats[JABS_HIT] + 
 		                playerFightStats[HOOKS_HIT] + 
 		                playerFightStats[UPPERCUTS_HIT] + 
-		                playerFightStats[UPPERCUTS_HIT]);
+		                playerFightStats[SPECIAL_HIT]);
 	      
 	      attempted = (playerFightStats[JABS_THROWN]+ 
 		                 playerFightStats[HOOKS_THROWN] + 
 		                 playerFightStats[UPPERCUTS_THROWN] + 
-		                 playerFightStats[UPPERCUTS_THROWN]);
+		                 playerFightStats[SPECIAL_THROWN]);
 	      result = success/attempted;
 	    } else {
 	      result = 0f;
@@ -182,16 +182,16 @@ public class Stats : MonoBehaviour {
 	    if (careerStats[JABS_THROWN] != 0 || 
 	        careerStats[HOOKS_THROWN]!= 0 ||
 	        careerStats[UPPERCUTS_THROWN] !=0 ||
-	        careerStats[UPPERCUTS_THROWN]!=0) {
+	        careerStats[SPECIAL_THROWN]!=0) {
 	      success =(careerStats[JABS_HIT] + 
 		                careerStats[HOOKS_HIT] + 
 		                careerStats[UPPERCUTS_HIT] + 
-		                careerStats[UPPERCUTS_HIT]);
+		                careerStats[SPECIAL_HIT]);
 	      
 	      attempted = (careerStats[JABS_THROWN]+ 
 		                 careerStats[HOOKS_THROWN] + 
 		                 careerStats[UPPERCUTS_THROWN] + 
-		                 careerStats[UPPERCUTS_THROWN]);
+		                 careerStats[SPECIAL_THROWN]);
 	      result = success/attempted;
 	    } else {
 	      result = 0f;

@@ -53,6 +53,7 @@ namespace UnityEngine
 		public static bool multiTouchEnabled;
 
 		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); queued.Clear(); }
+		public static void ResetInputAxes() { held.Clear(); down.Clear(); up.Clear(); }
 
 		/// <summary>Presses (true) or releases (false) a key from the next frame on; called by the host.</summary>
 		public static void Queue(KeyCode key, bool pressed) { queued.Add(new KeyValuePair<KeyCode, bool>(key, pressed)); }

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
@@ -39,19 +40,40 @@ public sealed class TestServer : IDisposable
 	public void Dispose() { listener.Stop(); }
 }
 
-/// <summary>A host on a save folder of its own.</summary>
-public abstract class HostTest : IDisposable
+/// <summary>A host on an empty save folder, with the session state of a fresh start.</summary>
+public abstract class HostTest
 {
-	protected readonly string saveDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	protected static readonly string saveDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + Environment.ProcessId);
+
+	protected HostTest()
+	{
+		if (System.IO.Directory.Exists(saveDir)) System.IO.Directory.Delete(saveDir, true);
+		UnityEngine.Application.persistentDataPath = saveDir;
+		foreach (FieldInfo f in typeof(GameSession).GetFields(BindingFlags.Public | BindingFlags.Static))
+			f.SetValue(null, f.FieldType == typeof(string) ? string.Empty : f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		typeof(PlayerInventory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+	}
 
 	protected GameHost NewHost(string scene, params string[] steps)
 	{
-		UnityEngine.Application.persistentDataPath = saveDir;
 		GameHost host = new GameHost();
 		host.Start(scene);
 		foreach (string step in steps) host.Step(step);
 		return host;
 	}
 
-	public void Dispose() { if (System.IO.Directory.Exists(saveDir)) System.IO.Directory.Delete(saveDir, true); }
+	/// <summary>A saved career at the given match with the given money, as the game writes it.</summary>
+	protected static void MakeSave(int match, int money)
+	{
+		new GameHost();
+		AchievementManager achievements = new UnityEngine.GameObject("Achievements").AddComponent<AchievementManager>();
+		achievements.achievementSystem = AchievementManager.AchievementSystem.Local;
+		UnityEngine.EngineLoop.Frame();
+		PlayerProfile.SetAchievementManager(achievements);
+		PlayerProfile.CreateProfile(1, "ROCKY", Difficulty.HARD);
+		PlayerProfile.LoadProfile(1);
+		for (int i = 0; i < match; i++) PlayerProfile.AdvanceActiveProfileCurrentMatchFrom(i);
+		PlayerProfile.AddActiveProfileMoney(money);
+		GameSession.activeProfileIndex = 1;
+	}
 }
