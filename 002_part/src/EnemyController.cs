@@ -296,7 +296,7 @@ public class EnemyController : MonoBehaviour
 		movement.Init();
 		movement.Enable();
 		movement.BackOff(1.0f, false);
-		movement.maxMoveSpeed = moveSpeed;
+		movement.maxCloseMoveSpeed = moveSpeed;
 		myGO = gameObject;
 		myAudio = audio;
 		crowd = stage.GetComponent(typeof(Crowd)) as Crowd;

@@ -1162,7 +1162,7 @@ enemyGradualRegenAccel = 50f;}
 	if (playerConsecutiveHits == consecutiveHitsForOnFire)
 	{
 		// During training, On Fire only fires on the tutorial step that teaches it.
-		if( gameMode != GameMode.Train || trainingAI.currentTraining == TutorialStep.StepType.OnFire )
+		if( gameMode != GameMode.Train || trainingAI.currentTraining == TutorialStep.StepType.doOnFireTraining )
 		{
 			playerController.OnFire();
 			encouragement.QueueMessage("YOU'RE ON FIRE!");
@@ -1175,7 +1175,7 @@ enemyGradualRegenAccel = 50f;}
 	{
 		encouragement.QueueMessage("NICE TIMING!");
 		
-		if( trainingAI && trainingAI.currentTraining == TutorialStep.StepType.HitRange )
+		if( trainingAI && trainingAI.currentTraining == TutorialStep.StepType.doRangeTraining )
 			eventHandler.SendMessage( "playerOnHitRange", SendMessageOptions.DontRequireReceiver );
 	}
 	

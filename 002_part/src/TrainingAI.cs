@@ -15,7 +15,7 @@ public class TrainingAI : MonoBehaviour
     public GameState gameState;
     private int step = 0;
     public int currentTrainingIndex = 0;
-    public TutorialStep.StepType currentTraining = TutorialStep.StepType.NONE;
+    public TutorialStep.StepType currentTraining = TutorialStep.StepType.showMessage;
     private int trainingCounter;
     public int trainingReps = 3;
     public bool skipForTesting = false;
@@ -127,7 +127,7 @@ public class TrainingAI : MonoBehaviour
     /// </summary>
     public virtual void onNext()
     {
-        if (trainingSteps[step].type == TutorialStep.StepType.NONE) // this is a showMessage step
+        if (trainingSteps[step].type == TutorialStep.StepType.showMessage) // this is a showMessage step
         {
             // And we aren't on the last step
             if (step + 1 < trainingSteps.Length)
@@ -136,7 +136,7 @@ public class TrainingAI : MonoBehaviour
                 step++;
 
                 // unpause;
-                if (trainingSteps[step].type != TutorialStep.StepType.NONE)
+                if (trainingSteps[step].type != TutorialStep.StepType.showMessage)
                 {
                     closeMessage();
                     MouseHider.ShowMouse(false);
@@ -243,32 +243,32 @@ public class TrainingAI : MonoBehaviour
 
 	public virtual void doJabTraining (int index)
 	{
-		DoRegularTraining(TutorialStep.StepType.JAB_TRAINING);
+		DoRegularTraining(TutorialStep.StepType.doJabTraining);
 	}
 	
 	public virtual void doHookTraining (int index)
 	{
-		DoRegularTraining(TutorialStep.StepType.HOOK_TRAINING);
+		DoRegularTraining(TutorialStep.StepType.doHookTraining);
 	}
 
 	public virtual void doUppercutTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.UPPERCUT_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doUppercutTraining);
     }
 
     public virtual void doJabHookComboTraining (int index)
     {
-        DoRegularTraining(TutorialStep.StepType.JAB_HOOK_COMBO);
+        DoRegularTraining(TutorialStep.StepType.doJabHookComboTraining);
     }
 
 	public virtual void doRangeTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.RANGE_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doRangeTraining);
     }
 	
 	public virtual void doOnFireTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.ONFIRE_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doOnFireTraining);
         
 		// This must come after DoRegularTraining, which sets reps to 3. The following UpdateReps
 		// makes the label read "Repeat 0/1 times".
@@ -285,17 +285,17 @@ public class TrainingAI : MonoBehaviour
 	
     public virtual void doAccuracyTraining(int index)
     {
-        DoRegularTraining(TutorialStep.StepType.ACCURACY_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doAccuracyTraining);
     }
 
     public virtual void doBlockAcrossRangeTraining(int index)
     {
-        DoRegularTraining(TutorialStep.StepType.BLOCK_ACROSSRANGE_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doBlockAcrossRangeTraining);
     }
 
     public virtual void doHeavyBreaksBlockTraining(int index)
     {
-        DoRegularTraining(TutorialStep.StepType.HEAVY_BREAKS_BLOCK_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doHeavyBreaksBlockTraining);
         
         trainingReps = 1;
 
@@ -307,27 +307,27 @@ public class TrainingAI : MonoBehaviour
     
 	public virtual void doOneTwoComboTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.ONE_TWO_COMBO_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doOneTwoComboTraining);
     }
 
 	public virtual void doFatigueTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.FATIGUE_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doFatigueTraining);
     }
 
 	public virtual void doFastJabTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.FAST_JAB);
+        DoRegularTraining(TutorialStep.StepType.doFastJabTraining);
     }
 	
 	public virtual void doComboRhythmTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.COMBO_RHYTHM);
+        DoRegularTraining(TutorialStep.StepType.doComboRhythmTraining);
     }
 	
 	public virtual void doEnemyDefensiveTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.ENEMY_DEFENSIVE);
+        DoRegularTraining(TutorialStep.StepType.doEnemyDefensiveTraining);
         trainingReps = 1;
         enemyController.Idle();
         enemyController.BeginAttack();
@@ -338,7 +338,7 @@ public class TrainingAI : MonoBehaviour
 	
 	public virtual void doEnemyLearningTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.ENEMY_LEARNING);
+        DoRegularTraining(TutorialStep.StepType.doEnemyLearningTraining);
 		trainingReps = 1;
 		enemyController.Idle();
         enemyController.BeginAttack();
@@ -348,51 +348,51 @@ public class TrainingAI : MonoBehaviour
 	
 	public virtual void doJabInterruptTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.JAB_INTERRUPT);
+        DoRegularTraining(TutorialStep.StepType.doJabInterruptTraining);
     }
 	
 	public virtual void doLeadHandTraining (int index)
 	{
-		DoRegularTraining(TutorialStep.StepType.LEAD_HAND);
+		DoRegularTraining(TutorialStep.StepType.doLeadHandTraining);
     }
 	
 	public virtual void doBlockTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.BLOCK_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doBlockTraining);
         enemyController.Idle();
         InvokeRepeating("PerformEnemyJab",2.0f,2.0f);
     }
 	
 	public virtual void doGuardMeterTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.GUARD_METER);
+        DoRegularTraining(TutorialStep.StepType.doGuardMeterTraining);
 		enemyController.Idle();
     }
 	
 	public virtual void doDodgeTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.DODGE_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doDodgeTraining);
 		enemyController.Idle();
         InvokeRepeating("PerformEnemyHook",2.0f,2.0f);
     }
 	
 	public virtual void doCounterPunchTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.COUNTER_TRAINING);
+        DoRegularTraining(TutorialStep.StepType.doCounterPunchTraining);
         // Only a cue is invoked here. The hook itself follows in enemyOnHookCueFinished.
         InvokeRepeating("PerformEnemyHookCue",2.0f,2.0f);
     }
 	
 	public virtual void doCounterPunchDefenseTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.COUNTER_DEFENSE);
+        DoRegularTraining(TutorialStep.StepType.doCounterPunchDefenseTraining);
         enemyController.Idle();
 		enemyController.canCounterAttack = true;
     }
 	
 	public virtual void doStaggerTraining (int index)
 	{
-        DoRegularTraining(TutorialStep.StepType.STAGGER);
+        DoRegularTraining(TutorialStep.StepType.doStaggerTraining);
         trainingReps = 1;
         enemyController.Idle();
         UpdateReps();
@@ -446,10 +446,10 @@ public class TrainingAI : MonoBehaviour
 	{
 		// For JAB, HOOK and UPPERCUT steps, a hit counts only when it is the matching punch on
 		// either side. In a GUARD_METER step, any hit counts.
-		if((currentTraining == TutorialStep.StepType.JAB_TRAINING && (data == GLO.ATTACK_JAB_LEFT.ToString() || data == GLO.ATTACK_JAB_RIGHT.ToString())) || 
-		   (currentTraining == TutorialStep.StepType.HOOK_TRAINING && (data == GLO.ATTACK_HOOK_LEFT.ToString() || data == GLO.ATTACK_HOOK_RIGHT.ToString())) ||
-		   (currentTraining == TutorialStep.StepType.UPPERCUT_TRAINING && (data == GLO.ATTACK_UPPERCUT_LEFT.ToString() || data == GLO.ATTACK_UPPERCUT_RIGHT.ToString())) ||
-            currentTraining == TutorialStep.StepType.GUARD_METER)
+		if((currentTraining == TutorialStep.StepType.doJabTraining && (data == GLO.ATTACK_JAB_LEFT.ToString() || data == GLO.ATTACK_JAB_RIGHT.ToString())) || 
+		   (currentTraining == TutorialStep.StepType.doHookTraining && (data == GLO.ATTACK_HOOK_LEFT.ToString() || data == GLO.ATTACK_HOOK_RIGHT.ToString())) ||
+		   (currentTraining == TutorialStep.StepType.doUppercutTraining && (data == GLO.ATTACK_UPPERCUT_LEFT.ToString() || data == GLO.ATTACK_UPPERCUT_RIGHT.ToString())) ||
+            currentTraining == TutorialStep.StepType.doGuardMeterTraining)
 		{
 			StartCoroutine(didRep());
 		}
@@ -457,14 +457,14 @@ public class TrainingAI : MonoBehaviour
     
     public virtual void enemyOnStaggered()
     {
-        if (currentTraining == TutorialStep.StepType.STAGGER)
+        if (currentTraining == TutorialStep.StepType.doStaggerTraining)
             StartCoroutine(didRep());
     }
 	
 	public virtual void enemyOnGotCountered (string data)
 	{
         Debug.Log("Enemy got countered");
-		if(currentTraining == TutorialStep.StepType.COUNTER_TRAINING)
+		if(currentTraining == TutorialStep.StepType.doCounterPunchTraining)
 		{
 			StartCoroutine(didRep());
 		}
@@ -510,12 +510,12 @@ public class TrainingAI : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator enemyOnBecameDefensive ()
 	{
-		if(currentTraining == TutorialStep.StepType.ENEMY_DEFENSIVE)
+		if(currentTraining == TutorialStep.StepType.doEnemyDefensiveTraining)
 		{
 			yield return new WaitForSeconds(2.0f);
 			StartCoroutine(didRep());
 		}
-		else if(currentTraining == TutorialStep.StepType.ENEMY_LEARNING)
+		else if(currentTraining == TutorialStep.StepType.doEnemyLearningTraining)
 		{
 			yield return new WaitForSeconds(1.0f);
 			StartCoroutine(didRep());
@@ -524,7 +524,7 @@ public class TrainingAI : MonoBehaviour
 	
 	public virtual IEnumerator enemyOnDetectedPattern ()
 	{
-		if(currentTraining == TutorialStep.StepType.ENEMY_LEARNING)
+		if(currentTraining == TutorialStep.StepType.doEnemyLearningTraining)
 		{
 			yield return new WaitForSeconds(2.0f);
 			StartCoroutine(didRep());
@@ -543,13 +543,13 @@ public class TrainingAI : MonoBehaviour
 
 	public virtual void playerOnHitRange ()
 	{
-		if(currentTraining == TutorialStep.StepType.RANGE_TRAINING)
+		if(currentTraining == TutorialStep.StepType.doRangeTraining)
 			StartCoroutine(didRep());
 	}
 	
 	public virtual void playerOnBlockBroken ()
 	{
-		if(currentTraining == TutorialStep.StepType.HEAVY_BREAKS_BLOCK_TRAINING)
+		if(currentTraining == TutorialStep.StepType.doHeavyBreaksBlockTraining)
 			StartCoroutine(didRep());
 	}
 	
@@ -559,7 +559,7 @@ public class TrainingAI : MonoBehaviour
 	
 	public virtual IEnumerator playerOnFire ()
 	{
-		if(currentTraining == TutorialStep.StepType.ONFIRE_TRAINING)
+		if(currentTraining == TutorialStep.StepType.doOnFireTraining)
 		{
 			// Only the repeating jab is stopped. The rep is counted 4 seconds later.
 			CancelInvoke("PerformEnemyJab");
@@ -582,9 +582,9 @@ public class TrainingAI : MonoBehaviour
 	
 	public virtual void playerOnBlockShock (string data)
 	{
-		if(currentTraining == TutorialStep.StepType.BLOCK_TRAINING ||
-           currentTraining == TutorialStep.StepType.COUNTER_DEFENSE ||
-           currentTraining == TutorialStep.StepType.BLOCK_ACROSSRANGE_TRAINING)
+		if(currentTraining == TutorialStep.StepType.doBlockTraining ||
+           currentTraining == TutorialStep.StepType.doCounterPunchDefenseTraining ||
+           currentTraining == TutorialStep.StepType.doBlockAcrossRangeTraining)
 			StartCoroutine(didRep());
 	}
 	
@@ -598,19 +598,19 @@ public class TrainingAI : MonoBehaviour
 	
 	public virtual void playerOnStoppedPanting ()
 	{
-		if(currentTraining == TutorialStep.StepType.FATIGUE_TRAINING)
+		if(currentTraining == TutorialStep.StepType.doFatigueTraining)
 			StartCoroutine(didRep());
 	}
 	
 	public virtual void playerOnDodgeSuccess (int attack)
 	{
-		if(currentTraining == TutorialStep.StepType.DODGE_TRAINING)
+		if(currentTraining == TutorialStep.StepType.doDodgeTraining)
 			StartCoroutine(didRep());
 	}
 	
 	public virtual void playerOnComboHitSuccess (int comboHits)
 	{
-		if(currentTraining == TutorialStep.StepType.JAB_HOOK_COMBO )
+		if(currentTraining == TutorialStep.StepType.doJabHookComboTraining )
 		{
 			// Ensure the player performed a Jab->Hook combo
 			if(gameState.playerComboList.Count == 2)
@@ -619,7 +619,7 @@ public class TrainingAI : MonoBehaviour
 						StartCoroutine(didRep());
 		}
 		
-		if(currentTraining == TutorialStep.StepType.ONE_TWO_COMBO_TRAINING)
+		if(currentTraining == TutorialStep.StepType.doOneTwoComboTraining)
 		{
 			// Ensure the two jabs are left then right
 			if(gameState.playerComboList.Count == 2)
@@ -628,7 +628,7 @@ public class TrainingAI : MonoBehaviour
 					StartCoroutine(didRep());
 		}
 		
-		if(currentTraining == TutorialStep.StepType.FAST_JAB)
+		if(currentTraining == TutorialStep.StepType.doFastJabTraining)
 		{
 			// Ensure the player performed a 5 jab combo
 			if(gameState.playerComboList.Count == 5)

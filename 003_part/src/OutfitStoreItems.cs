@@ -12,7 +12,12 @@ public class OutfitItem {
         Speed,
         Power,
         Health,
-        Block
+        Block,
+        // The names the fight and the recap use for the same bonuses.
+        HP = Health,
+        Energy = Power,
+        OutputDamage = Defense,
+        CoinCollection = Coins
     }
 
     public enum Type {

@@ -33,7 +33,14 @@ public class TutorialStep
 		doAccuracyTraining,
 		doBlockAcrossRangeTraining,
 		doHeavyBreaksBlockTraining,
-		doStaggerTraining
+		doStaggerTraining,
+		// Exercises the enemy checks for that no sequence uses yet.
+		BLOCK_SIDE,
+		COUNTER_1,
+		COUNTER_2,
+		COUNTER_3,
+		APPROACH,
+		MOVEMENT_1
 	};
 	
 	public StepType type;

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The opponent's breathing; EnemyController holds one, nothing calls it.
+/// </summary>
+public class Breathing : MonoBehaviour
+{
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Coins the crowd throws into the ring when punches land. Each one flies, rests on the canvas
+/// and is picked up; in the endless challenge a pick-up adds to GameState's score.
+/// </summary>
+public class CoinManager : MonoBehaviour
+{
+	public GameState gameState;
+	public float flyTime = 0.5f;
+	public float restTime = 1.0f;
+
+	private bool endless;
+	private int currentCoins;
+
+	public void Init(bool endlessMode)
+	{
+		endless = endlessMode;
+		currentCoins = 0;
+		if (gameState == null)
+			gameState = (GameState)FindObjectOfType(typeof(GameState));
+	}
+
+	public void SetCurrentCoins(int coins)
+	{
+		currentCoins = coins;
+	}
+
+	public IEnumerator DropCoin(float x)
+	{
+		CoinStage stage = CoinStage.Flying;
+		yield return new WaitForSeconds(flyTime);
+		stage = CoinStage.Resting;
+		yield return new WaitForSeconds(restTime);
+		stage = CoinStage.Pickup;
+		if (endless && gameState != null && gameState.gameMode == GameMode.Fight)
+		{
+			currentCoins++;
+			gameState.AddScore(1);
+		}
+	}
+}
