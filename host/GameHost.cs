@@ -26,7 +26,20 @@ public class GameHost
 
 	public void Start(string scene)
 	{
+		if (scene == GLO.fightLevel && GameSession.nextOpponentName == string.Empty)
+			CareerFight();
 		EngineLoop.LoadLevelNow(string.IsNullOrEmpty(scene) ? GLO.splashLevel : scene);
+	}
+
+	/// <summary>A fight started on its own is the save's next story fight, as the main menu sets it up.</summary>
+	static void CareerFight()
+	{
+		PlayerProfile.LoadProfile(1);
+		int match = Mathf.Min(PlayerProfile.currentMatch, GLO.NUM_OPPONENTS - 1);
+		GameSession.activeProfileIndex = 1;
+		GameSession.fightType = GameType.STORY;
+		GameSession.nextStageName = BeastBoxingInfo.Instance.levelNames[match];
+		GameSession.nextOpponentName = BeastBoxingInfo.Instance.matchCharacters[match];
 	}
 
 	/// <summary>Carries out one step; false when the game should stop.</summary>
@@ -82,6 +95,9 @@ public class GameHost
 				break;
 			case "show":
 				foreach (string line in Labels()) Console.WriteLine("[label] " + line);
+				Console.WriteLine("[time] " + Time.time.ToString("0.00") + " scale " + Time.timeScale);
+				foreach (UIFilledSprite bar in UnityEngine.Object.FindObjectsOfType(typeof(UIFilledSprite)))
+					Console.WriteLine("[bar] " + bar.name + ": " + bar.fillAmount.ToString("0.00"));
 				break;
 			case "quit":
 				return false;
@@ -102,8 +118,8 @@ public class GameHost
 	/// <summary>The text of every active, enabled UILabel and GUIText, as "Object: text".</summary>
 	public static string[] Labels()
 	{
-		return UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.enabled).Select(l => l.name + ": " + l.text)
-			.Concat(UnityEngine.Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>().Where(t => t.enabled).Select(t => t.name + ": " + t.text))
+		return UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.enabled && l.text != "").Select(l => l.name + ": " + l.text)
+			.Concat(UnityEngine.Object.FindObjectsOfType(typeof(GUIText)).Cast<GUIText>().Where(t => t.enabled && t.text != "").Select(t => t.name + ": " + t.text))
 			.Select(line => line.Replace("\n", "\\n")).ToArray();
 	}
 

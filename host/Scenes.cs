@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -18,7 +19,10 @@ public static class Scenes
 		{ "SceneLoader", SceneLoader },
 		{ "SceneSelect", SceneSelect },
 		{ "Rematches", Rematches },
+		{ "FightStage-Dynamic", FightStage },
 	};
+
+	static readonly string[] opponents = { "Pig", "PigSanta", "Snake", "Skeleton", "TurkeyPilgrim", "TribalDemon", "TreeMan", "IndianBird", "Alien", "SnakeCyclop", "ZombiePig", "Boss" };
 
 	public static void Build(string level)
 	{
@@ -30,6 +34,89 @@ public static class Scenes
 	/// <summary>The prefabs the game loads with Resources.Load.</summary>
 	public static void RegisterPrefabs()
 	{
+		Resources.RegisterPrefab("StagePrefabs/Stage_01", delegate
+		{
+			GameObject stage = new GameObject("Stage_01");
+			stage.AddComponent<Stage>();
+			stage.AddComponent<Crowd>();
+			return stage;
+		});
+		foreach (string model in opponents)
+		{
+			string name = model;
+			Resources.RegisterPrefab("OpponentPrefabs/" + name, delegate
+			{
+				GameObject character = new GameObject(name);
+				character.AddComponent<Animation>();
+				character.AddComponent<AnimEventReceiver>();
+				Obj("Body", character).AddComponent<SkinnedMeshRenderer>();
+				Obj("HeadAttachment", character).transform.localPosition = new Vector3(0f, 1.6f, 0f);
+				return character;
+			});
+			Resources.RegisterPrefab("OpponentSFXPrefabs/" + name, delegate { return new GameObject(name + "SFX", typeof(EnemySounds)); });
+			Resources.RegisterPrefab("StoryAtlases/StoryAtlas-" + name, delegate { return new GameObject("StoryAtlas-" + name, typeof(UIAtlas)); });
+		}
+	}
+
+	/// <summary>The achievement table a scene's AchievementManager holds: the game's ids, with titles and descriptions.</summary>
+	static readonly string[,] achievementText =
+	{
+		{ "BoxingDebut", "Boxing Debut", "Win your first career match." },
+		{ "TrainHard", "Train Hard", "Finish a training lesson." },
+		{ "CoinGrabber", "Coin Grabber", "Grab coins in the ring." },
+		{ "AgainAgain", "Again! Again!", "Win a rematch." },
+		{ "AnythingElseOn", "Anything Else On?", "Lose the crowd's interest in a match." },
+		{ "ByAHair", "By a Hair", "Win a round with 3% health or less." },
+		{ "BushLeague", "Bush League Champ", "Win the Bush League belt." },
+		{ "ProLeague", "Pro League Champ", "Win the Pro League belt." },
+		{ "UltraLeague", "Ultra League Champ", "Win the Ultra League belt." },
+		{ "StatimusMaximus", "Statimus Maximus", "Max out a skill." },
+		{ "GettinBeastly", "Gettin' Beastly", "Wear a full set of gear." },
+		{ "Baller", "Baller", "Spend more than 500 coins." },
+		{ "GameWonEasy", "Champion (Easier)", "Win the career on Easier." },
+		{ "GameWonNormal", "Champion", "Win the career on Normal." },
+		{ "GameWonHard", "Champion (Hard)", "Win the career on Hard." },
+		{ "JibbaJabba", "Jibba Jabba", "Win with jabs alone." },
+		{ "Handedness", "Handedness", "Win with one hand." },
+		{ "SlabOfIron", "Slab of Iron", "Block a special attack." },
+		{ "NoHitter", "No Hitter", "Win a match without being hit." },
+		{ "NoSweat", "No Sweat", "Win a match without running out of power." },
+		{ "Litecore", "Litecore", "Finish the demo." },
+	};
+
+	static AchievementManager Achievements(GameObject parent)
+	{
+		AchievementManager manager = Add<AchievementManager>("Achievements", parent);
+		manager.achievementSystem = AchievementManager.AchievementSystem.Local;
+		int count = achievementText.GetLength(0);
+		manager.achievementIds = new int[count];
+		manager.gcAchievementIds = new string[count];
+		manager.achievementTitles = new string[count];
+		manager.achievementDescriptions = new string[count];
+		manager.achievementCompleteDescriptions = new string[count];
+		manager.achievementIconNames = new string[count];
+		for (int i = 0; i < count; i++)
+		{
+			manager.achievementIds[i] = (int)Enum.Parse(typeof(Achievement), achievementText[i, 0]);
+			manager.gcAchievementIds[i] = "gc." + achievementText[i, 0];
+			manager.achievementTitles[i] = achievementText[i, 1];
+			manager.achievementDescriptions[i] = manager.achievementCompleteDescriptions[i] = achievementText[i, 2];
+			manager.achievementIconNames[i] = achievementText[i, 0];
+		}
+		Fill(manager, "gameCenterIntegration", "achievementCamera");
+		return manager;
+	}
+
+	/// <summary>The opponent definitions in the order GameState indexes them: per match, easy, normal, hard.</summary>
+	static GameObject[] Definitions()
+	{
+		GameObject[] definitions = new GameObject[3 * opponents.Length];
+		for (int i = 0; i < definitions.Length; i++)
+		{
+			string kind = (i % 3 == 2 ? "Hard" : "Normal") + opponents[i / 3];
+			definitions[i] = EngineLoop.Prefab(delegate { return new GameObject(kind, typeof(GLO).Assembly.GetType(kind)); });
+		}
+		return definitions;
 	}
 
 	// ---- helpers ----
@@ -74,17 +161,132 @@ public static class Scenes
 		return root;
 	}
 
-	/// <summary>Gives each unset public Component or GameObject field of c a placeholder child object.</summary>
-	public static void Fill(Component c)
+	/// <summary>Gives each unset public Component or GameObject field of c, but those named in skip, a placeholder child object.</summary>
+	public static void Fill(Component c, params string[] skip)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
-			if (f.GetValue(c) as UnityEngine.Object) continue;
+			if (f.GetValue(c) as UnityEngine.Object || Array.IndexOf(skip, f.Name) >= 0) continue;
 			if (f.FieldType == typeof(GameObject)) f.SetValue(c, Obj(f.Name, c.gameObject));
+			else if (f.FieldType == typeof(Material)) f.SetValue(c, new Material { name = f.Name });
 			else if (f.FieldType == typeof(Transform)) f.SetValue(c, Obj(f.Name, c.gameObject).transform);
 			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
 				f.SetValue(c, Obj(f.Name, c.gameObject).AddComponent(f.FieldType));
 		}
+	}
+
+	// ---- J8, J9, J13, J14: the fight ----
+
+	static void FightStage()
+	{
+		GameObject root = UIRoot();
+		root.AddComponent<CInputNGUIController>();
+		Obj("Stats").AddComponent<Stats>();
+		GameObject fight = Obj("Fight");
+		GameState gameState = fight.AddComponent<GameState>();
+		GameObject events = Obj("EventHandler");
+
+		PlayerController player = Add<PlayerController>("Player");
+		player.gameObject.AddComponent<Animation>();
+		GameObject enemy = Obj("Enemy");
+		enemy.AddComponent<AudioSource>();
+		EnemyController enemyController = enemy.AddComponent<EnemyController>();
+		EnemyAI enemyAI = enemy.AddComponent<EnemyAI>();
+		EnemyMovement movement = enemy.AddComponent<EnemyMovement>();
+		player.gameState = enemyController.gameState = enemyAI.gameState = movement.gameState = gameState;
+		player.enemyController = enemyAI.enemyController = enemyController;
+		enemyAI.movement = movement;
+		enemyController.opponent = player;
+		enemyController.animationImportFromResources = true;
+		enemyController.eventHandler = gameState.eventHandler = events;
+
+		gameState.playerController = player;
+		gameState.enemyController = enemyController;
+		gameState.playerTransform = player.transform;
+		gameState.enemyTransform = enemy.transform;
+		gameState.opponentContainer = enemy.transform;
+		gameState.characterDefPrefabs = Definitions();
+		gameState.doDialogue = true;
+		gameState.lowEnergyPenaltyLength = 2f;
+		gameState.playerHealthRegenRate = 1f;
+		gameState.enemyHealthRegenRate = 1f;
+		gameState.outfitItems = Resources.Load<OutfitStoreItems>("Store/OutfitStoreItems");
+		gameState.director = Add<FightDirector>("Director", fight);
+		gameState.hitEffects = enemyController.hitEffects = Add<HitEffects>("HitEffects", fight);
+		gameState.coinManager = enemyController.coinManager = Add<CoinManager>("Coins", fight);
+		gameState.coinManager.gameState = gameState;
+		enemyController.director = gameState.director;
+		enemyController.cameraFX = root.GetComponentInChildren<Camera>().gameObject.AddComponent<CameraFX>();
+		gameState.achievementManager = Achievements(fight);
+
+		Encouragement encouragement = Add<Encouragement>("Encouragement", root);
+		encouragement.gameState = gameState;
+		Fill(encouragement);
+		gameState.encouragement = enemyController.encouragement = encouragement;
+
+		GameObject round = Obj("Round", root);
+		round.AddComponent<Animation>();
+		Add<UISprite>("RoundSprite", Obj("RoundNumber", round));
+		gameState.roundAnim = round.animation;
+		gameState.playerWinIcons = new GameObject[3];
+		gameState.enemyWinIcons = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			gameState.playerWinIcons[i] = Obj("PlayerWin" + (i + 1), root);
+			gameState.playerWinIcons[i].AddComponent<Animation>();
+			gameState.enemyWinIcons[i] = Obj("EnemyWin" + (i + 1), root);
+			gameState.enemyWinIcons[i].AddComponent<Animation>();
+		}
+		GameObject powerup = Obj("Powerup", root);
+		GameObject turkey = Obj("Turkey", powerup);
+		turkey.AddComponent<Animation>();
+		turkey.AddComponent<UISprite>();
+		turkey.AddComponent<UIColorChanger>();
+		gameState.powerupButton = powerup;
+
+		StoryManagerNew story = Add<StoryManagerNew>("Story", root);
+		story.doneTarget = fight;
+		story.leftTweenTarget = Obj("Left", root);
+		story.leftTweenTarget.AddComponent<TweenPosition>().enabled = false;
+		story.leftSprite = Add<UISprite>("LeftSprite", Obj("LeftPortrait", story.leftTweenTarget));
+		story.rightTweenTarget = Obj("Right", root);
+		story.rightTweenTarget.AddComponent<TweenPosition>().enabled = false;
+		story.rightSprite = Add<UISprite>("RightSprite", Obj("RightPortrait", story.rightTweenTarget));
+		story.storyElements = Obj("StoryElements", root, false);
+		story.dialogueLabel = Label("DialogueLabel", story.storyElements);
+		story.nextButton = Button(Obj("Next", story.storyElements), story.gameObject, "NextStep");
+		story.nextButton.AddComponent<UIButtonKeys>().startsSelected = true;
+		story.playerReadyPrefab = story.playerDefeatedPrefab = EngineLoop.Prefab(delegate { return new GameObject("PlayerModel", typeof(CharacterOutfitter)); });
+		Fill(story);
+		gameState.story = story;
+
+		RecapScene recap = Add<RecapScene>("Recap", root);
+		recap.gameState = gameState;
+		recap.stats = GameObject.Find("Stats").GetComponent<Stats>();
+		recap.outfitter = gameState.outfitter = Add<CharacterOutfitter>("Outfit", fight);
+		recap.outfitter.items = gameState.outfitItems;
+		recap.recapPanel = Obj("RecapPanel", recap.gameObject, false);
+		Fill(recap);
+		gameState.recapScene = recap;
+
+		PauseMenuManager pause = Add<PauseMenuManager>("PauseMenu", root);
+		pause.gameState = gameState;
+		Fill(pause);
+		pause.pausePanel.SetActive(false);
+		Button(Obj("Resume", pause.pausePanel), pause.gameObject, "Unpause");
+		Button(Obj("QuitFight", pause.pausePanel), fight, "OnQuitGame");
+		gameState.inGameUI = pause.inGameUIPanel;
+		gameState.pauseButton = pause.pauseButton;
+
+		Fill(gameState, "trainingAI", "characteristics", "character", "stage", "zoomLines", "syncPrefab", "coach", "coachPanel");
+		gameState.comboPanel.SetActive(false);
+		Fill(enemyController, "trainingAI", "stage", "sfxPrefab");
+		enemyController.damagePopupManager.popupPrefab = EngineLoop.Prefab(delegate
+		{
+			GameObject popup = new GameObject("DamagePopup", typeof(UnitDamagePopup));
+			Label("DamageLabel", popup);
+			return popup;
+		});
 	}
 
 	// ---- J1: the splash and the first-run instructions ----

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the damage of each landed punch as a UnitDamagePopup over the target.
+/// Shows the damage of each landed punch as a UnitDamagePopup (popupPrefab) over the target.
 /// </summary>
 public class DamagePopupManager : MonoBehaviour
 {
@@ -10,10 +10,7 @@ public class DamagePopupManager : MonoBehaviour
 
 	public void CreatePopup(string text)
 	{
-		GameObject go = popupPrefab != null ? NGUITools.AddChild(gameObject, popupPrefab) : NGUITools.AddChild(gameObject);
-		UnitDamagePopup popup = go.GetComponent<UnitDamagePopup>();
-		if (popup == null)
-			popup = go.AddComponent<UnitDamagePopup>();
+		UnitDamagePopup popup = NGUITools.AddChild(gameObject, popupPrefab).GetComponent<UnitDamagePopup>();
 		popup.target = target;
 		popup.text = text;
 	}

@@ -61,6 +61,7 @@ public class PlayerController : MonoBehaviour
 	private bool menuTime;
 	private bool onFire;
 	private bool panting;
+	private bool wasHit;
 	private Vector3 startPosition;
 	private Stats stats;
 
@@ -301,6 +302,7 @@ public class PlayerController : MonoBehaviour
 		}
 
 		CountEnemy(attack, false);
+		wasHit = true;
 		float health = gameState.ApplyPlayerDamage(damage);
 		enemyController.AttackSuccess(attack);
 		StopAllCoroutines();
@@ -465,10 +467,12 @@ public class PlayerController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// GameState asks at every match win; no achievement of the player's side is tied to it.
+	/// At a match win: a match won without taking a punch earns No Hitter.
 	/// </summary>
 	public void CheckMatchEndAchievements()
 	{
+		if (!wasHit)
+			gameState.achievementManager.UnlockAchievement((int)Achievement.NoHitter);
 	}
 
 	public float GetXPosition()

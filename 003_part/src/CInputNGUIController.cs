@@ -39,6 +39,8 @@ public class CInputNGUIController : MonoBehaviour {
             _instance = this;
             DontDestroyOnLoad(gameObject);
             cInput.Init();
+            // The actions exist from the first run on: keyboard first, a joystick second.
+            InputSet.SetDefaults("Default-KeyboardOnly", "Default-Joystick");
         }
         else
         {

@@ -49,7 +49,7 @@ public class StoryManagerNew : MonoBehaviour {
 	public UIAtlas storyAtlas;
 	
 	public GameObject doneTarget;
-	public string doneMessage = "OnDialogueDone";
+	public string doneMessage = "DialogueOver";
 	
 	public GameObject storyElements;
 	public GameObject recapPanel;

@@ -296,9 +296,12 @@ namespace UnityEngine
 				if (!loaded.TryGetValue(path + "|prefab", out o)) loaded[path + "|prefab"] = o = EngineLoop.Prefab(build);
 				return o;
 			}
+			string file = TextFile(path);
+			// A blank animation clip: an .anim file holding its length in seconds.
+			if (file != null && file.EndsWith(".anim") && (type == typeof(Object) || type == typeof(AnimationClip)))
+				return new AnimationClip { name = Path.GetFileName(path), length = float.Parse(File.ReadAllText(file), System.Globalization.CultureInfo.InvariantCulture) };
 			if (type == typeof(Object) || type == typeof(TextAsset) || typeof(ScriptableObject).IsAssignableFrom(type))
 			{
-				string file = TextFile(path);
 				if (file != null)
 				{
 					TextAsset text = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
