@@ -306,7 +306,7 @@ public static class Scenes
 		sequence.textLabel = new UILabel[3];
 		for (int i = 0; i < sequence.textLabel.Length; i++)
 		{
-			UILabel page = Label("Instructions" + (i + 1), root);
+			UILabel page = Label("Instructions" + (i + 1), root, "How to play, page " + (i + 1));
 			TweenAlpha tween = page.gameObject.AddComponent<TweenAlpha>();
 			tween.from = 0f;
 			tween.to = 1f;

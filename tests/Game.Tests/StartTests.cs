@@ -11,7 +11,7 @@ public class StartTests : HostTest
 		Assert.Equal("IntroInstructions", host.Scene);
 		host.Step("key:space");
 		host.Step("wait:2");
-		Assert.Equal(new[] { "Instructions2: " }, GameHost.Labels());
+		Assert.Equal(new[] { "Instructions2: How to play, page 2" }, GameHost.Labels());
 		host.Step("key:space");
 		host.Step("wait:2");
 		host.Step("key:space");
