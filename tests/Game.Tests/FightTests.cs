@@ -77,7 +77,7 @@ public class FightTests : HostTest
 		Assert.Equal(health - raw * (1f - player.damageModifier), state.GetPlayerHealth(), 3);
 
 		Input.Queue(KeyCode.DownArrow, true);
-		host.Step("wait:0.1");
+		host.Step("wait:0.6");
 		health = state.GetPlayerHealth();
 		enemy.currentAttack = GLO.ATTACK_HOOK_LEFT;
 		player.HitDetected();
