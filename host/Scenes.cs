@@ -20,6 +20,10 @@ public static class Scenes
 		{ "SceneSelect", SceneSelect },
 		{ "Rematches", Rematches },
 		{ "FightStage-Dynamic", FightStage },
+		{ "Intermission-CoachTip", CoachTip },
+		{ "GameOver", GameOver },
+		{ "Credits", Credits },
+		{ "Intermission_GameOverLite", GameOverLite },
 	};
 
 	static readonly string[] opponents = { "Pig", "PigSanta", "Snake", "Skeleton", "TurkeyPilgrim", "TribalDemon", "TreeMan", "IndianBird", "Alien", "SnakeCyclop", "ZombiePig", "Boss" };
@@ -287,6 +291,55 @@ public static class Scenes
 			Label("DamageLabel", popup);
 			return popup;
 		});
+	}
+
+	// ---- J10, J11: the coach tip, the ending and the credits ----
+
+	static void CoachTip()
+	{
+		GameObject root = UIRoot();
+		CoachTip tip = root.AddComponent<CoachTip>();
+		Fill(tip);
+		tip.easyDesc.AddComponent<UILabel>().text = "Easier: the monsters are slower and hit softer.";
+		tip.hardDesc.AddComponent<UILabel>().text = "Normal: the monsters fight at full strength.";
+		tip.difficultyPanel.SetActive(false);
+		Button(tip.difficultyButton, root, "OpenDifficultyPanel");
+		Button(Obj("ChangeDifficulty", tip.difficultyPanel), root, "SwitchDifficulty");
+		Button(Obj("OK", root), root, "OKPressed");
+	}
+
+	/// <summary>Gives the AudioControl fields of c their audio source.</summary>
+	static void Sounds(Component c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(AudioControl)))
+			((AudioControl)f.GetValue(c)).gameObject.AddComponent<AudioSource>();
+	}
+
+	static void GameOver()
+	{
+		Obj("Camera").AddComponent<Camera>().tag = "MainCamera";
+		GameOver ending = Add<GameOver>("Ending");
+		ending.gameOverText = Add<GUIText>("Epilogue", ending.gameObject);
+		ending.flashParticles = Add<ParticleEmitter>("Flashes", ending.gameObject).transform;
+		ending.flameParticles = Add<ParticleEmitter>("Flames", ending.gameObject).transform;
+		Fill(ending);
+		Sounds(ending);
+	}
+
+	static void Credits()
+	{
+		Obj("Camera").AddComponent<Camera>().tag = "MainCamera";
+		Add<Credits>("Credits");
+	}
+
+	static void GameOverLite()
+	{
+		Obj("Camera").AddComponent<Camera>().tag = "MainCamera";
+		Intermission_GameOverLite ending = Add<Intermission_GameOverLite>("Ending");
+		ending.scrollText1 = Add<ScaledText>("ScrollText", ending.gameObject).guiText;
+		ending.flashParticles = Add<ParticleEmitter>("Flashes", ending.gameObject).transform;
+		Fill(ending);
+		Sounds(ending);
 	}
 
 	// ---- J1: the splash and the first-run instructions ----

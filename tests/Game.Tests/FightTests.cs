@@ -7,14 +7,6 @@ public class FightTests : HostTest
 {
 	static GameState State { get { return (GameState)UnityEngine.Object.FindObjectOfType(typeof(GameState)); } }
 
-	/// <summary>Repeats steps until done holds, at most limit times.</summary>
-	static void Until(GameHost host, Func<bool> done, int limit, params string[] steps)
-	{
-		for (int i = 0; i < limit && !done(); i++)
-			foreach (string step in steps) host.Step(step);
-		Assert.True(done());
-	}
-
 	/// <summary>The career fight of a fresh save, with its opening dialogue clicked through.</summary>
 	GameHost StartFight()
 	{

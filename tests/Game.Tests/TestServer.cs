@@ -62,6 +62,14 @@ public abstract class HostTest
 		return host;
 	}
 
+	/// <summary>Repeats steps until done holds, at most limit times.</summary>
+	protected static void Until(GameHost host, Func<bool> done, int limit, params string[] steps)
+	{
+		for (int i = 0; i < limit && !done(); i++)
+			foreach (string step in steps) host.Step(step);
+		Assert.True(done());
+	}
+
 	/// <summary>A saved career at the given match with the given money, as the game writes it.</summary>
 	protected static void MakeSave(int match, int money)
 	{
