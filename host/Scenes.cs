@@ -19,7 +19,8 @@ public static class Scenes
 		{ "SceneLoader", SceneLoader },
 		{ "SceneSelect", SceneSelect },
 		{ "Rematches", Rematches },
-		{ "FightStage-Dynamic", FightStage },
+		{ "FightStage-Dynamic", delegate { FightStage(false); } },
+		{ "TutorialStage-Dynamic", delegate { FightStage(true); } },
 		{ "Intermission-CoachTip", CoachTip },
 		{ "GameOver", GameOver },
 		{ "Credits", Credits },
@@ -181,7 +182,8 @@ public static class Scenes
 
 	// ---- J8, J9, J13, J14: the fight ----
 
-	static void FightStage()
+	/// <summary>The fight; the tutorial stage is the same with TrainingAI and the gym already in place.</summary>
+	static void FightStage(bool training)
 	{
 		GameObject root = UIRoot();
 		root.AddComponent<CInputNGUIController>();
@@ -195,11 +197,16 @@ public static class Scenes
 		GameObject enemy = Obj("Enemy");
 		enemy.AddComponent<AudioSource>();
 		EnemyController enemyController = enemy.AddComponent<EnemyController>();
-		EnemyAI enemyAI = enemy.AddComponent<EnemyAI>();
 		EnemyMovement movement = enemy.AddComponent<EnemyMovement>();
-		player.gameState = enemyController.gameState = enemyAI.gameState = movement.gameState = gameState;
-		player.enemyController = enemyAI.enemyController = enemyController;
-		enemyAI.movement = movement;
+		player.gameState = enemyController.gameState = movement.gameState = gameState;
+		player.enemyController = enemyController;
+		if (!training)
+		{
+			EnemyAI enemyAI = enemy.AddComponent<EnemyAI>();
+			enemyAI.gameState = gameState;
+			enemyAI.enemyController = enemyController;
+			enemyAI.movement = movement;
+		}
 		enemyController.opponent = player;
 		enemyController.animationImportFromResources = true;
 		enemyController.eventHandler = gameState.eventHandler = events;
@@ -282,6 +289,25 @@ public static class Scenes
 		gameState.inGameUI = pause.inGameUIPanel;
 		gameState.pauseButton = pause.pauseButton;
 
+		if (training)
+		{
+			TrainingAI trainer = Add<TrainingAI>("Coach", root);
+			trainer.gameState = gameState;
+			trainer.playerController = player;
+			trainer.enemyController = enemyController;
+			trainer.coachPopup = Obj("CoachPopup", root, false);
+			trainer.coachPopup.AddComponent<Animation>();
+			trainer.coachPopupAnimation = trainer.coachPopup.animation;
+			trainer.coachTextLabel = Label("CoachText", trainer.coachPopup);
+			GameObject next = Button(Obj("CoachNext", trainer.coachPopup), trainer.gameObject, "onNext");
+			next.AddComponent<UIButtonKeys>().startsSelected = true;
+			trainer.instructionsBackground = Add<UISprite>("InstructionsBackground", root);
+			trainer.powerupButton = powerup;
+			Fill(trainer, "crowd");
+			gameState.trainingAI = trainer;
+			Fill(Add<TutorialFinger>("TutorialFinger", root));
+			gameState.stage = enemyController.stage = new GameObject("Stage_Gym", typeof(Stage), typeof(Crowd));
+		}
 		Fill(gameState, "trainingAI", "characteristics", "character", "stage", "zoomLines", "syncPrefab", "coach", "coachPanel");
 		gameState.comboPanel.SetActive(false);
 		Fill(enemyController, "trainingAI", "stage", "sfxPrefab");
@@ -455,7 +481,25 @@ public static class Scenes
 		select.rematchButton = Button(Obj("Rematch", root), root, "Rematch");
 		select.prepareButton = Button(Obj("Gear", root), root, "Gear");
 		select.mainMenuButton = Button(Obj("BackToMenu", root), root, "MainMenu");
+		GameObject trainingPanel = Obj("TrainingMenu", root, false);
+		TrainingMenu training = trainingPanel.AddComponent<TrainingMenu>();
+		training.trainingButtons = new GameObject[10];
+		for (int i = 0; i < training.trainingButtons.Length; i++)
+		{
+			GameObject lesson = Button(Obj(i.ToString(), trainingPanel), trainingPanel, "OnTrainingSelected");
+			lesson.AddComponent<BoxCollider>();
+			lesson.AddComponent<UIButton>();
+			Label("Lesson" + i, lesson, "Lesson " + (i + 1));
+			training.trainingButtons[i] = lesson;
+		}
+		training.fader = Obj("Fader", trainingPanel, false);
+		select.tutorialButton.AddComponent<UIButtonControlledObject>().target = trainingPanel;
 		Fill(select);
+		NewTutorialPopup popup = select.newTutorialPopup.AddComponent<NewTutorialPopup>();
+		popup.tutorialName = Label("TutorialName", select.newTutorialPopup);
+		GameObject dismiss = Button(Obj("Dismiss", select.newTutorialPopup), select.newTutorialPopup, "OnDismissed");
+		dismiss.AddComponent<UIButtonControlledObject>().target = select.newTutorialPopup;
+		dismiss.GetComponent<UIButtonControlledObject>().setActive = false;
 		foreach (GameObject panel in new[] { select.gameOverPanel, select.titleBoutPanel, select.confirmPanel, select.normalRestartPanel, select.newTutorialPopup, select.fadeOutOverlay })
 			panel.SetActive(false);
 	}
