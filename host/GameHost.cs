@@ -18,8 +18,8 @@ public class GameHost
 			.Where(f => f.FieldType == typeof(string) && f.Name.EndsWith("Level")).Select(f => (string)f.GetValue(null)).ToArray();
 		EngineLoop.sceneBuilder = Scenes.Build;
 		Scenes.RegisterPrefabs();
-		// Every URL the game calls points at the server stand-in on this machine.
-		GLO.apiEndpoint = ServerUrl.TrimEnd('/') + "/bbapi/";
+		// Every URL the game calls goes to the server stand-in on this machine.
+		WWW.server = ServerUrl;
 	}
 
 	public string Scene { get { return Application.loadedLevelName; } }

@@ -22,6 +22,8 @@ public static class Scenes
 		{ "FightStage-Dynamic", delegate { FightStage(false); } },
 		{ "TutorialStage-Dynamic", delegate { FightStage(true); } },
 		{ "Intermission-CoachTip", CoachTip },
+		{ "ChallengesIntro", ChallengesIntro },
+		{ "ChallengesEndlessGameOver", ChallengesOver },
 		{ "GameOver", GameOver },
 		{ "Credits", Credits },
 		{ "Intermission_GameOverLite", GameOverLite },
@@ -186,7 +188,7 @@ public static class Scenes
 	static void FightStage(bool training)
 	{
 		GameObject root = UIRoot();
-		root.AddComponent<CInputNGUIController>();
+		Add<CInputNGUIController>("CInputNGUIController");
 		Obj("Stats").AddComponent<Stats>();
 		GameObject fight = Obj("Fight");
 		GameState gameState = fight.AddComponent<GameState>();
@@ -413,7 +415,6 @@ public static class Scenes
 		GameObject news = Obj("News", root);
 		news.AddComponent<Animation>();
 		NewsChecker newsChecker = news.AddComponent<NewsChecker>();
-		newsChecker.newsURL = GameHost.ServerUrl.TrimEnd('/') + "/news.txt";
 		newsChecker.newsAnim = news.animation;
 		newsChecker.newsPanel = Add<UIDraggablePanel>("NewsPanel", news);
 		newsChecker.newsLabel = Label("NewsLabel", newsChecker.newsPanel.gameObject);
@@ -437,6 +438,64 @@ public static class Scenes
 		GameObject play = Obj("Play", menu);
 		play.AddComponent<OnClick_Play>();
 		Label("PlayLabel", play);
+		OnClick_Endless endless = Add<OnClick_Endless>("Endless", menu);
+		endless.demoOnlyOverlay = Obj("DemoOnlyOverlay", root, false);
+
+		// The services the title screen starts: analytics and the version check.
+		GameObject analytics = Obj("AnalyticsWrapper");
+		analytics.AddComponent<AnalyticsWrapper>().googleAnalytics = analytics.AddComponent<Analytics>();
+		VersionChecker versions = Add<VersionChecker>("VersionChecker", root);
+		Fill(versions);
+		versions.versionChangelog.transform.parent = Add<UIDraggablePanel>("ChangelogPanel", versions.versionPopup).transform;
+		versions.versionPopup.SetActive(false);
+	}
+
+	// ---- J16: the endless challenge ----
+
+	static LeaderboardDisplay Leaderboard(GameObject parent)
+	{
+		LeaderboardDisplay board = Add<LeaderboardDisplay>("Leaderboard", parent);
+		board.rows = new UILabel[10];
+		for (int i = 0; i < board.rows.Length; i++)
+			board.rows[i] = Label("Place" + (i + 1), board.gameObject);
+		Fill(board);
+		return board;
+	}
+
+	static void ChallengesIntro()
+	{
+		GameObject root = UIRoot();
+		ChallengeIntroNew intro = root.AddComponent<ChallengeIntroNew>();
+		intro.leaderboardDisplay = Leaderboard(root);
+		Fill(intro);
+		GameObject filters = Obj("Filters", root);
+		foreach (string filter in new[] { "Day", "Week", "AllTime" })
+		{
+			GameObject box = Obj(filter, filters);
+			UICheckbox checkbox = box.AddComponent<UICheckbox>();
+			checkbox.startsChecked = filter == "Week";
+			checkbox.radioButtonRoot = filters.transform;
+			UICheckboxMessage message = box.AddComponent<UICheckboxMessage>();
+			message.target = root;
+			message.message = "ChangeTo" + filter;
+		}
+		Button(Obj("Fight", root), root, "FightPressed");
+		Button(Obj("Back", root), root, "BackPressed");
+	}
+
+	static void ChallengesOver()
+	{
+		GameObject root = UIRoot();
+		ChallengeResults results = root.AddComponent<ChallengeResults>();
+		results.leaderboardDisplay = Leaderboard(root);
+		results.nameInput = Add<UIInput>("NameInput", root);
+		results.nameInput.label = Label("Name", results.nameInput.gameObject);
+		results.achievementManager = Achievements(root);
+		Fill(results);
+		results.newTopScoreLabel.gameObject.SetActive(false);
+		Button(Obj("Submit", root), root, "SubmitHighScore");
+		Button(results.retryButton, root, "RetryPressed");
+		Button(Obj("Back", root), root, "BackPressed");
 	}
 
 	// ---- J5-J7, J12: the career menus ----

@@ -97,6 +97,9 @@ public class GHPlatform : MonoBehaviour, ISocialPlatform
 		if (_instance == null)
 		{
 			_instance = this;
+			// This platform is the game's Social.Active, for the player named on the leaderboard.
+			_localUser = new GHLocalUser(PlayerPrefs.GetString("HighScoreName", "Anonybeast"), SystemInfo.deviceUniqueIdentifier);
+			Social.Active = this;
 		}
 		else
 		{
@@ -171,10 +174,18 @@ public class GHPlatform : MonoBehaviour, ISocialPlatform
 
 	private IEnumerator GHLoadScores(string board, Action<IScore[]> callback)
 	{
-		WWW www = new WWW(GLO.apiEndpoint + "?type=endless");
+		WWW www = new WWW(GLO.apiEndpoint + "?type=" + WWW.EscapeURL(board));
 		yield return www;
 
-		GHScore[] scores = new GHScore[0];
+		// The reply's table, best first; an error or an unreadable reply gives no scores.
+		Hashtable table = www.error == null ? MiniJSON.jsonDecode(www.text) as Hashtable : null;
+		ArrayList rows = table != null ? table["scores"] as ArrayList : new ArrayList();
+		GHScore[] scores = new GHScore[rows.Count];
+		for (int i = 0; i < rows.Count; i++)
+		{
+			Hashtable row = (Hashtable)rows[i];
+			scores[i] = new GHScore { leaderboardID = board, userID = (string)row["name"], value = long.Parse((string)row["score"]), rank = i + 1, date = System.DateTime.Now };
+		}
 
 		callback(scores);
 

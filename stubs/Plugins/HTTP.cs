@@ -22,7 +22,7 @@ namespace HTTP
 
 		public Request(string method, string uri)
 		{
-			message = new HttpRequestMessage(new HttpMethod(method.ToUpperInvariant()), uri);
+			message = new HttpRequestMessage(new HttpMethod(method.ToUpperInvariant()), UnityEngine.WWW.Route(uri));
 		}
 
 		public void AddHeader(string name, string value) { message.Headers.TryAddWithoutValidation(name, value); }

@@ -352,6 +352,17 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task task;
+
+		/// <summary>Where requests go: set by the host to the stand-in server on this machine.</summary>
+		public static string server;
+
+		/// <summary>An address off this machine goes to the server instead, path and query kept.</summary>
+		public static string Route(string address)
+		{
+			Uri uri;
+			if (server == null || !Uri.TryCreate(address, UriKind.Absolute, out uri) || uri.IsLoopback) return address;
+			return server.TrimEnd('/') + uri.PathAndQuery;
+		}
 		public string url { get; private set; }
 		public string text { get; private set; }
 		public byte[] bytes { get; private set; }
@@ -363,12 +374,12 @@ namespace UnityEngine
 		{
 			this.url = url;
 			HttpContent content = form == null ? null : new FormUrlEncodedContent(form.fields);
-			task = Fetch(content == null ? new HttpRequestMessage(HttpMethod.Get, url) : new HttpRequestMessage(HttpMethod.Post, url) { Content = content });
+			task = Fetch(content == null ? new HttpRequestMessage(HttpMethod.Get, Route(url)) : new HttpRequestMessage(HttpMethod.Post, Route(url)) { Content = content });
 		}
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
-			HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+			HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Route(url));
 			if (postData != null) req.Content = new ByteArrayContent(postData);
 			if (headers != null) foreach (KeyValuePair<string, string> h in headers) req.Headers.TryAddWithoutValidation(h.Key, h.Value);
 			task = Fetch(req);
