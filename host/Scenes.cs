@@ -23,6 +23,8 @@ public static class Scenes
 		{ "TutorialStage-Dynamic", delegate { FightStage(true); } },
 		{ "Intermission-CoachTip", CoachTip },
 		{ "ChallengesIntro", ChallengesIntro },
+		{ "CharacterCustomizer", CharacterCustomizer },
+		{ "Achievements", AchievementsScene },
 		{ "ChallengesEndlessGameOver", ChallengesOver },
 		{ "GameOver", GameOver },
 		{ "Credits", Credits },
@@ -110,6 +112,10 @@ public static class Scenes
 			manager.achievementDescriptions[i] = manager.achievementCompleteDescriptions[i] = achievementText[i, 2];
 			manager.achievementIconNames[i] = achievementText[i, 0];
 		}
+		manager.achievementPanel = Obj("AchievementPopup", manager.gameObject, false);
+		manager.achievementAnim = manager.achievementPanel.AddComponent<Animation>();
+		manager.achievementLabel = Label("AchievementLabel", manager.achievementPanel);
+		manager.achievementSprite = Add<UISprite>("AchievementIcon", manager.achievementPanel);
 		Fill(manager, "gameCenterIntegration", "achievementCamera");
 		return manager;
 	}
@@ -171,6 +177,11 @@ public static class Scenes
 	/// <summary>Gives each unset public Component or GameObject field of c, but those named in skip, a placeholder child object.</summary>
 	public static void Fill(Component c, params string[] skip)
 	{
+		Fill(c, 0, skip);
+	}
+
+	static void Fill(Component c, int depth, params string[] skip)
+	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			if (f.GetValue(c) as UnityEngine.Object || Array.IndexOf(skip, f.Name) >= 0) continue;
@@ -178,7 +189,12 @@ public static class Scenes
 			else if (f.FieldType == typeof(Material)) f.SetValue(c, new Material { name = f.Name });
 			else if (f.FieldType == typeof(Transform)) f.SetValue(c, Obj(f.Name, c.gameObject).transform);
 			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
-				f.SetValue(c, Obj(f.Name, c.gameObject).AddComponent(f.FieldType));
+			{
+				Component made = Obj(f.Name, c.gameObject).AddComponent(f.FieldType);
+				f.SetValue(c, made);
+				// A row or panel made here gets its own labels and parts too, one level down.
+				if (depth == 0) Fill(made, 1);
+			}
 		}
 	}
 
@@ -448,6 +464,84 @@ public static class Scenes
 		Fill(versions);
 		versions.versionChangelog.transform.parent = Add<UIDraggablePanel>("ChangelogPanel", versions.versionPopup).transform;
 		versions.versionPopup.SetActive(false);
+	}
+
+	// ---- J18, J19: the equipment store and the achievements ----
+
+	static UIControllableCenterOnChild Table(string name, GameObject parent, GameObject target, string message)
+	{
+		GameObject table = Obj(name, parent);
+		table.AddComponent<UIGrid>();
+		UIControllableCenterOnChild center = table.AddComponent<UIControllableCenterOnChild>();
+		center.target = target;
+		center.centeredMessage = message;
+		return center;
+	}
+
+	static void CharacterCustomizer()
+	{
+		GameObject root = UIRoot();
+		EquipmentStoreManager store = root.AddComponent<EquipmentStoreManager>();
+		store.items = Resources.Load<OutfitStoreItems>("Store/OutfitStoreItems");
+		store.stats = Add<Stats>("Stats", root);
+		store.outfitter = Add<CharacterOutfitter>("Outfit", root);
+		store.outfitter.items = store.items;
+		store.equippedInventoryPanel = Add<EquippedInventoryPanel>("Equipped", root);
+		store.equippedInventoryPanel.items = store.items;
+		Fill(store.equippedInventoryPanel);
+		foreach (UISprite slot in store.equippedInventoryPanel.GetComponentsInChildren<UISprite>())
+			slot.gameObject.AddComponent<UIButtonTooltip>();
+		store.storePanels = Obj("StorePanels", root);
+		store.inventoryPanels = Obj("InventoryPanels", root);
+		store.storeTable = Table("StoreTable", store.storePanels, root, "SelectedStoreObject").gameObject;
+		store.inventoryTable = Table("InventoryTable", store.inventoryPanels, root, "SelectedInventoryObject").gameObject;
+		store.itemPrefab = EngineLoop.Prefab(delegate
+		{
+			GameObject item = new GameObject("Item", typeof(UIButtonMessage), typeof(BoxCollider), typeof(UIDragPanelContents));
+			Add<UISprite>("Background", item);
+			EquipmentItem equipment = item.AddComponent<EquipmentItem>();
+			Fill(equipment);
+			return item;
+		});
+		store.storeBuyButton = Button(Obj("Buy", store.storePanels), root, "BuySelectedObject");
+		Label("BuyLabel", store.storeBuyButton, "BUY");
+		store.inventoryEquipButton = Button(Obj("Equip", store.inventoryPanels), root, "EquipSelectedObject");
+		store.equipPurchasePanel = Obj("EquipNow", root, false);
+		store.equipYesButton = Button(Obj("EquipYes", store.equipPurchasePanel), root, "EquipSelectedObject");
+		GameObject no = Button(Obj("EquipNo", store.equipPurchasePanel), root, "DontEquipSelectedObject");
+		foreach (GameObject answer in new[] { store.equipYesButton, no })
+		{
+			UIButtonControlledObject close = answer.AddComponent<UIButtonControlledObject>();
+			close.target = store.equipPurchasePanel;
+			close.setActive = false;
+		}
+		OverlayPopup fullVersion = Add<OverlayPopup>("FullVersionOverlay", root, false);
+		Fill(fullVersion);
+		store.fullVersionOverlay = fullVersion.gameObject;
+		Fill(store);
+		Button(Obj("OpenStore", root), root, "OnOpenStore").AddComponent<UIButtonControlledObject>().target = store.storePanels;
+		Button(Obj("OpenInventory", root), root, "OnOpenInventory").AddComponent<UIButtonControlledObject>().target = store.inventoryPanels;
+		Add<UIButtonApplicationAction>("ResetProfile", root).action = UIButtonApplicationAction.Action.ResetProfile;
+	}
+
+	static void AchievementsScene()
+	{
+		AchievementManager achievements = Achievements(null);
+		GameObject root = UIRoot();
+		AchievementsSceneNew scene = root.AddComponent<AchievementsSceneNew>();
+		scene.achievementManager = achievements;
+		scene.grid = Add<UIGrid>("Grid", root);
+		scene.grid.gameObject.AddComponent<UIGridElementKeySetter>();
+		scene.buttonParent = scene.grid.transform;
+		scene.achievementButtonPrefab = EngineLoop.Prefab(delegate
+		{
+			GameObject button = new GameObject("AchievementButton", typeof(UIButtonMessage), typeof(UIButtonKeys));
+			Add<UISprite>("Icon", button);
+			return button;
+		});
+		GameObject back = Button(Obj("Back", root), root, "BackPressed");
+		scene.backButton = back.AddComponent<UIButtonKeys>();
+		Fill(scene);
 	}
 
 	// ---- J16: the endless challenge ----

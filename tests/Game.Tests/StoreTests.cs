@@ -1,0 +1,100 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J18, J19: the equipment store and the achievements.</summary>
+public class StoreTests : HostTest
+{
+	static GameObject StoreItem(string id)
+	{
+		return GameObject.Find("StoreTable").transform.Cast<Transform>().Select(t => t.gameObject)
+			.First(g => g.GetComponent<EquipmentItem>().item.id == id);
+	}
+
+	static void Restart()
+	{
+		typeof(PlayerInventory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+	}
+
+	[Fact]
+	public void BuyingGearTakesTheMoneyEquipsItAndLastsUntilTheProfileIsReset()
+	{
+		MakeSave(1, 500);
+		GameHost host = NewHost(GLO.characterLevel, "wait:0.1", "click:OpenStore");
+		host.Step("click:" + StoreItem("GLV-1").name);
+		Assert.Contains("storeItemName: Initiate Gloves", GameHost.Labels());
+		host.Step("click:Buy");
+		Assert.Equal(350, PlayerProfile.money);
+		Assert.Contains("myCoinsLabel: $350", GameHost.Labels());
+		Assert.Contains("GLV-1", PlayerInventory.instance.purchasedGearIds);
+		host.Step("click:EquipYes");
+		Assert.Equal("GLV-1", PlayerInventory.instance.equippedGearIds["Gloves"]);
+		Assert.Equal("[00ff00]+5%", GameObject.Find("attackStats").GetComponent<StatRow>().bonusLabel.text);
+
+		Restart();
+		PlayerProfile.LoadProfile(1);
+		Assert.Equal(350, PlayerProfile.money);
+		Assert.Equal("GLV-1", PlayerInventory.instance.equippedGearIds["Gloves"]);
+
+		host.Step("click:ResetProfile");
+		Assert.Equal(GLO.splashLevel, host.Scene);
+		Assert.False(File.Exists(Path.Combine(saveDir, "savegame_1.ht")));
+		Assert.False(File.Exists(Path.Combine(saveDir, "achievements.ia")));
+		Assert.Equal(OutfitStoreItems.defaultGlovesId, PlayerInventory.instance.equippedGearIds["Gloves"]);
+	}
+
+	[Fact]
+	public void TheStoreRefusesWhatCannotBePaidEquipsWhatIsOwnedAndLocksTheDemo()
+	{
+		MakeSave(1, 200);
+		GameHost host = NewHost(GLO.characterLevel, "wait:0.1", "click:OpenStore");
+		host.Step("click:" + StoreItem("GLV-3").name);
+		host.Step("click:Buy");
+		Assert.Equal(200, PlayerProfile.money);
+		Assert.DoesNotContain("GLV-3", PlayerInventory.instance.purchasedGearIds);
+
+		host.Step("click:" + StoreItem("GLV-0").name);
+		host.Step("click:Buy");
+		Assert.Equal(200, PlayerProfile.money);
+
+		GLO.GAME_FULL = false;
+		try
+		{
+			host.Step("click:" + StoreItem("PNT-2").name);
+			host.Step("click:Buy");
+			Assert.NotNull(GameObject.Find("FullVersionOverlay"));
+			Assert.Equal(200, PlayerProfile.money);
+		}
+		finally
+		{
+			GLO.GAME_FULL = true;
+		}
+	}
+
+	[Fact]
+	public void AnUnlockedAchievementIsSavedShownOnceAndListed()
+	{
+		MakeSave(1, 0);
+		GameHost host = NewHost(GLO.fightLevel, "wait:0.2");
+		AchievementManager manager = (AchievementManager)UnityEngine.Object.FindObjectOfType(typeof(AchievementManager));
+		manager.UnlockAchievement((int)Achievement.AgainAgain);
+		host.Step("wait:0.2");
+		Assert.Contains(GameHost.Labels(), l => l.Contains("ACHIEVEMENT UNLOCKED!") && l.Contains("Again! Again!"));
+		Assert.Contains("491174", File.ReadAllText(Path.Combine(saveDir, "achievements.ia")));
+		host.Step("wait:3");
+		manager.UnlockAchievement((int)Achievement.AgainAgain);
+		host.Step("wait:0.2");
+		Assert.DoesNotContain(GameHost.Labels(), l => l.Contains("ACHIEVEMENT UNLOCKED!"));
+
+		host = NewHost(GLO.achievementsLevel, "wait:0.2");
+		Assert.Equal("AgainAgain", GameObject.Find("003_AgainAgain").GetComponentInChildren<UISprite>().spriteName);
+		Assert.Equal("Questionmark", GameObject.Find("001_TrainHard").GetComponentInChildren<UISprite>().spriteName);
+		host.Step("click:003_AgainAgain");
+		Assert.Contains("featureName: Again! Again!", GameHost.Labels());
+		Assert.Contains("featureDescription: Win a rematch.", GameHost.Labels());
+		host.Step("click:Back");
+		Assert.Equal(GLO.mainMenuLevel, host.Scene);
+	}
+}
