@@ -163,9 +163,10 @@ public static class Scenes
 		return go;
 	}
 
-	/// <summary>The UI root every menu scene has: a camera with NGUI's UICamera.</summary>
+	/// <summary>The UI root every menu scene has: a camera with NGUI's UICamera, and cInput's menu keys.</summary>
 	static GameObject UIRoot()
 	{
+		Add<CInputNGUIController>("CInputNGUIController");
 		GameObject root = Obj("UI Root");
 		GameObject cam = Obj("Camera", root);
 		cam.tag = "MainCamera";
@@ -204,7 +205,6 @@ public static class Scenes
 	static void FightStage(bool training)
 	{
 		GameObject root = UIRoot();
-		Add<CInputNGUIController>("CInputNGUIController");
 		Obj("Stats").AddComponent<Stats>();
 		GameObject fight = Obj("Fight");
 		GameState gameState = fight.AddComponent<GameState>();
@@ -456,6 +456,7 @@ public static class Scenes
 		Label("PlayLabel", play);
 		OnClick_Endless endless = Add<OnClick_Endless>("Endless", menu);
 		endless.demoOnlyOverlay = Obj("DemoOnlyOverlay", root, false);
+		Options(root, menu, play, endless.gameObject);
 
 		// The services the title screen starts: analytics and the version check.
 		GameObject analytics = Obj("AnalyticsWrapper");
@@ -542,6 +543,96 @@ public static class Scenes
 		GameObject back = Button(Obj("Back", root), root, "BackPressed");
 		scene.backButton = back.AddComponent<UIButtonKeys>();
 		Fill(scene);
+	}
+
+	// ---- J23-J27: the options and the menu keys ----
+
+	/// <summary>Links buttons for the arrow keys, top to bottom.</summary>
+	static void Column(params GameObject[] buttons)
+	{
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			UIButtonKeys keys = buttons[i].GetComponent<UIButtonKeys>() ?? buttons[i].AddComponent<UIButtonKeys>();
+			if (i > 0) keys.selectOnUp = buttons[i - 1].GetComponent<UIButtonKeys>();
+			if (i > 0) buttons[i - 1].GetComponent<UIButtonKeys>().selectOnDown = keys;
+		}
+	}
+
+	static void Options(GameObject root, GameObject menu, GameObject play, GameObject endless)
+	{
+		Add<Music>("Music");
+		GameObject options = Obj("Options", root);
+		Label("OptionsTitle", options, "Options").gameObject.AddComponent<UILocalize>().key = "Options";
+
+		// Video: the resolution list, Apply, and the confirm panel that reverts unless kept.
+		UIPopupList resolutions = Add<UIPopupList>("Resolution", options);
+		VideoSettings video = Add<VideoSettings>("ApplyVideo", options);
+		video.resPopupList = resolutions;
+		resolutions.eventReceiver = video.gameObject;
+		ConfirmGraphicsSettings confirm = Add<ConfirmGraphicsSettings>("ConfirmGraphics", options, false);
+		confirm.videoSettings = video;
+		confirm.timeLeftLabel = Label("TimeLeft", confirm.gameObject);
+		confirm.revertButton = Button(Obj("Revert", confirm.gameObject), confirm.gameObject, "RevertSettings");
+		Button(Obj("Keep", confirm.gameObject), confirm.gameObject, "ConfirmSettings");
+		video.confirmPanel = confirm.gameObject;
+
+		// Music: the checkbox and the volume slider drive Music.
+		GameObject musicToggle = Obj("MusicToggle", options);
+		musicToggle.AddComponent<UICheckbox>();
+		musicToggle.AddComponent<MusicCheckbox>();
+		UISlider volume = Add<UISlider>("MusicVolume", options);
+		volume.eventReceiver = volume.gameObject;
+		volume.gameObject.AddComponent<MusicVolume>();
+		play.AddComponent<UIButtonFadeMusic>();
+
+		// Controls: cInput's actions as rows of two bindings; a preset list; cInput's own menu.
+		GameObject controls = Obj("Controls", options);
+		cInputNGUIConfig config = controls.AddComponent<cInputNGUIConfig>();
+		config.grid = Obj("Bindings", controls).transform;
+		config.grid.gameObject.AddComponent<UIGrid>();
+		config.grid.gameObject.AddComponent<UIGridElementKeySetter>();
+		config.labelPrefab = EngineLoop.Prefab(delegate { GameObject row = new GameObject("ActionLabel"); Label("Text", row); return row; });
+		config.buttonPrefab = EngineLoop.Prefab(delegate
+		{
+			GameObject binding = new GameObject("Binding", typeof(cInputConfigButtonInfo), typeof(UIButtonKeys));
+			binding.AddComponent<UIButtonMessage>().functionName = "ConfigButtonPressed";
+			Label("Key", binding);
+			return binding;
+		});
+		config.presetList = Add<UIPopupList>("Preset", controls);
+		config.presetList.items.AddRange(new[] { "Keyboard Only", "Keyboard & Mouse (WASD)", "Keyboard & Mouse", "360 Controller", "Generic Joystick", "Custom" });
+		config.presetList.selection = PlayerPrefs.GetString("CurrentControlPreset", "Keyboard Only");
+		config.presetList.eventReceiver = controls;
+		config.presetList.functionName = "ApplyPreset";
+		config.presetList.gameObject.AddComponent<UIButtonKeys>();
+		config.controlPanelSpecificButtonKeys = Add<UIPanelSpecificButtonKeys>("PanelKeys", controls);
+		config.configButton = Add<UIButtonKeys>("ConfigButton", controls);
+		GameObject reset = Button(Obj("ResetControls", controls), controls, "ResetPressed");
+		config.controlPanelSpecificButtonKeys.buttonKeysToUpdate = new[] { reset.AddComponent<UIButtonKeys>() };
+		config.controlPanelSpecificButtonKeys.direction = UIPanelSpecificButtonKeys.Direction.Down;
+		Fill(config, "nguiController");
+		Add<OpenControlsPanel>("OpenControls", controls);
+
+		// Language: the list of Localization's languages.
+		Localization localization = Add<Localization>("Localization");
+		localization.startingLanguage = "English";
+		localization.languages = new[] { Resources.Load<TextAsset>("Languages/English"), Resources.Load<TextAsset>("Languages/Deutsch") };
+		Add<LanguageSelection>("Language", options);
+
+		// The menu's own buttons: arrows move between them, the tooltip and highlight follow.
+		GameObject quit = Obj("Quit", menu);
+		quit.AddComponent<UIButtonApplicationAction>().action = UIButtonApplicationAction.Action.Quit;
+		GameObject website = Obj("Website", menu);
+		UIButtonApplicationAction open = website.AddComponent<UIButtonApplicationAction>();
+		open.action = UIButtonApplicationAction.Action.OpenURL;
+		open.parameter = "http://www.game.example/";
+		GameObject buy = Obj("BuyFullGame", menu);
+		buy.AddComponent<BuyFullGame>();
+		buy.AddComponent<ActiveIfDemo>();
+		Column(play, endless, quit, website);
+		play.GetComponent<UIButtonKeys>().startsSelected = true;
+		play.AddComponent<UIHoverControlledObject>().target = Obj("PlayHighlight", play);
+		play.AddComponent<UIButtonTooltip>().text = "Start or continue the career";
 	}
 
 	// ---- J16: the endless challenge ----

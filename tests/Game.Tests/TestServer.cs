@@ -52,6 +52,7 @@ public abstract class HostTest
 		foreach (FieldInfo f in typeof(GameSession).GetFields(BindingFlags.Public | BindingFlags.Static))
 			f.SetValue(null, f.FieldType == typeof(string) ? string.Empty : f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 		typeof(PlayerInventory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		((System.Collections.IList)typeof(cInput).GetField("bindings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}
 
 	protected GameHost NewHost(string scene, params string[] steps)
