@@ -58,8 +58,9 @@ public class ServicesTests : HostTest, IDisposable
 		host.Step("click:Fight");
 		host.Step("wait:6");
 		Assert.Equal(GLO.fightLevel, host.Scene);
+		GameState first = State;
 		Until(host, () => GameSession.endlessModeRoundsWon == 1, 300, "key:z", "wait:0.3", "key:x", "wait:0.3");
-		host.Step("wait:2");
+		Until(host, () => State != first, 100, "wait:0.1");
 		Assert.Equal("PigSanta", GameSession.nextOpponentName);
 		Assert.Equal(GameSession.endlessModeLastHealth, State.GetPlayerHealth());
 		int coins = GameSession.endlessModeCoins;
