@@ -20,6 +20,8 @@ public class GameHost
 		Scenes.RegisterPrefabs();
 		// Every URL the game calls goes to the server stand-in on this machine.
 		WWW.server = ServerUrl;
+		string port = Environment.GetEnvironmentVariable("GAME_NET_PORT");
+		if (port != null) NetConstants.networkingPort = int.Parse(port);
 	}
 
 	public string Scene { get { return Application.loadedLevelName; } }

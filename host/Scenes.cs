@@ -21,6 +21,8 @@ public static class Scenes
 		{ "Rematches", Rematches },
 		{ "FightStage-Dynamic", delegate { FightStage(false); } },
 		{ "TutorialStage-Dynamic", delegate { FightStage(true); } },
+		{ "FightStage-Multiplayer", delegate { FightStage(false); } },
+		{ "Matchmaking", delegate { Add<Matchmaking>("Matchmaking"); } },
 		{ "Intermission-CoachTip", CoachTip },
 		{ "ChallengesIntro", ChallengesIntro },
 		{ "CharacterCustomizer", CharacterCustomizer },
@@ -49,6 +51,12 @@ public static class Scenes
 			stage.AddComponent<Stage>();
 			stage.AddComponent<Crowd>();
 			return stage;
+		});
+		Resources.RegisterPrefab("Network/PlayerSync", delegate
+		{
+			GameObject sync = new GameObject("PlayerSync", typeof(NetworkView));
+			sync.networkView.observed = sync.AddComponent<PlayerAnimationSync>();
+			return sync;
 		});
 		foreach (string model in opponents)
 		{
@@ -236,6 +244,7 @@ public static class Scenes
 		gameState.opponentContainer = enemy.transform;
 		gameState.characterDefPrefabs = Definitions();
 		gameState.doDialogue = true;
+		gameState.syncPrefab = (GameObject)Resources.Load("Network/PlayerSync");
 		gameState.lowEnergyPenaltyLength = 2f;
 		gameState.playerHealthRegenRate = 1f;
 		gameState.enemyHealthRegenRate = 1f;

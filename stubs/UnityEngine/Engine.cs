@@ -60,7 +60,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
 			pendingLevel = null; quitRequested = false; guiClicks.Clear();
-			Time.Reset(); Input.Reset(); PlayerPrefs.Reload(); Resources.Reset();
+			Time.Reset(); Input.Reset(); PlayerPrefs.Reload(); Resources.Reset(); Network.Disconnect();
 			Application.loadedLevelName = ""; Application.loadedLevel = -1;
 		}
 
@@ -381,6 +381,7 @@ namespace UnityEngine
 		{
 			Time.Advance(step);
 			Input.BeginFrame();
+			Network.Update();
 			foreach (Behaviour b in Behaviours())
 				if (!b.started && b.enabled && !b.destroyed && Live(b.gameObject)) { b.started = true; Call(b, "Start"); }
 			Each("Update");

@@ -38,9 +38,14 @@ namespace UnityEngine
 		public static Object Instantiate(Object o, Vector3 position, Quaternion rotation) { return EngineLoop.Clone(o, position, rotation); }
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+		/// <summary>An array of the type asked for, as the engine gives, so that it casts to that type's array.</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return EngineLoop.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c)).Cast<Object>().ToArray();
+			Object[] found = type == typeof(GameObject) ? EngineLoop.LiveObjects().Where(g => g.activeInHierarchy).ToArray()
+				: EngineLoop.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c)).Cast<Object>().ToArray();
+			Array typed = Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return (Object[])typed;
 		}
 	}
 

@@ -277,6 +277,12 @@ namespace UnityEngine
 
 		internal static void Reset() { loaded.Clear(); }
 
+		/// <summary>The path a loaded prefab was registered under.</summary>
+		internal static string PathOf(Object prefab)
+		{
+			return loaded.Where(kv => kv.Value == prefab && kv.Key.EndsWith("|prefab")).Select(kv => kv.Key.Substring(0, kv.Key.Length - 7)).FirstOrDefault();
+		}
+
 		static string TextFile(string path)
 		{
 			string dir = Path.Combine(RootPath, Path.GetDirectoryName(path) ?? "");
