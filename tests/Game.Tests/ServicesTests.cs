@@ -62,7 +62,9 @@ public class ServicesTests : HostTest, IDisposable
 		Until(host, () => GameSession.endlessModeRoundsWon == 1, 300, "key:z", "wait:0.3", "key:x", "wait:0.3");
 		Until(host, () => State != first, 100, "wait:0.1");
 		Assert.Equal("PigSanta", GameSession.nextOpponentName);
-		Assert.Equal(GameSession.endlessModeLastHealth, State.GetPlayerHealth());
+		// The next fight starts from the health the last one ended with (and regains about 1 a second).
+		Assert.InRange(State.GetPlayerHealth(), GameSession.endlessModeLastHealth, GameSession.endlessModeLastHealth + 0.5f);
+		Assert.True(State.GetPlayerHealth() < State.maximumPlayerHealth || GameSession.endlessModeLastHealth == State.maximumPlayerHealth);
 		int coins = GameSession.endlessModeCoins;
 
 		Until(host, () => host.Scene == GLO.challengeOverLevel, 60, "wait:10");
