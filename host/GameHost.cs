@@ -28,7 +28,7 @@ public class GameHost
 
 	public void Start(string scene)
 	{
-		if (scene == GLO.fightLevel && GameSession.nextOpponentName == string.Empty)
+		if ((scene == GLO.fightLevel || scene == GLO.loaderLevel) && GameSession.nextOpponentName == string.Empty)
 			CareerFight();
 		EngineLoop.LoadLevelNow(string.IsNullOrEmpty(scene) ? GLO.splashLevel : scene);
 	}
@@ -83,12 +83,13 @@ public class GameHost
 				EngineLoop.Frame();
 				break;
 			case "add":
-				Type type = typeof(GLO).Assembly.GetType(arg);
-				if (type == null || !typeof(Component).IsAssignableFrom(type)) Console.WriteLine("[host] no script named " + arg);
+				string[] names = arg.Split(new[] { ':' }, 2);
+				Type type = typeof(GLO).Assembly.GetType(names[0]);
+				GameObject onto = names.Length > 1 ? GameObject.Find(names[1]) : new GameObject(names[0]);
+				if (type == null || !typeof(Component).IsAssignableFrom(type) || onto == null) Console.WriteLine("[host] no script or object for " + arg);
 				else
 				{
-					GameObject go = new GameObject(arg);
-					Scenes.Fill(go.AddComponent(type));
+					Scenes.Fill(onto.AddComponent(type));
 					EngineLoop.Frame();
 				}
 				break;
@@ -97,6 +98,7 @@ public class GameHost
 				break;
 			case "show":
 				foreach (string line in Labels()) Console.WriteLine("[label] " + line);
+				foreach (string line in EngineLoop.guiText) Console.WriteLine("[gui] " + line.Replace("\n", "\\n"));
 				Console.WriteLine("[time] " + Time.time.ToString("0.00") + " scale " + Time.timeScale);
 				foreach (UIFilledSprite bar in UnityEngine.Object.FindObjectsOfType(typeof(UIFilledSprite)))
 					Console.WriteLine("[bar] " + bar.name + ": " + bar.fillAmount.ToString("0.00"));

@@ -50,8 +50,17 @@ public static class Scenes
 			GameObject stage = new GameObject("Stage_01");
 			stage.AddComponent<Stage>();
 			stage.AddComponent<Crowd>();
+			Add<LinkedSpriteManager>("CrowdSpriteMgr", stage);
+			CrowdSpriteDef crowd = Add<CrowdSpriteDef>("LargeCrowdDef", stage);
+			crowd.primaryFramePixels = new[] { new Vector2(0, 0), new Vector2(128, 0), new Vector2(256, 0) };
+			crowd.secondaryFramePixels = new[] { new Vector2(0, 128), new Vector2(128, 128), new Vector2(256, 128) };
+			crowd.primaryFrameLengths = new[] { 1f, 1f, 1f };
+			crowd.secondaryFrameLengths = new[] { 0.5f, 0.5f, 0.5f };
+			crowd.pixelDimensions = new Vector2(128, 128);
+			for (int i = 0; i < 4; i++) Add<CrowdSprite>("Fan" + (i + 1), stage);
 			return stage;
 		});
+		Resources.RegisterPrefab("Prefabs/UI/UIImagePrefab", delegate { return new GameObject("UIImage"); });
 		Resources.RegisterPrefab("Network/PlayerSync", delegate
 		{
 			GameObject sync = new GameObject("PlayerSync", typeof(NetworkView));
@@ -195,6 +204,8 @@ public static class Scenes
 		{
 			if (f.GetValue(c) as UnityEngine.Object || Array.IndexOf(skip, f.Name) >= 0) continue;
 			if (f.FieldType == typeof(GameObject)) f.SetValue(c, Obj(f.Name, c.gameObject));
+			else if (f.FieldType == typeof(GameObject[]) && f.GetValue(c) == null) f.SetValue(c, new[] { c.gameObject });
+			else if (f.FieldType == typeof(string[]) && f.GetValue(c) == null) f.SetValue(c, new string[0]);
 			else if (f.FieldType == typeof(Material)) f.SetValue(c, new Material { name = f.Name });
 			else if (f.FieldType == typeof(Transform)) f.SetValue(c, Obj(f.Name, c.gameObject).transform);
 			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
@@ -332,12 +343,13 @@ public static class Scenes
 			trainer.powerupButton = powerup;
 			Fill(trainer, "crowd");
 			gameState.trainingAI = trainer;
-			Fill(Add<TutorialFinger>("TutorialFinger", root));
+			Fill(Add<GUITexture>("TutorialFinger", root).gameObject.AddComponent<TutorialFinger>());
 			gameState.stage = enemyController.stage = new GameObject("Stage_Gym", typeof(Stage), typeof(Crowd));
 		}
 		Fill(gameState, "trainingAI", "characteristics", "character", "stage", "zoomLines", "syncPrefab", "coach", "coachPanel");
 		gameState.comboPanel.SetActive(false);
 		Fill(enemyController, "trainingAI", "stage", "sfxPrefab");
+		FightEffects(root, gameState);
 		enemyController.damagePopupManager.popupPrefab = EngineLoop.Prefab(delegate
 		{
 			GameObject popup = new GameObject("DamagePopup", typeof(UnitDamagePopup));
@@ -393,6 +405,52 @@ public static class Scenes
 		ending.flashParticles = Add<ParticleEmitter>("Flashes", ending.gameObject).transform;
 		Fill(ending);
 		Sounds(ending);
+	}
+
+	// ---- J31: the effects and HUD helpers, each where its job is ----
+
+	/// <summary>Adds each helper on an object of its own and fills its references.</summary>
+	static void Helpers(GameObject parent, params Type[] types)
+	{
+		foreach (Type type in types)
+			Fill(Obj(type.Name, parent).AddComponent(type));
+	}
+
+	static void FightEffects(GameObject root, GameState gameState)
+	{
+		OnFireBar onFire = Add<UISlider>("OnFireBar", root).gameObject.AddComponent<OnFireBar>();
+		onFire.gameState = gameState;
+		onFire.foregroundBarSprite = Add<UISprite>("OnFireFill", onFire.gameObject);
+		onFire.colorTweener = onFire.foregroundBarSprite.gameObject.AddComponent<TweenColor>();
+		onFire.sizeTweener = onFire.foregroundBarSprite.gameObject.AddComponent<TweenScale>();
+		onFire.colorTweener.enabled = onFire.sizeTweener.enabled = false;
+		onFire.animationSpeed = 8f;
+		Add<ScaledText>("RoundClock", root).gameObject.AddComponent<RoundClock>();
+		Add<Light>("RingLight", gameState.gameObject).gameObject.AddComponent<LightIntensityWave>();
+		Camera camera = Camera.main;
+		camera.gameObject.AddComponent<BlurController>().motionBlur = camera.gameObject.AddComponent<MotionBlur>();
+		CameraLookAt look = Add<CameraLookAt>("LookAtOpponent", root);
+		look.target = gameState.enemyTransform;
+		SmoothFollow follow = Add<SmoothFollow>("FollowPlayer", root);
+		follow.target = gameState.playerTransform;
+		Helpers(gameState.gameObject, typeof(ConstantRotation), typeof(AnimTriggers), typeof(DeadTime), typeof(AttachCameraToGO));
+		GameObject zoom = Obj("ZoomLines", root);
+		zoom.AddComponent<MeshRenderer>();
+		zoom.AddComponent<ZoomLines>();
+		Add<Animation>("Trainer", root).gameObject.AddComponent<AnimSpeedChanger>().animName = "idle";
+	}
+
+	static void MenuEffects(GameObject root)
+	{
+		Add<LinkedSpriteManager>("MenuSprites", root);
+		Helpers(root, typeof(FadeOverlay), typeof(RotatingAlphaOverlay), typeof(QuickAnimatedSprite), typeof(AnimatedSprite), typeof(PlaySoundAfterDelay));
+		AlphaOverlay overlay = Add<AlphaOverlay>("AlphaOverlay", root);
+		overlay.texture = Add<UITexture>("OverlayTexture", overlay.gameObject).transform;
+		Add<Camera>("InterfaceCamera", root).gameObject.AddComponent<InterfaceCameraAdjustment>();
+		UITexture scrolling = Add<UITexture>("Scrolling", root);
+		scrolling.gameObject.AddComponent<AnimateUVOffset>().uiTexture = scrolling;
+		Add<GUITexture>("Backdrop", root).gameObject.AddComponent<GUITextureAdjustment>();
+		Add<UIViewport>("Viewport", root);
 	}
 
 	// ---- J1: the splash and the first-run instructions ----
@@ -466,6 +524,7 @@ public static class Scenes
 		OnClick_Endless endless = Add<OnClick_Endless>("Endless", menu);
 		endless.demoOnlyOverlay = Obj("DemoOnlyOverlay", root, false);
 		Options(root, menu, play, endless.gameObject);
+		MenuEffects(root);
 
 		// The services the title screen starts: analytics and the version check.
 		GameObject analytics = Obj("AnalyticsWrapper");
@@ -700,6 +759,7 @@ public static class Scenes
 		Intermission_Intro intro = Add<Intermission_Intro>("Intro");
 		intro.scrollText1 = Add<ScaledText>("ScrollText", intro.gameObject).guiText;
 		Fill(intro);
+		Add<Fade>("Fade", intro.gameObject)._sm = intro._sm;
 	}
 
 	static void SceneLoader()

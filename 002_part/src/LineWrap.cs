@@ -28,11 +28,11 @@ public class LineWrap : MonoBehaviour {
 		            break;
 		        }
 		    }
-			// With no space, the line is cut at lineLength and the following character is skipped.
+			// With no space, the line is cut at lineLength and the rest starts the next line.
 			if(!found)
 			{
 				lines.Add(str.Substring(0,lineLength));
-				str = str.Substring(lineLength+1);
+				str = str.Substring(lineLength);
 			}
 		}
 		string res = string.Empty;

@@ -95,12 +95,10 @@ using UnityEngine;
 			{
 				currentColor.a = beginAlpha;
 				animating = true;
-				// Shows the sprite and hides it again in the same call, and clears animating, so
-				// Update never plays the pop-up from here.
+				// Shows the sprite; Update then floats and fades it, and hides it at the end.
+				beginDisplayTime = Time.time;
 				spritePos = initialPosition + offset;
 				_sm.ShowSprite(sprite);
-				_sm.HideSprite(sprite);
-				animating = false;
 			}
 		}
 

@@ -11,20 +11,23 @@ public class RoundClock : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The argument is ignored; the stored field is formatted with two digits.
+	/// Each part of the time left, with two digits: 125.5 gives "02", "05" and "50".
 	/// </summary>
 	public virtual string FormatTimeMinutes( float timeLeft )
 	{
+		minutes = Mathf.FloorToInt( timeLeft / 60 );
 		return minutes.ToString( "D2" );
 	}
 
 	public virtual string FormatTimeSeconds( float timeLeft )
 	{
+		seconds = Mathf.FloorToInt( timeLeft ) % 60;
 		return seconds.ToString( "D2" );
 	}
 
 	public virtual string FormatTimeMicroseconds( float timeLeft )
 	{
+		microseconds = Mathf.FloorToInt( timeLeft * 100 ) % 100;
 		return microseconds.ToString( "D2" );
 	}
 

@@ -228,11 +228,11 @@ namespace UnityEngine
 		public static bool Button(Rect r, string text) { return Clicked(text); }
 		public static bool Button(Rect r, string text, GUIStyle s) { return Clicked(text); }
 		public static bool Button(Rect r, Texture t) { return false; }
-		public static void Label(Rect r, string text) { }
-		public static void Label(Rect r, string text, GUIStyle s) { }
+		public static void Label(Rect r, string text) { EngineLoop.guiText.Add(text); }
+		public static void Label(Rect r, string text, GUIStyle s) { Label(r, text); }
 		public static void Label(Rect r, Texture t) { }
-		public static void Box(Rect r, string text) { }
-		public static void Box(Rect r, string text, GUIStyle s) { }
+		public static void Box(Rect r, string text) { Label(r, text); }
+		public static void Box(Rect r, string text, GUIStyle s) { Label(r, text); }
 		public static void DrawTexture(Rect r, Texture t) { }
 		public static float HorizontalSlider(Rect r, float value, float min, float max) { return value; }
 		public static string TextField(Rect r, string text) { return text; }

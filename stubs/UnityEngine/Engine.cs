@@ -49,6 +49,8 @@ namespace UnityEngine
 		public static Action<string> sceneBuilder;
 		/// <summary>Labels the host clicks with the immediate-mode GUI this frame.</summary>
 		public static readonly HashSet<string> guiClicks = new HashSet<string>();
+		/// <summary>The text the immediate-mode GUI showed in the last frame.</summary>
+		public static readonly List<string> guiText = new List<string>();
 
 		class Invocation { public MonoBehaviour owner; public string method; public double due; public float repeat; }
 
@@ -389,6 +391,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			foreach (Animation a in Behaviours().OfType<Animation>().ToList()) a.Advance(Time.deltaTime);
 			Each("LateUpdate");
+			guiText.Clear();
 			Each("OnGUI");
 			guiClicks.Clear();
 			RunCoroutines(true);
