@@ -75,6 +75,7 @@ public class GameHost
 					target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 					target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 					target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+					if (target.collider != null) target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
 					EngineLoop.Frame();
 				}
 				break;

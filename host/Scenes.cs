@@ -23,6 +23,7 @@ public static class Scenes
 		{ "TutorialStage-Dynamic", delegate { FightStage(true); } },
 		{ "FightStage-Multiplayer", delegate { FightStage(false); } },
 		{ "Matchmaking", delegate { Add<Matchmaking>("Matchmaking"); } },
+		{ "Main (JS)", Shooter },
 		{ "Intermission-CoachTip", CoachTip },
 		{ "ChallengesIntro", ChallengesIntro },
 		{ "CharacterCustomizer", CharacterCustomizer },
@@ -425,7 +426,10 @@ public static class Scenes
 		onFire.sizeTweener = onFire.foregroundBarSprite.gameObject.AddComponent<TweenScale>();
 		onFire.colorTweener.enabled = onFire.sizeTweener.enabled = false;
 		onFire.animationSpeed = 8f;
-		Add<ScaledText>("RoundClock", root).gameObject.AddComponent<RoundClock>();
+		GameObject clock = Add<ScaledText>("RoundClock", root).gameObject;
+		clock.AddComponent<AudioSource>();
+		clock.AddComponent<RoundClock>();
+		Add<GUIText>("DebugText", root);
 		Add<Light>("RingLight", gameState.gameObject).gameObject.AddComponent<LightIntensityWave>();
 		Camera camera = Camera.main;
 		camera.gameObject.AddComponent<BlurController>().motionBlur = camera.gameObject.AddComponent<MotionBlur>();
@@ -451,6 +455,25 @@ public static class Scenes
 		scrolling.gameObject.AddComponent<AnimateUVOffset>().uiTexture = scrolling;
 		Add<GUITexture>("Backdrop", root).gameObject.AddComponent<GUITextureAdjustment>();
 		Add<UIViewport>("Viewport", root);
+	}
+
+	// ---- J33: the sample shooter ----
+
+	static void Shooter()
+	{
+		Obj("Camera").AddComponent<Camera>().tag = "MainCamera";
+		Add<Setup_js>("Setup");
+		GameObject player = Obj("Player");
+		player.transform.position = new Vector3(0, 0, -20);
+		GameObject bullet = EngineLoop.Prefab(delegate { return new GameObject("Bullet"); });
+		Enemy_js enemy = Add<MeshRenderer>("Enemy", null).gameObject.AddComponent<Enemy_js>();
+		enemy.Bullet = bullet;
+		enemy.Player = player;
+		Boss_js boss = Add<MeshRenderer>("Boss", null).gameObject.AddComponent<Boss_js>();
+		boss.Bullet = bullet;
+		boss.Player = player;
+		Restart_js restart = Add<BoxCollider>("Restart", null).gameObject.AddComponent<Restart_js>();
+		restart.resetText = Add<GUIText>("ResetText", restart.gameObject);
 	}
 
 	// ---- J1: the splash and the first-run instructions ----

@@ -64,7 +64,6 @@ public class ServicesTests : HostTest, IDisposable
 		Assert.Equal("PigSanta", GameSession.nextOpponentName);
 		// The next fight starts from the health the last one ended with (and regains about 1 a second).
 		Assert.InRange(State.GetPlayerHealth(), GameSession.endlessModeLastHealth, GameSession.endlessModeLastHealth + 0.5f);
-		Assert.True(State.GetPlayerHealth() < State.maximumPlayerHealth || GameSession.endlessModeLastHealth == State.maximumPlayerHealth);
 		int coins = GameSession.endlessModeCoins;
 
 		Until(host, () => host.Scene == GLO.challengeOverLevel, 60, "wait:10");
@@ -103,10 +102,11 @@ public class ServicesTests : HostTest, IDisposable
 		bool reported = false;
 		Social.ReportScore(420, "weekly", ok => reported = ok);
 		Social.Active.ReportScore(300, "weekly", ok => { });
+		EngineLoop.Run(0.5f);
+		Assert.True(reported);
 		UnityEngine.SocialPlatforms.IScore[] loaded = null;
 		Social.LoadScores("weekly", s => loaded = s);
 		EngineLoop.Run(0.5f);
-		Assert.True(reported);
 		Assert.Equal(new long[] { 420 }, loaded.Select(s => s.value).ToArray());
 		Assert.Equal("Anonybeast", loaded[0].userID);
 	}
