@@ -523,6 +523,19 @@ public static class Scenes
 		NewsChecker newsChecker = news.AddComponent<NewsChecker>();
 		newsChecker.newsAnim = news.animation;
 		newsChecker.newsPanel = Add<UIDraggablePanel>("NewsPanel", news);
+		GameObject newsPanel = newsChecker.newsPanel.gameObject;
+		newsPanel.AddComponent<UIPanel>();
+		newsPanel.AddComponent<UIDraggablePanelDamper>();
+		newsPanel.AddComponent<UIDraggablePanelKeyNavigator>().eventReceiver = newsPanel;
+		newsPanel.AddComponent<BoxCollider>();
+		UIButtonKeyMessages newsKeys = newsPanel.AddComponent<UIButtonKeyMessages>();
+		newsKeys.target = newsPanel;
+		newsKeys.messageOnUp = "ResetPosition";
+		UIScrollBarAdditionalEvents scrollEvents = Add<UIScrollBar>("NewsScrollBar", news).gameObject.AddComponent<UIScrollBarAdditionalEvents>();
+		scrollEvents.thumb = Add<UISprite>("Thumb", scrollEvents.gameObject);
+		scrollEvents.thumb.gameObject.AddComponent<BoxCollider>();
+		scrollEvents.dragFinishedTarget = newsPanel;
+		scrollEvents.dragFinishedFunctionName = "ResetPosition";
 		newsChecker.newsLabel = Label("NewsLabel", newsChecker.newsPanel.gameObject);
 		newsChecker.refreshActivityIcon = Obj("RefreshActivityIcon", news);
 
@@ -614,6 +627,13 @@ public static class Scenes
 		Button(Obj("OpenStore", root), root, "OnOpenStore").AddComponent<UIButtonControlledObject>().target = store.storePanels;
 		Button(Obj("OpenInventory", root), root, "OnOpenInventory").AddComponent<UIButtonControlledObject>().target = store.inventoryPanels;
 		Add<UIButtonApplicationAction>("ResetProfile", root).action = UIButtonApplicationAction.Action.ResetProfile;
+		OverlayPopup tip = Add<OverlayPopup>("StoreTip", root, false);
+		Fill(tip);
+		OverlayPopupOpenOnStart firstVisit = Add<OverlayPopupOpenOnStart>("StoreTipOnStart", root);
+		firstVisit.overlayPopup = tip;
+		firstVisit.key = "StoreIntro";
+		firstVisit.title = "The Gear Shop";
+		firstVisit.description = "Spend your purses on gear. Equipped gear adds to your stats.";
 	}
 
 	static void AchievementsScene()
@@ -720,7 +740,17 @@ public static class Scenes
 		GameObject buy = Obj("BuyFullGame", menu);
 		buy.AddComponent<BuyFullGame>();
 		buy.AddComponent<ActiveIfDemo>();
+		website.AddComponent<BoxCollider>();
+		website.AddComponent<UIButton>();
+		website.AddComponent<UIButtonKeysWithDisable>();
 		Column(play, endless, quit, website);
+		UIButtonKeysUpdateWhenSelected upToQuit = quit.AddComponent<UIButtonKeysUpdateWhenSelected>();
+		upToQuit.direction = UIButtonKeysUpdateWhenSelected.Direction.Up;
+		upToQuit.targets = new[] { website.GetComponent<UIButtonKeys>() };
+		RaycastMenu raycast = Add<RaycastMenu>("RaycastMenu", root);
+		raycast.activeButtons = new[] { Add<MeshRenderer>("RaycastPlay", raycast.gameObject).transform };
+		raycast.buttonMessages = new[] { "OnClick" };
+		raycast.myCamera = Camera.main;
 		play.GetComponent<UIButtonKeys>().startsSelected = true;
 		play.AddComponent<UIHoverControlledObject>().target = Obj("PlayHighlight", play);
 		play.AddComponent<UIButtonTooltip>().text = "Start or continue the career";
