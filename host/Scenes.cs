@@ -74,7 +74,8 @@ public static class Scenes
 			Resources.RegisterPrefab("OpponentPrefabs/" + name, delegate
 			{
 				GameObject character = new GameObject(name);
-				character.AddComponent<Animation>();
+				// The controller loads this model's clips from Resources; there are no others.
+				character.AddComponent<Animation>().blankClips = false;
 				character.AddComponent<AnimEventReceiver>();
 				Obj("Body", character).AddComponent<SkinnedMeshRenderer>();
 				Obj("HeadAttachment", character).transform.localPosition = new Vector3(0f, 1.6f, 0f);

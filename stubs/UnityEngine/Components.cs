@@ -328,15 +328,18 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public AnimationCullingType cullingType;
 
-		// Art is missing: a clip the scene would hold is a blank placeholder made on first use.
+		/// <summary>Art is missing: a clip the scene would hold is a blank placeholder made on first
+		/// use. The host turns this off where the game adds the clips itself.</summary>
+		public bool blankClips = true;
+
 		public AnimationState this[string name]
 		{
 			get
 			{
 				if (name == null) return null;
 				AnimationState s = states.FirstOrDefault(x => x.name == name);
-				if (s == null) AddClip(new AnimationClip { name = name }, name);
-				return states.First(x => x.name == name);
+				if (s == null && blankClips) AddClip(new AnimationClip { name = name }, name);
+				return states.FirstOrDefault(x => x.name == name);
 			}
 		}
 		public void AddClip(AnimationClip c, string name)
@@ -355,8 +358,8 @@ namespace UnityEngine
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		public bool Play(string name, PlayMode mode)
 		{
-			if (name == null) return false;
 			AnimationState s = this[name];
+			if (s == null) return false;
 			foreach (AnimationState o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) Stop(o);
 			if (!s.playing) s.time = s.speed < 0 ? s.length : 0f;
 			s.playing = true;
@@ -374,7 +377,7 @@ namespace UnityEngine
 		public void Stop(string name) { AnimationState s = states.FirstOrDefault(x => x.name == name); if (s != null) Stop(s); }
 		static void Stop(AnimationState s) { s.playing = false; s.time = 0f; }
 		public void Rewind() { foreach (AnimationState s in states) s.time = 0f; }
-		public void Rewind(string name) { this[name].time = 0f; }
+		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
 		public void Sample() { }
 
 		WrapMode Mode(AnimationState s) { WrapMode m = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode; return m == WrapMode.Default ? WrapMode.Once : m; }
