@@ -112,7 +112,7 @@ public static class Scenes
 		{ "Litecore", "Litecore", "Finish the demo." },
 	};
 
-	static AchievementManager Achievements(GameObject parent)
+	public static AchievementManager Achievements(GameObject parent)
 	{
 		AchievementManager manager = Add<AchievementManager>("Achievements", parent);
 		manager.achievementSystem = AchievementManager.AchievementSystem.Local;

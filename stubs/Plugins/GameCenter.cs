@@ -1,6 +1,7 @@
 // Stand-in for the Game Center plug-in (there is no Game Center here): nobody is logged in until
 // a test's own call to LogIn; then scores and achievements are kept in memory and announced
-// through the plug-in's events.
+// through the plug-in's events (loaded achievements in the next frame, on the GameCenterManager
+// object).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -39,8 +40,15 @@ public class GameCenterManager : MonoBehaviour
 		if (playerLoggedOut != null) playerLoggedOut();
 	}
 
-	internal static void LoadAchievements()
+	static bool loadAsked;
+
+	/// <summary>The answer comes in a later frame, as from the service.</summary>
+	internal static void LoadAchievements() { loadAsked = true; }
+
+	void Update()
 	{
+		if (!loadAsked) return;
+		loadAsked = false;
 		if (playerId == null) { if (loadAchievementsFailed != null) loadAchievementsFailed("not authenticated"); }
 		else if (achievementsLoaded != null) achievementsLoaded(new List<GameCenterAchievement>(achievements));
 	}

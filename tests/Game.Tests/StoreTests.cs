@@ -98,3 +98,46 @@ public class StoreTests : HostTest
 		Assert.Equal(GLO.mainMenuLevel, host.Scene);
 	}
 }
+
+/// <summary>J19: the Game Center mirror, with a player logged in by the test itself.</summary>
+public class GameCenterTests : HostTest
+{
+	static System.Collections.Generic.List<GameCenterAchievement> Reported()
+	{
+		return (System.Collections.Generic.List<GameCenterAchievement>)typeof(GameCenterManager).GetField("achievements", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+	}
+
+	[Fact]
+	public void UnlocksAreMirroredToGameCenterOnlyForALoggedInPlayer()
+	{
+		new GameHost();
+		new GameObject("GameCenterManager", typeof(GameCenterManager));
+		new GameObject("GameCenterIntegration", typeof(GameCenterIntegration));
+		AchievementManager manager = Scenes.Achievements(null);
+		manager.achievementSystem = AchievementManager.AchievementSystem.GameCenter;
+		EngineLoop.Frame();
+		manager.UnlockAchievement((int)Achievement.BoxingDebut);
+		Assert.Empty(Reported());
+
+		GameCenterManager.LogIn("player-7");
+		try
+		{
+			new GameHost();
+			new GameObject("GameCenterManager", typeof(GameCenterManager));
+			new GameObject("GameCenterIntegration", typeof(GameCenterIntegration));
+			manager = Scenes.Achievements(null);
+			manager.achievementSystem = AchievementManager.AchievementSystem.GameCenter;
+			EngineLoop.Frame();
+			EngineLoop.Frame();
+			manager.UnlockAchievement((int)Achievement.ProLeague);
+			Assert.Contains(Reported(), a => a.identifier == "gc.ProLeague" && a.completed);
+			GameCenterIntegration integration = (GameCenterIntegration)Object.FindObjectOfType(typeof(GameCenterIntegration));
+			Assert.Equal("player-7", integration.playerIdentifier());
+			Assert.True(File.Exists(Path.Combine(saveDir, manager.GetFilenameForPlayerId("player-7"))));
+		}
+		finally
+		{
+			GameCenterManager.LogOut();
+		}
+	}
+}
