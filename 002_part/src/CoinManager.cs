@@ -27,13 +27,12 @@ public class CoinManager : MonoBehaviour
 		currentCoins = coins;
 	}
 
+	/// <summary>
+	/// A coin flies for flyTime, rests for restTime, then is picked up.
+	/// </summary>
 	public IEnumerator DropCoin(float x)
 	{
-		CoinStage stage = CoinStage.Flying;
-		yield return new WaitForSeconds(flyTime);
-		stage = CoinStage.Resting;
-		yield return new WaitForSeconds(restTime);
-		stage = CoinStage.Pickup;
+		yield return new WaitForSeconds(flyTime + restTime);
 		if (endless && gameState != null && gameState.gameMode == GameMode.Fight)
 		{
 			currentCoins++;

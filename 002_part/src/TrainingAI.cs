@@ -122,7 +122,7 @@ public class TrainingAI : MonoBehaviour
 	}
 
     /// <summary>
-    /// This only advances from message (NONE) steps. Exercise steps advance through didRep or
+    /// This only advances from message (showMessage) steps. Exercise steps advance through didRep or
     /// playerOnUseSpecial instead.
     /// </summary>
     public virtual void onNext()
