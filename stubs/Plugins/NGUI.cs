@@ -22,16 +22,12 @@ public class UIWidget : MonoBehaviour
 	public int depth;
 	public UIWidgetPivot pivot = UIWidgetPivot.Center;
 	public float alpha { get { return color.a; } set { color.a = value; } }
-	public UIPanel panel { get { return NGUITools.FindInParents<UIPanel>(gameObject); } }
 	public virtual void MakePixelPerfect() { }
-	public void MarkAsChanged() { }
-	public Vector2 relativeSize { get { return Vector2.one; } }
 }
 
 public class UIAtlas : MonoBehaviour
 {
 	public Material spriteMaterial;
-	public List<string> GetListOfSprites() { return new List<string>(); }
 }
 
 public class UIFont : MonoBehaviour { }
@@ -40,9 +36,6 @@ public class UILabel : UIWidget
 {
 	public string text = "";
 	public UIFont font;
-	public int lineWidth, maxLineCount;
-	public bool supportEncoding = true, multiLine = true;
-	public bool shrinkToFit;
 }
 
 public class UISprite : UIWidget
@@ -63,11 +56,7 @@ public class UITexture : UIWidget
 
 public class UIPanel : MonoBehaviour
 {
-	public Vector4 clipRange;
-	public Vector2 clipSoftness;
-	public bool widgetsAreStatic;
 	public Vector3 CalculateConstrainOffset(Vector2 min, Vector2 max) { return Vector3.zero; }
-	public void Refresh() { }
 }
 
 public class UIButtonColor : MonoBehaviour
@@ -138,17 +127,12 @@ public class UIButtonKeys : MonoBehaviour
 public class UICamera : MonoBehaviour
 {
 	static GameObject mSelected;
-	public static GameObject hoveredObject, fallThrough, genericEventHandler;
+	public static GameObject hoveredObject;
 	public static UICamera current;
-	public static Vector2 lastTouchPosition;
-	public static int lastTouchID;
 	public bool useMouse = true, useTouch = true, useKeyboard = true, useController = true;
 	public KeyCode submitKey0 = KeyCode.Return, submitKey1 = KeyCode.JoystickButton0, cancelKey0 = KeyCode.Escape, cancelKey1 = KeyCode.JoystickButton1;
-	public int eventReceiverMask = -1;
-	public string horizontalAxisName = "Horizontal", verticalAxisName = "Vertical";
 
 	public static UICamera eventHandler { get { return (UICamera)FindObjectOfType(typeof(UICamera)); } }
-	public static Camera mainCamera { get { UICamera c = eventHandler; return c != null ? c.camera : null; } }
 
 	public static GameObject selectedObject
 	{
@@ -207,22 +191,13 @@ public class UIGrid : MonoBehaviour
 	void Start() { Reposition(); }
 }
 
-public class UITable : MonoBehaviour { public void Reposition() { } }
 
 public class UIDraggablePanel : MonoBehaviour
 {
 	public Vector3 scale = new Vector3(1, 0, 0);
-	public Vector2 relativePositionOnReset = Vector2.zero;
 	public Vector3 currentMomentum = Vector3.zero;
-	public bool restrictWithinPanel = true;
-	public UIScrollBar horizontalScrollBar, verticalScrollBar;
 	public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
-	public bool shouldMoveVertically { get { return scale.y != 0; } }
 	public void ResetPosition() { transform.localPosition = Vector3.zero; currentMomentum = Vector3.zero; }
-	public void MoveRelative(Vector3 relative) { transform.localPosition += relative; }
-	public void RestrictWithinBounds(bool instant) { }
-	public void UpdateScrollbars(bool recalculate) { }
-	public void SetDragAmount(float x, float y, bool updateScrollbars) { }
 }
 
 public class UIDragPanelContents : MonoBehaviour { public UIDraggablePanel draggablePanel; }
@@ -330,10 +305,8 @@ public class UIPopupList : MonoBehaviour
 public class UIInput : MonoBehaviour
 {
 	public UILabel label;
-	public int maxChars;
 	public GameObject eventReceiver;
 	public string functionName = "OnSubmit";
-	public bool selected;
 	public string text { get { return label != null ? label.text : ""; } set { if (label != null) label.text = value; } }
 }
 
@@ -407,15 +380,12 @@ public class UILocalize : MonoBehaviour
 
 public static class NGUITools
 {
-	public static float soundVolume = 1f;
 	public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActiveRecursively(state); }
 	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-	public static void SetActiveSelf(GameObject go, bool state) { go.SetActive(state); }
 	public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f); }
 	public static AudioSource PlaySound(AudioClip clip, float volume) { return PlaySound(clip, volume, 1f); }
 	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch) { return null; }
 	public static void Destroy(Object obj) { if (obj is GameObject) ((GameObject)obj).transform.parent = null; Object.Destroy(obj); }
-	public static void DestroyImmediate(Object obj) { Object.DestroyImmediate(obj); }
 	public static GameObject AddChild(GameObject parent) { GameObject go = new GameObject(); go.transform.parent = parent.transform; go.layer = parent.layer; return go; }
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
@@ -427,7 +397,6 @@ public static class NGUITools
 		go.layer = parent.layer;
 		return go;
 	}
-	public static T AddChild<T>(GameObject parent) where T : Component { return AddChild(parent).AddComponent<T>(); }
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
 		for (Transform t = go == null ? null : go.transform; t != null; t = t.parent)
@@ -444,8 +413,6 @@ public static class NGUITools
 		return box;
 	}
 	public static Camera FindCameraForLayer(int layer) { return Camera.main; }
-	public static Color ParseColor(string text, int offset) { return Color.white; }
-	public static string StripSymbols(string text) { return text; }
 }
 
 public class UITweener : MonoBehaviour
@@ -456,7 +423,6 @@ public class UITweener : MonoBehaviour
 	public Style style = Style.Once;
 	public bool ignoreTimeScale = true;
 	public float delay, duration = 1f;
-	public int tweenGroup;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 	public AnimationCurve animationCurve;
@@ -465,8 +431,6 @@ public class UITweener : MonoBehaviour
 	bool mStarted;
 
 	public float amountPerDelta { get { return duration > 0 ? Mathf.Abs(mAmountPerDelta) / mAmountPerDelta / duration : 1000f * Mathf.Sign(mAmountPerDelta); } }
-	public float factor { get { return mFactor; } }
-	public AnimationOrTween.Direction direction { get { return mAmountPerDelta < 0 ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; } }
 
 	float Now { get { return ignoreTimeScale ? Time.realtimeSinceStartup : Time.time; } }
 
@@ -511,7 +475,6 @@ public class UITweener : MonoBehaviour
 		if (!forward) mAmountPerDelta = -mAmountPerDelta;
 		enabled = true;
 	}
-	public void Toggle() { if (mFactor > 0f) mAmountPerDelta = -amountPerDelta; else mAmountPerDelta = Mathf.Abs(amountPerDelta); enabled = true; }
 	public void Reset() { mStarted = false; mFactor = mAmountPerDelta < 0f ? 1f : 0f; Sample(mFactor, false); }
 
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener

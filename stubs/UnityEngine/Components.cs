@@ -22,16 +22,8 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		public int width = 64, height = 64;
-		public FilterMode filterMode;
-		public TextureWrapMode wrapMode;
 	}
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int w, int h) { width = w; height = h; }
-	}
+	public class Texture2D : Texture { }
 	/// <summary>A blank movie: it plays for its duration (scaled time), then stops unless it loops.</summary>
 	public class MovieTexture : Texture
 	{
@@ -41,28 +33,13 @@ namespace UnityEngine
 		public bool loop;
 		public bool isPlaying { get { return playing && (loop || Time.time - started < duration); } }
 		public void Play() { playing = true; started = Time.time; }
-		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-	}
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
-		public Shader shader;
-		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; name = source.name; }
-		public void SetColor(string n, Color c) { color = c; }
-		public Color GetColor(string n) { return color; }
-		public void SetFloat(string n, float v) { }
-		public void SetTextureOffset(string n, Vector2 v) { mainTextureOffset = v; }
 	}
-	public class Font : Object { public Material material = new Material(); }
-	public class Mesh : Object { }
+	public class Font : Object { }
 
 	public class AudioClip : Object
 	{
@@ -72,22 +49,13 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, time;
-		public bool loop, mute, playOnAwake = true, ignoreListenerVolume;
+		public float volume = 1f, pitch = 1f;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p, float v) { }
-	}
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 	public enum AudioReverbPreset { Off, Generic, PaddedCell, Room, Bathroom, Livingroom, Stoneroom, Auditorium, Concerthall, Cave, Arena, Hangar, CarpetedHallway, Hallway, StoneCorridor, Alley, Forest, City, Mountains, Quarry, Plain, ParkingLot, SewerPipe, Underwater, Drugged, Dizzy, Psychotic, User }
 	public class AudioReverbFilter : Behaviour { public AudioReverbPreset reverbPreset; }
@@ -95,48 +63,32 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public bool castShadows, receiveShadows;
 		Material mMaterial;
 		public Material material { get { return mMaterial ?? (mMaterial = new Material()); } set { mMaterial = value; } }
 		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 		public bool isVisible { get { return true; } }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { public bool updateWhenOffscreen; }
-	public class LineRenderer : Renderer { }
-	public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
 
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
+		public bool enabled = true;
 	}
-	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
-	public class SphereCollider : Collider { public float radius = 0.5f; }
-	public class MeshCollider : Collider { }
-	public class Rigidbody : Component { public bool isKinematic; public Vector3 velocity; }
+	public class BoxCollider : Collider { public Vector3 size = Vector3.one; }
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, Mathf.Infinity); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int mask) { return Raycast(ray, out hit, distance); }
+		/// <summary>Nothing is hit: there is no physics scene.</summary>
+		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, orthographicSize = 5f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public float fieldOfView = 60f, orthographicSize = 5f;
 		public bool orthographic;
 		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g != null ? g.camera : (Camera)FindObjectOfType(typeof(Camera)); } }
 		public static Camera current { get { return main; } }
 		public static Camera[] allCameras { get { return FindObjectsOfType(typeof(Camera)).Cast<Camera>().ToArray(); } }
@@ -155,90 +107,42 @@ namespace UnityEngine
 		}
 		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 		public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z)); }
-		public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 		public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(s), transform.forward); }
 	}
 
-	public enum LightType { Spot, Directional, Point }
 	public class Light : Behaviour
 	{
-		public float intensity = 1f, range = 10f;
-		public Color color = Color.white;
-		public LightType type = LightType.Point;
+		public float intensity = 1f;
 	}
 
 	public class GUIElement : Behaviour
 	{
 		public Rect GetScreenRect() { return new Rect(0, 0, Screen.width, Screen.height); }
-		public bool HitTest(Vector3 p) { return GetScreenRect().Contains(p); }
 	}
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
 	public class GUIText : GUIElement
 	{
 		public string text = "";
 		public Material material = new Material();
-		public Font font;
 		public int fontSize;
 		public Vector2 pixelOffset;
-		public Color color = Color.white;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public float lineSpacing = 1f;
 	}
 	public class GUITexture : GUIElement
 	{
-		public Texture texture;
 		public Color color = Color.gray;
 		public Rect pixelInset;
 	}
-	public class GUILayer : Behaviour { }
-
-	public class GUIStyle
-	{
-		public Font font;
-		public int fontSize;
-		public TextAnchor alignment;
-		public bool wordWrap;
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { }
-	}
-	public class GUISkin : ScriptableObject
-	{
-		public Font font;
-		public GUIStyle box = new GUIStyle(), label = new GUIStyle(), button = new GUIStyle(), textField = new GUIStyle();
-	}
+	public class GUISkin : ScriptableObject { }
 	public class GUILayoutOption { }
-	public class GUIContent
-	{
-		public string text;
-		public GUIContent(string text) { this.text = text; }
-	}
 
 	/// <summary>Immediate-mode GUI: nothing is drawn; a button is pressed in the frame the host clicks its label.</summary>
 	public static class GUI
 	{
 		public static GUISkin skin = new GUISkin();
-		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
-		public static int depth;
-		public static bool enabled = true;
-		internal static bool Clicked(string label) { return enabled && label != null && EngineLoop.guiClicks.Contains(label); }
-		public static bool Button(Rect r, string text) { return Clicked(text); }
-		public static bool Button(Rect r, string text, GUIStyle s) { return Clicked(text); }
-		public static bool Button(Rect r, Texture t) { return false; }
+		internal static bool Clicked(string label) { return label != null && EngineLoop.guiClicks.Contains(label); }
 		public static void Label(Rect r, string text) { EngineLoop.guiText.Add(text); }
-		public static void Label(Rect r, string text, GUIStyle s) { Label(r, text); }
-		public static void Label(Rect r, Texture t) { }
 		public static void Box(Rect r, string text) { Label(r, text); }
-		public static void Box(Rect r, string text, GUIStyle s) { Label(r, text); }
-		public static void DrawTexture(Rect r, Texture t) { }
 		public static float HorizontalSlider(Rect r, float value, float min, float max) { return value; }
-		public static string TextField(Rect r, string text) { return text; }
-		public static bool Toggle(Rect r, bool value, string text) { return Clicked(text) ? !value : value; }
-		public static void BeginGroup(Rect r) { }
-		public static void EndGroup() { }
 	}
 	public static class GUILayout
 	{
@@ -246,39 +150,25 @@ namespace UnityEngine
 		public static void EndArea() { }
 		public static void BeginHorizontal(params GUILayoutOption[] o) { }
 		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] o) { }
-		public static void EndVertical() { }
 		public static void FlexibleSpace() { }
-		public static void Space(float pixels) { }
 		public static bool Button(string text, params GUILayoutOption[] o) { return GUI.Clicked(text); }
-		public static void Label(string text, params GUILayoutOption[] o) { }
-		public static string TextField(string text, params GUILayoutOption[] o) { return text; }
-		public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
-		public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
 	}
 	public static class Gizmos
 	{
 		public static Color color;
 		public static void DrawWireCube(Vector3 c, Vector3 s) { }
 		public static void DrawWireSphere(Vector3 c, float r) { }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
 	}
 
 	public class ParticleEmitter : Component
 	{
 		public bool emit;
-		public float minEmission, maxEmission;
-		public void Emit() { }
-		public void Emit(int count) { }
-		public void ClearParticles() { }
 	}
 
 	// ---- legacy animation ----
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend, Additive }
 	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
 
 	public sealed class AnimationEvent
@@ -306,15 +196,12 @@ namespace UnityEngine
 		internal bool playing;
 		public string name;
 		public AnimationClip clip;
-		public float time, speed = 1f, weight = 1f;
+		public float time, speed = 1f;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		public bool enabled { get { return playing; } set { playing = value; } }
 		public float length { get { return clip.length; } }
 		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0f; } set { speed = value * length; } }
-		public void AddMixingTransform(Transform t) { }
 		public static implicit operator bool(AnimationState s) { return s != null; }
 	}
 
@@ -324,7 +211,6 @@ namespace UnityEngine
 	{
 		readonly List<AnimationState> states = new List<AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true, animatePhysics;
 		public WrapMode wrapMode;
 		public AnimationCullingType cullingType;
 
@@ -347,8 +233,6 @@ namespace UnityEngine
 			states.RemoveAll(s => s.name == name);
 			states.Add(new AnimationState { owner = this, name = name, clip = c, wrapMode = c.wrapMode });
 		}
-		public void AddClip(AnimationClip c, string name, int first, int last) { AddClip(c, name); }
-		public void RemoveClip(string name) { states.RemoveAll(s => s.name == name); }
 		public int GetClipCount() { return states.Count; }
 		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
 		public bool isPlaying { get { return states.Any(s => s.playing); } }
@@ -369,10 +253,6 @@ namespace UnityEngine
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fade) { Play(name); }
 		public void CrossFade(string name, float fade, PlayMode mode) { Play(name, mode); }
-		public AnimationState CrossFadeQueued(string name, float fade, QueueMode q) { Play(name); return this[name]; }
-		public AnimationState PlayQueued(string name, QueueMode q) { Play(name); return this[name]; }
-		public void Blend(string name) { }
-		public void Blend(string name, float weight, float fade) { }
 		public void Stop() { foreach (AnimationState s in states) Stop(s); }
 		public void Stop(string name) { AnimationState s = states.FirstOrDefault(x => x.name == name); if (s != null) Stop(s); }
 		static void Stop(AnimationState s) { s.playing = false; s.time = 0f; }
@@ -416,8 +296,6 @@ namespace UnityEngine
 			}
 		}
 	}
-
-	public class Animator : Behaviour { }
 
 	/// <summary>Reads a ScriptableObject asset kept as JSON text in Resources into its public fields.</summary>
 	internal static class ScriptableData

@@ -23,7 +23,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object && this == (Object)o || o == null && IsNull(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return base.GetHashCode(); }
 
 		public static void Destroy(Object o) { EngineLoop.Destroy(o, 0f); }
 		public static void Destroy(Object o, float t) { EngineLoop.Destroy(o, t); }
@@ -59,20 +58,15 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
-		public Component GetComponent(string t) { return gameObject.GetComponent(t); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public Component GetComponentInChildren(Type t) { return gameObject.GetComponentInChildren(t); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public Component[] GetComponents(Type t) { return gameObject.GetComponents(t); }
 
 		public void SendMessage(string m) { gameObject.SendMessage(m); }
 		public void SendMessage(string m, object v) { gameObject.SendMessage(m, v); }
 		public void SendMessage(string m, SendMessageOptions o) { gameObject.SendMessage(m, o); }
 		public void SendMessage(string m, object v, SendMessageOptions o) { gameObject.SendMessage(m, v, o); }
-		public void BroadcastMessage(string m) { gameObject.BroadcastMessage(m); }
-		public void BroadcastMessage(string m, object v) { gameObject.BroadcastMessage(m, v); }
-		public void BroadcastMessage(string m, object v, SendMessageOptions o) { gameObject.BroadcastMessage(m, v, o); }
 
 		public Animation animation { get { return gameObject.animation; } }
 		public AudioSource audio { get { return gameObject.audio; } }
@@ -105,7 +99,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
@@ -124,15 +117,12 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object
 	{
-		public static ScriptableObject CreateInstance(Type t) { return (ScriptableObject)Activator.CreateInstance(t); }
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T)); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -175,7 +165,6 @@ namespace UnityEngine
 
 		public Component AddComponent(Type t) { return EngineLoop.AddComponent(this, t); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string className) { return AddComponent(EngineLoop.FindType(className)); }
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(Type t) { return components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c)); }
@@ -202,10 +191,6 @@ namespace UnityEngine
 		{
 			if (!EngineLoop.Send(this, m, v) && o == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + m + " has no receiver!");
-		}
-		public void SendMessageUpwards(string m, object v, SendMessageOptions o)
-		{
-			for (Transform t = transform; t != null; t = t.parent) EngineLoop.Send(t.gameObject, m, v);
 		}
 		public void BroadcastMessage(string m) { BroadcastMessage(m, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string m, object v) { BroadcastMessage(m, v, SendMessageOptions.RequireReceiver); }
@@ -269,7 +254,6 @@ namespace UnityEngine
 		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parent) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform t in children.ToArray()) t.parent = null; }
 		public Transform Find(string path)
 		{
 			Transform t = this;
@@ -280,7 +264,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 
 		public Vector3 position
 		{
@@ -305,12 +288,9 @@ namespace UnityEngine
 			Vector3 s = lossyScale, d = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void Translate(Vector3 v) { localPosition += localRotation * v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 		public void RotateAroundLocal(Vector3 axis, float radians) { Rotate(axis, radians * Mathf.Rad2Deg); }
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -336,7 +316,5 @@ namespace UnityEngine
 	}
 	public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 	public class ExecuteInEditMode : Attribute { }
-	public class SerializeField : Attribute { }
-	public class HideInInspector : Attribute { }
 	public class RPC : Attribute { }
 }

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float realtimeSinceStartup { get { return (float)exactRealtime; } }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime = 0.02f;
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		internal static void Reset() { exactTime = 0; deltaTime = 0; timeScale = 1f; exactRealtime = 0; frameCount = 0; }
 		internal static void Advance(float step)
 		{
@@ -50,7 +48,6 @@ namespace UnityEngine
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int i) { return touches[i]; }
-		public static bool multiTouchEnabled;
 
 		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); queued.Clear(); }
 		public static void ResetInputAxes() { held.Clear(); down.Clear(); up.Clear(); }
@@ -77,14 +74,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
-		public static bool GetKey(string k) { return GetKey(KeyFromName(k)); }
-		public static bool GetKeyDown(string k) { return GetKeyDown(KeyFromName(k)); }
-		public static bool GetKeyUp(string k) { return GetKeyUp(KeyFromName(k)); }
 		public static bool GetMouseButton(int b) { return GetKey(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
-		public static float GetAxis(string axis) { return 0f; }
-		public static float GetAxisRaw(string axis) { return 0f; }
 
 		/// <summary>The key for a KeyCode name or a Unity key name ("a", "space", "left").</summary>
 		public static KeyCode KeyFromName(string name)
@@ -130,7 +122,6 @@ namespace UnityEngine
 		public static int loadedLevel = -1;
 		public static int targetFrameRate = -1;
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		/// <summary>The scene names in build order; set by the host.</summary>
 		public static string[] levels = new string[0];
@@ -153,10 +144,8 @@ namespace UnityEngine
 
 		internal static int LevelIndex(string name) { return Array.IndexOf(levels, name); }
 		public static void LoadLevel(string name) { EngineLoop.pendingLevel = name; }
-		public static void LoadLevel(int index) { LoadLevel(levels[index]); }
 		public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 		public static void Quit() { Console.WriteLine("[Quit]"); EngineLoop.quitRequested = true; }
-		public static void ExternalCall(string f, params object[] args) { }
 	}
 
 	public struct Resolution
@@ -169,7 +158,6 @@ namespace UnityEngine
 		public static int width = 960, height = 640;
 		public static bool fullScreen;
 		public static bool showCursor = true, lockCursor;
-		public static float dpi { get { return 96f; } }
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static Resolution[] resolutions
 		{
@@ -186,8 +174,6 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		static int level = 3;
-		public static int antiAliasing, vSyncCount;
-		public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int l) { level = l; }
 		public static void SetQualityLevel(int l, bool applyExpensiveChanges) { level = l; }
@@ -228,15 +214,11 @@ namespace UnityEngine
 		public static void SetInt(string key, int v) { Set(key, v); }
 		public static void SetFloat(string key, float v) { Set(key, v); }
 		public static void SetString(string key, string v) { Set(key, v); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int d) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : d; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float d) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : d; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string d) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : d; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save()
 		{
 			if (values == null) return;
@@ -328,7 +310,6 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static void UnloadAsset(Object o) { }
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class Debug
@@ -337,20 +318,16 @@ namespace UnityEngine
 		public static void Log(object m) { Console.WriteLine(m); }
 		public static void Log(object m, Object context) { Log(m); }
 		public static void LogWarning(object m) { Console.WriteLine("Warning: " + m); }
-		public static void LogWarning(object m, Object context) { LogWarning(m); }
 		public static void LogError(object m) { Console.WriteLine("Error: " + m); }
-		public static void LogError(object m, Object context) { LogError(m); }
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void Break() { }
 	}
 
 	public sealed class WWWForm
 	{
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
-		public void AddField(string name, int value) { AddField(name, value.ToString()); }
 	}
 
 	/// <summary>A real HTTP request through HttpClient; a coroutine that yields it waits until it is done.</summary>
@@ -414,7 +391,6 @@ namespace UnityEngine
 
 		internal void Wait() { try { task.Wait(TimeSpan.FromSeconds(15)); } catch (AggregateException) { } }
 		public bool isDone { get { return task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
 		public void Dispose() { }
 	}

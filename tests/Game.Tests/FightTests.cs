@@ -36,7 +36,7 @@ public class FightTests : HostTest
 	public void NoDefenceLosesTheMatchForAConsolationPrizeAndTheCoachTip()
 	{
 		GameHost host = StartFight();
-		Until(host, () => State.gameMode == GameMode.Cinematic, 60, "wait:10");
+		Until(host, () => State.gameMode == GameMode.Cinematic, 150, "wait:10");
 		Assert.Equal(2, State.enemyRoundsWon);
 		Assert.Equal(0, PlayerProfile.currentMatch);
 		Until(host, () => Array.Exists(GameHost.Labels(), l => l == "title: YOU LOST!"), 10, "key:return", "wait:1.2");

@@ -66,7 +66,7 @@ public class OptionsTests : HostTest
 		Assert.Equal(0, PlayerPrefs.GetInt("MusicEnabled", 1));
 		Assert.False(Music.instance.audio.isPlaying);
 		GameObject.Find("MusicVolume").GetComponent<UISlider>().sliderValue = 0.5f;
-		Assert.Equal(0.5f, PlayerPrefs.GetFloat("MusicVolume"));
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("MusicVolume", 0f));
 		Assert.Equal(0.5f, Music.instance.audio.volume);
 	}
 

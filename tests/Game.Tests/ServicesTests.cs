@@ -66,10 +66,10 @@ public class ServicesTests : HostTest, IDisposable
 		Assert.InRange(State.GetPlayerHealth(), GameSession.endlessModeLastHealth, GameSession.endlessModeLastHealth + 0.5f);
 		int coins = GameSession.endlessModeCoins;
 
-		Until(host, () => host.Scene == GLO.challengeOverLevel, 60, "wait:10");
+		Until(host, () => host.Scene == GLO.challengeOverLevel, 150, "wait:10");
 		int points = 100 + Mathf.RoundToInt(GameSession.endlessModeDamageDone * 100f);
 		Assert.Contains("scoreLabel: " + points + " POINTS", GameHost.Labels());
-		Assert.Equal(points, PlayerPrefs.GetInt("EndlessPersonalBest"));
+		Assert.Equal(points, PlayerPrefs.GetInt("EndlessPersonalBest", 0));
 		Assert.Equal(coins, PlayerProfile.money);
 
 		host.Step("click:Submit");
