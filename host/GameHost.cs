@@ -65,6 +65,11 @@ public class GameHost
 				Input.Queue(held, false);
 				EngineLoop.Frame();
 				break;
+			case "down":
+			case "up":
+				Input.Queue(Key(arg), p[0] == "down");
+				EngineLoop.Frame();
+				break;
 			case "click":
 				GameObject target = GameObject.Find(arg);
 				if (target == null) Console.WriteLine("[host] no active object named " + arg);

@@ -4,12 +4,12 @@ using System.Linq;
 
 /// <summary>
 /// dotnet run --project host -- [SCENE] [STEP ...]
-/// Steps: key:NAME hold:NAME:SECONDS click:OBJECT gui:LABEL add:TYPE wait:SECONDS show quit,
+/// Steps: key:NAME hold:NAME:SECONDS down:NAME up:NAME click:OBJECT gui:LABEL add:TYPE wait:SECONDS show quit,
 /// and "-" to read more steps from standard input, one a line.
 /// </summary>
 public static class Program
 {
-	static readonly string[] stepNames = { "key", "hold", "click", "gui", "add", "wait", "show", "quit", "-" };
+	static readonly string[] stepNames = { "key", "hold", "down", "up", "click", "gui", "add", "wait", "show", "quit", "-" };
 
 	public static int Main(string[] args)
 	{

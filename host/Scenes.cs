@@ -248,6 +248,7 @@ public static class Scenes
 		}
 		enemyController.opponent = player;
 		enemyController.animationImportFromResources = true;
+		enemyController.skeletonFunKO = new AudioClip { name = "skeletonFunKO" };
 		enemyController.eventHandler = gameState.eventHandler = events;
 
 		gameState.playerController = player;
@@ -272,7 +273,9 @@ public static class Scenes
 
 		Encouragement encouragement = Add<Encouragement>("Encouragement", root);
 		encouragement.gameState = gameState;
-		Fill(encouragement);
+		encouragement.encouragementPanel = Obj("EncouragementPanel", encouragement.gameObject);
+		encouragement.anim = encouragement.encouragementPanel.AddComponent<Animation>();
+		encouragement.myText = Label("EncouragementText", encouragement.encouragementPanel);
 		gameState.encouragement = enemyController.encouragement = encouragement;
 
 		GameObject round = Obj("Round", root);
@@ -324,8 +327,11 @@ public static class Scenes
 		pause.gameState = gameState;
 		Fill(pause);
 		pause.pausePanel.SetActive(false);
-		Button(Obj("Resume", pause.pausePanel), pause.gameObject, "Unpause");
-		Button(Obj("QuitFight", pause.pausePanel), fight, "OnQuitGame");
+		UIButtonKeys resume = Button(Obj("Resume", pause.pausePanel), pause.gameObject, "Unpause").AddComponent<UIButtonKeys>();
+		UIButtonKeys quit = Button(Obj("QuitFight", pause.pausePanel), fight, "OnQuitGame").AddComponent<UIButtonKeys>();
+		resume.startsSelected = true;
+		resume.selectOnDown = resume.selectOnUp = quit;
+		quit.selectOnDown = quit.selectOnUp = resume;
 		gameState.inGameUI = pause.inGameUIPanel;
 		gameState.pauseButton = pause.pauseButton;
 

@@ -296,7 +296,7 @@ public class EnemyController : MonoBehaviour
 		movement.Init();
 		movement.Enable();
 		movement.BackOff(1.0f, false);
-		movement.maxCloseMoveSpeed = moveSpeed;
+		movement.maxMoveSpeed = moveSpeed;
 		myGO = gameObject;
 		myAudio = audio;
 		crowd = stage.GetComponent(typeof(Crowd)) as Crowd;

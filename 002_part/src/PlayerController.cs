@@ -27,16 +27,16 @@ public class PlayerController : MonoBehaviour
 	public float blockDamageModifier = 0.75f;
 	public float accuracyBonus = 0f;
 
-	public float jabDamage = 6f;
-	public float hookDamage = 9f;
-	public float uppercutDamage = 12f;
-	public float specialDamage = 30f;
+	public float jabDamage = 10f;
+	public float hookDamage = 20f;
+	public float uppercutDamage = 30f;
+	public float specialDamage = 50f;
 
-	public float jabEnergyCost = 6f;
-	public float hookEnergyCost = 10f;
-	public float uppercutEnergyCost = 12f;
+	public float jabEnergyCost = 10f;
+	public float hookEnergyCost = 15f;
+	public float uppercutEnergyCost = 20f;
 	public float specialEnergyCost = 60f;
-	public float energyRegenRate = 20f;
+	public float energyRegenRate = 10f;
 
 	public float jabTime = 0.3f;
 	public float hookTime = 0.45f;
@@ -47,7 +47,11 @@ public class PlayerController : MonoBehaviour
 	/// </summary>
 	public float hitPoint = 0.5f;
 	public float dodgeTime = 0.5f;
+	/// <summary>
+	/// How far a dodge steps the player sideways; the player stays there, inside moveRange.
+	/// </summary>
 	public float dodgeDistance = 0.25f;
+	public float moveRange = 1.8f;
 	public float gotHitTime = 0.4f;
 	public float blockShockTime = 0.2f;
 	public float onFireTime = 8f;
@@ -62,6 +66,10 @@ public class PlayerController : MonoBehaviour
 	private bool onFire;
 	private bool panting;
 	private bool wasHit;
+	private bool ranOutOfPower;
+	private bool threwPowerPunch;
+	private bool usedLeft;
+	private bool usedRight;
 	private Vector3 startPosition;
 	private Stats stats;
 
@@ -71,6 +79,7 @@ public class PlayerController : MonoBehaviour
 		GameObject statsObject = GameObject.Find("Stats");
 		if (statsObject != null)
 			stats = statsObject.GetComponent<Stats>();
+		wasHit = ranOutOfPower = threwPowerPunch = usedLeft = usedRight = false;
 		DisableAllControls();
 		Idle();
 	}
@@ -157,6 +166,9 @@ public class PlayerController : MonoBehaviour
 		PlayAnimation(action, side);
 		Sync(action == GLO.specialAction ? ActionType.Special : (ActionType)attack);
 		Count(attack, true);
+		threwPowerPunch |= action != GLO.jabAction;
+		usedLeft |= side == GLO.SIDE_LEFT;
+		usedRight |= side == GLO.SIDE_RIGHT;
 		gameState.UsePlayerEnergy(energyCost);
 		if (attack == GLO.ATTACK_SPECIAL && eventHandler != null)
 			eventHandler.SendMessage("playerOnUseSpecial", action, SendMessageOptions.DontRequireReceiver);
@@ -209,8 +221,6 @@ public class PlayerController : MonoBehaviour
 
 	public void AttackFailed(int attack)
 	{
-		// A blocked or dodged punch breaks the run of consecutive hits.
-		gameState.playerConsecutiveHits = 0;
 		currentAttack = GLO.ATTACK_NONE;
 	}
 
@@ -253,10 +263,9 @@ public class PlayerController : MonoBehaviour
 		Sync(side == GLO.SIDE_LEFT ? ActionType.DodgeLeft : ActionType.DodgeRight);
 		if (eventHandler != null)
 			eventHandler.SendMessage("playerOnDodgeIn", GLO.dodgeAction, SendMessageOptions.DontRequireReceiver);
-		Vector3 offset = new Vector3(side == GLO.SIDE_LEFT ? -dodgeDistance : dodgeDistance, 0f, 0f);
-		transform.position = startPosition + offset;
+		float x = Mathf.Clamp(transform.position.x + (side == GLO.SIDE_LEFT ? -dodgeDistance : dodgeDistance), startPosition.x - moveRange, startPosition.x + moveRange);
+		transform.position = new Vector3(x, startPosition.y, startPosition.z);
 		yield return new WaitForSeconds(dodgeTime);
-		transform.position = startPosition;
 		Idle();
 	}
 
@@ -293,6 +302,8 @@ public class PlayerController : MonoBehaviour
 			{
 				enemyController.AttackFailed(attack);
 				if (stats != null) stats.PlayerIncrement(Stats.ATTACK_BLOCKED, 1);
+				if (attack == GLO.ATTACK_SPECIAL)
+					gameState.achievementManager.UnlockAchievement((int)Achievement.SlabOfIron);
 				if (gameState.ApplyPlayerDamage(damage * blockDamageModifier) <= 0.01f)
 					KnockedOut();
 				else
@@ -306,7 +317,6 @@ public class PlayerController : MonoBehaviour
 		float health = gameState.ApplyPlayerDamage(damage);
 		enemyController.AttackSuccess(attack);
 		StopAllCoroutines();
-		transform.position = startPosition;
 		if (health <= 0.01f && gameState.gameMode != GameMode.Train)
 			KnockedOut();
 		else
@@ -459,6 +469,7 @@ public class PlayerController : MonoBehaviour
 	public void Pant()
 	{
 		panting = true;
+		ranOutOfPower = true;
 	}
 
 	public void StopPanting()
@@ -467,12 +478,19 @@ public class PlayerController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// At a match win: a match won without taking a punch earns No Hitter.
+	/// At a match win: without taking a punch earns No Hitter, with jabs alone Jibba Jabba, with
+	/// one hand Handedness, without running out of power No Sweat.
 	/// </summary>
 	public void CheckMatchEndAchievements()
 	{
 		if (!wasHit)
 			gameState.achievementManager.UnlockAchievement((int)Achievement.NoHitter);
+		if (!threwPowerPunch)
+			gameState.achievementManager.UnlockAchievement((int)Achievement.JibbaJabba);
+		if (usedLeft != usedRight)
+			gameState.achievementManager.UnlockAchievement((int)Achievement.Handedness);
+		if (!ranOutOfPower)
+			gameState.achievementManager.UnlockAchievement((int)Achievement.NoSweat);
 	}
 
 	public float GetXPosition()

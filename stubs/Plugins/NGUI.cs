@@ -110,8 +110,9 @@ public class UIButtonKeys : MonoBehaviour
 	public bool startsSelected;
 	public UIButtonKeys selectOnClick, selectOnUp, selectOnDown, selectOnLeft, selectOnRight;
 
-	protected virtual void Start() { if (startsSelected && (UICamera.selectedObject == null || !NGUITools.GetActive(UICamera.selectedObject))) UICamera.selectedObject = gameObject; }
-	protected virtual void OnEnable() { if (startsSelected && UICamera.selectedObject == null) UICamera.selectedObject = gameObject; }
+	protected virtual void Start() { Select(); }
+	protected virtual void OnEnable() { Select(); }
+	void Select() { if (startsSelected && (UICamera.selectedObject == null || !NGUITools.GetActive(UICamera.selectedObject))) UICamera.selectedObject = gameObject; }
 
 	protected virtual void OnKey(KeyCode key)
 	{

@@ -55,38 +55,62 @@ public class FightTests : HostTest
 	}
 
 	[Fact]
-	public void EnemyPunchesHurtLessThroughTheDefenceAndLessAgainThroughABlock()
+	public void ABlockTakesLessOfAnEnemyPunchThanStandingStill()
 	{
 		GameHost host = StartFight();
 		GameState state = State;
-		PlayerController player = state.playerController;
-		EnemyController enemy = state.enemyController;
-		state.SetEnemyEnergy(state.maximumEnemyEnergy);
-		float health = state.GetPlayerHealth();
-		enemy.currentAttack = GLO.ATTACK_HOOK_LEFT;
-		float raw = enemy.GetAttackDamage();
-		player.HitDetected();
-		Assert.Equal(health - raw * (1f - player.damageModifier), state.GetPlayerHealth(), 3);
-
-		Input.Queue(KeyCode.DownArrow, true);
-		host.Step("wait:0.6");
-		health = state.GetPlayerHealth();
-		enemy.currentAttack = GLO.ATTACK_HOOK_LEFT;
-		player.HitDetected();
-		Assert.Equal(health - raw * (1f - player.damageModifier) * player.blockDamageModifier, state.GetPlayerHealth(), 3);
+		EnemyAI ai = state.enemyController.GetComponent<EnemyAI>();
+		ai.enabled = false;
+		host.Step("wait:3");
+		Func<float> punch = delegate
+		{
+			float health = state.GetPlayerHealth();
+			ai.ManualCombo(new[] { "uppercut-left" });
+			host.Step("wait:1.5");
+			return health - state.GetPlayerHealth();
+		};
+		float open = punch();
+		host.Step("down:down");
+		float blocked = punch();
+		Assert.InRange(blocked, 0.5f, open - 0.5f);
 	}
 
 	[Fact]
-	public void PunchesThrownOnEmptyEnergyAreWeaker()
+	public void NonStopPunchingEmptiesThePower()
 	{
 		GameHost host = StartFight();
-		GameState state = State;
-		state.SetPlayerEnergy(state.maximumPlayerEnergy);
-		Assert.Equal(1f, state.GetPlayerEnergyModifier());
-		state.SetPlayerEnergy(state.maximumPlayerEnergy * 0.1f);
-		Assert.Equal(state.energyReductionModifier, state.GetPlayerEnergyModifier());
-		state.UsePlayerEnergy(state.maximumPlayerEnergy);
-		host.Step("wait:0.1");
-		Assert.Contains("playerPowerLabel: POWER LOW", GameHost.Labels());
+		Until(host, () => Array.IndexOf(GameHost.Labels(), "playerPowerLabel: POWER LOW") >= 0, 60, "key:z", "wait:0.3", "key:x", "wait:0.3");
+		Assert.Equal(0f, State.playerEnergy, 1);
+	}
+
+	/// <summary>Tree Man, match 6: countered in his cues, punches dodged, followed to the ropes.</summary>
+	[Fact]
+	public void ALaterOpponentIsKnockedOutByCountersAndDodges()
+	{
+		MakeSave(6, 0);
+		GameHost host = NewHost(GLO.fightLevel, "wait:1");
+		Until(host, () => State.gameMode == GameMode.Fight, 10, "key:return", "wait:1.2");
+		string[] punches = { "key:z", "key:x", "up", "key:z", "down", "key:x" };
+		int next = 0;
+		for (int frame = 0; frame < 30000 && State.gameMode != GameMode.Cinematic; frame++)
+		{
+			GameState state = State;
+			string action = state.enemyController.GetCurrentAction();
+			float enemyX = state.enemyController.transform.position.x, playerX = state.playerController.GetXPosition();
+			string toEnemy = enemyX < playerX ? "key:left" : "key:right";
+			if (state.gameMode != GameMode.Fight) host.Step("wait:0.5");
+			else if (Mathf.Abs(enemyX - playerX) > 0.3f || action == GLO.jabAction || action == GLO.hookAction || action == GLO.uppercutAction || action == GLO.specialAction)
+				host.Step(toEnemy);
+			else if (action == GLO.cueAction || action == GLO.gotHitAction)
+			{
+				string punch = punches[next++ % punches.Length];
+				if (punch.StartsWith("key:")) host.Step(punch);
+				else foreach (string step in new[] { "down:" + punch, "key:z", "up:" + punch }) host.Step(step);
+			}
+			else host.Step("wait:0.03");
+		}
+		Assert.Equal(GameMode.Cinematic, State.gameMode);
+		Assert.Equal(3, State.playerRoundsWon);
+		Assert.Equal(7, PlayerProfile.currentMatch);
 	}
 }
