@@ -394,6 +394,7 @@ public static class Scenes
 		GameOver ending = Add<GameOver>("Ending");
 		ending.gameOverText = Add<GUIText>("Epilogue", ending.gameObject);
 		ending.flashParticles = Add<ParticleEmitter>("Flashes", ending.gameObject).transform;
+		ending.music = Music.instance;
 		ending.flameParticles = Add<ParticleEmitter>("Flames", ending.gameObject).transform;
 		Fill(ending);
 		Sounds(ending);
@@ -411,6 +412,7 @@ public static class Scenes
 		Intermission_GameOverLite ending = Add<Intermission_GameOverLite>("Ending");
 		ending.scrollText1 = Add<ScaledText>("ScrollText", ending.gameObject).guiText;
 		ending.flashParticles = Add<ParticleEmitter>("Flashes", ending.gameObject).transform;
+		ending.music = Music.instance;
 		Fill(ending);
 		Sounds(ending);
 	}
@@ -873,8 +875,21 @@ public static class Scenes
 		GameObject dismiss = Button(Obj("Dismiss", select.newTutorialPopup), select.newTutorialPopup, "OnDismissed");
 		dismiss.AddComponent<UIButtonControlledObject>().target = select.newTutorialPopup;
 		dismiss.GetComponent<UIButtonControlledObject>().setActive = false;
+		YesNo(select.confirmPanel, "NGPlusYes", "NGPlusNo");
+		YesNo(select.normalRestartPanel, "NormalRestartYes", "NormalRestartNo");
 		foreach (GameObject panel in new[] { select.gameOverPanel, select.titleBoutPanel, select.confirmPanel, select.normalRestartPanel, select.newTutorialPopup, select.fadeOutOverlay })
 			panel.SetActive(false);
+	}
+
+	/// <summary>A confirm panel's Yes and No buttons, sending to the scene's script; a key press selects Yes.</summary>
+	static void YesNo(GameObject panel, string yes, string no)
+	{
+		GameObject root = panel.transform.parent.gameObject;
+		UIButtonKeys yesKeys = Button(Obj(yes, panel), root, yes).AddComponent<UIButtonKeys>();
+		UIButtonKeys noKeys = Button(Obj(no, panel), root, no).AddComponent<UIButtonKeys>();
+		yesKeys.gameObject.AddComponent<ReselectOnInput>();
+		yesKeys.selectOnRight = yesKeys.selectOnDown = noKeys;
+		noKeys.selectOnLeft = noKeys.selectOnUp = yesKeys;
 	}
 
 	static void Rematches()

@@ -10,7 +10,7 @@ public class GameSession
 	public static string nextOpponentName = string.Empty;
 	public static string nextStageName = string.Empty;
 
-	public static int activeProfileIndex = 0;
+	public static int activeProfileIndex = 1;
 	public static int currentTutorialIndex = 0;
 	public static bool showNewTutorialPopup = false;
 

@@ -381,7 +381,15 @@ public class UILocalize : MonoBehaviour
 
 public static class NGUITools
 {
-	public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActiveRecursively(state); }
+	/// <summary>Off: the object and all below it. On: the object, and its children only when none of them is on yet.</summary>
+	public static void SetActive(GameObject go, bool state)
+	{
+		if (go == null) return;
+		if (!state) { go.SetActiveRecursively(false); return; }
+		go.SetActive(true);
+		if (go.transform.children.Exists(t => t.gameObject.activeSelf)) return;
+		foreach (Transform t in go.transform.children.ToArray()) SetActive(t.gameObject, true);
+	}
 	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
 	public static AudioSource PlaySound(AudioClip clip) { return PlaySound(clip, 1f); }
 	public static AudioSource PlaySound(AudioClip clip, float volume) { return PlaySound(clip, volume, 1f); }

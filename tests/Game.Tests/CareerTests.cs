@@ -99,6 +99,29 @@ public class CareerTests : HostTest
 	}
 
 	[Fact]
+	public void AtTheCareersEndNewGamePlusAndTheNormalRestartAreConfirmedByKeys()
+	{
+		MakeSave(GLO.NUM_OPPONENTS, 0);
+		GameHost host = NewHost("MainMenu", "wait:0.1", "click:Play", "wait:0.5", "key:return", "wait:0.1");
+		host.Step("key:return");
+		Assert.NotNull(GameObject.Find("NGPlusNo"));
+		foreach (string step in new[] { "key:right", "key:left", "key:return", "wait:1.5" }) host.Step(step);
+		Assert.Equal(GLO.introLevel, host.Scene);
+		Assert.False(File.Exists(Path.Combine(saveDir, "savegame_0.ht")));
+		PlayerProfile.LoadProfile(1);
+		Assert.Equal(0, PlayerProfile.currentMatch);
+		Assert.Equal(1, PlayerProfile.playthroughs);
+
+		MakeSave(GLO.NUM_OPPONENTS, 0, Difficulty.NORMAL);
+		host = NewHost("SceneSelect", "wait:0.1", "key:return", "wait:0.1", "key:return");
+		Assert.NotNull(GameObject.Find("NormalRestartNo"));
+		foreach (string step in new[] { "key:down", "key:up", "key:return", "wait:1.5" }) host.Step(step);
+		Assert.Equal(GLO.introLevel, host.Scene);
+		PlayerProfile.LoadProfile(1);
+		Assert.Equal(0, PlayerProfile.currentMatch);
+	}
+
+	[Fact]
 	public void RematchesShowMetOpponentsWithTheirPurseAndStartTheRematch()
 	{
 		MakeSave(3, 0);

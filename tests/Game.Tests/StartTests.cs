@@ -57,7 +57,10 @@ public class StartTests : HostTest
 	[Fact]
 	public void IntroPagesStepOnKeysThenLoadTheTutorialStage()
 	{
-		GameHost host = NewHost("MainMenu", "wait:0.2", "click:HowToPlay", "key:space", "wait:2.1", "key:space", "wait:2.1");
+		GameHost host = NewHost("MainMenu", "wait:0.2", "click:HowToPlay");
+		Assert.NotNull(UnityEngine.GameObject.Find("IntroPage1"));
+		Assert.Null(UnityEngine.GameObject.Find("IntroPage2"));
+		foreach (string step in new[] { "key:space", "wait:2.1", "key:space", "wait:2.1" }) host.Step(step);
 		Assert.Equal("MainMenu", host.Scene);
 		host.Step("key:space");
 		host.Step("wait:1.1");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Net.Sockets;
@@ -45,12 +46,14 @@ public abstract class HostTest
 {
 	protected static readonly string saveDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + Environment.ProcessId);
 
+	/// <summary>GameSession as the game starts, put back before each test.</summary>
+	static readonly System.Collections.Generic.Dictionary<FieldInfo, object> session = typeof(GameSession).GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => f, f => f.GetValue(null));
+
 	protected HostTest()
 	{
 		if (System.IO.Directory.Exists(saveDir)) System.IO.Directory.Delete(saveDir, true);
 		UnityEngine.Application.persistentDataPath = saveDir;
-		foreach (FieldInfo f in typeof(GameSession).GetFields(BindingFlags.Public | BindingFlags.Static))
-			f.SetValue(null, f.FieldType == typeof(string) ? string.Empty : f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		foreach (FieldInfo f in session.Keys) f.SetValue(null, session[f]);
 		typeof(PlayerInventory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		((System.Collections.IList)typeof(cInput).GetField("bindings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}
@@ -72,17 +75,16 @@ public abstract class HostTest
 	}
 
 	/// <summary>A saved career at the given match with the given money, as the game writes it.</summary>
-	protected static void MakeSave(int match, int money)
+	protected static void MakeSave(int match, int money, Difficulty difficulty = Difficulty.HARD)
 	{
 		new GameHost();
 		AchievementManager achievements = new UnityEngine.GameObject("Achievements").AddComponent<AchievementManager>();
 		achievements.achievementSystem = AchievementManager.AchievementSystem.Local;
 		UnityEngine.EngineLoop.Frame();
 		PlayerProfile.SetAchievementManager(achievements);
-		PlayerProfile.CreateProfile(1, "ROCKY", Difficulty.HARD);
+		PlayerProfile.CreateProfile(1, "ROCKY", difficulty);
 		PlayerProfile.LoadProfile(1);
 		for (int i = 0; i < match; i++) PlayerProfile.AdvanceActiveProfileCurrentMatchFrom(i);
 		PlayerProfile.AddActiveProfileMoney(money);
-		GameSession.activeProfileIndex = 1;
 	}
 }
