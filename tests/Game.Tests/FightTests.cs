@@ -8,9 +8,9 @@ public class FightTests : HostTest
 	static GameState State { get { return (GameState)UnityEngine.Object.FindObjectOfType(typeof(GameState)); } }
 
 	/// <summary>The career fight of a fresh save, with its opening dialogue clicked through.</summary>
-	GameHost StartFight()
+	GameHost StartFight(int match = 0)
 	{
-		MakeSave(0, 0);
+		MakeSave(match, 0);
 		GameHost host = NewHost(GLO.fightLevel, "wait:1");
 		Assert.Contains(GameHost.Labels(), l => l.StartsWith("DialogueLabel:"));
 		Until(host, () => State.gameMode == GameMode.Fight, 10, "key:return", "wait:1.2");
@@ -78,7 +78,7 @@ public class FightTests : HostTest
 	[Fact]
 	public void NonStopPunchingEmptiesThePower()
 	{
-		GameHost host = StartFight();
+		GameHost host = StartFight(6);
 		Until(host, () => Array.IndexOf(GameHost.Labels(), "playerPowerLabel: POWER LOW") >= 0, 60, "key:z", "wait:0.3", "key:x", "wait:0.3");
 		Assert.Equal(0f, State.playerEnergy, 1);
 	}
@@ -87,9 +87,7 @@ public class FightTests : HostTest
 	[Fact]
 	public void ALaterOpponentIsKnockedOutByCountersAndDodges()
 	{
-		MakeSave(6, 0);
-		GameHost host = NewHost(GLO.fightLevel, "wait:1");
-		Until(host, () => State.gameMode == GameMode.Fight, 10, "key:return", "wait:1.2");
+		GameHost host = StartFight(6);
 		string[] punches = { "key:z", "key:x", "up", "key:z", "down", "key:x" };
 		int next = 0;
 		for (int frame = 0; frame < 30000 && State.gameMode != GameMode.Cinematic; frame++)
