@@ -259,9 +259,6 @@ public static class Scenes
 		gameState.characterDefPrefabs = Definitions();
 		gameState.doDialogue = true;
 		gameState.syncPrefab = (GameObject)Resources.Load("Network/PlayerSync");
-		gameState.lowEnergyPenaltyLength = 2f;
-		gameState.playerHealthRegenRate = 1f;
-		gameState.enemyHealthRegenRate = 1f;
 		gameState.outfitItems = Resources.Load<OutfitStoreItems>("Store/OutfitStoreItems");
 		gameState.director = Add<FightDirector>("Director", fight);
 		gameState.hitEffects = enemyController.hitEffects = Add<HitEffects>("HitEffects", fight);
@@ -572,6 +569,7 @@ public static class Scenes
 		MenuEffects(root);
 
 		// The services the title screen starts: analytics and the version check.
+		Obj("GHPlatform").AddComponent<GHPlatform>();
 		GameObject analytics = Obj("AnalyticsWrapper");
 		analytics.AddComponent<AnalyticsWrapper>().googleAnalytics = analytics.AddComponent<Analytics>();
 		VersionChecker versions = Add<VersionChecker>("VersionChecker", root);
@@ -721,7 +719,6 @@ public static class Scenes
 		});
 		config.presetList = Add<UIPopupList>("Preset", controls);
 		config.presetList.items.AddRange(new[] { "Keyboard Only", "Keyboard & Mouse (WASD)", "Keyboard & Mouse", "360 Controller", "Generic Joystick", "Custom" });
-		config.presetList.selection = PlayerPrefs.GetString("CurrentControlPreset", "Keyboard Only");
 		config.presetList.eventReceiver = controls;
 		config.presetList.functionName = "ApplyPreset";
 		config.presetList.gameObject.AddComponent<UIButtonKeys>();
@@ -900,10 +897,9 @@ public static class Scenes
 		Fill(screen);
 		screen.fadeOutOverlay.SetActive(false);
 		GameObject grid = Obj("Opponents", root);
-		BeastBoxingInfo.Instance.LoadCharacterData();
 		for (int i = 0; i < GLO.NUM_OPPONENTS; i++)
 		{
-			string character = BeastBoxingInfo.Instance.matchCharacters[i];
+			string character = opponents[i];
 			GameObject thumb = Obj((i + 1) + "." + character, grid);
 			thumb.tag = "ThumbnailImage";
 			UICheckbox checkbox = thumb.AddComponent<UICheckbox>();

@@ -12,19 +12,19 @@ public class CoinManager : MonoBehaviour
 	public float restTime = 1.0f;
 
 	private bool endless;
-	private int currentCoins;
 
 	public void Init(bool endlessMode)
 	{
 		endless = endlessMode;
-		currentCoins = 0;
 		if (gameState == null)
 			gameState = (GameState)FindObjectOfType(typeof(GameState));
 	}
 
+	/// <summary>
+	/// The count is GameState's score; nothing is kept here.
+	/// </summary>
 	public void SetCurrentCoins(int coins)
 	{
-		currentCoins = coins;
 	}
 
 	/// <summary>
@@ -35,7 +35,6 @@ public class CoinManager : MonoBehaviour
 		yield return new WaitForSeconds(flyTime + restTime);
 		if (endless && gameState != null && gameState.gameMode == GameMode.Fight)
 		{
-			currentCoins++;
 			gameState.AddScore(1);
 		}
 	}

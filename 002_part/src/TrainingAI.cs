@@ -444,8 +444,8 @@ public class TrainingAI : MonoBehaviour
 	
 	public virtual void enemyOnGotHit (string data)
 	{
-		// For JAB, HOOK and UPPERCUT steps, a hit counts only when it is the matching punch on
-		// either side. In a GUARD_METER step, any hit counts.
+		// For doJabTraining, doHookTraining and doUppercutTraining steps, a hit counts only when it
+		// is the matching punch on either side. In a doGuardMeterTraining step, any hit counts.
 		if((currentTraining == TutorialStep.StepType.doJabTraining && (data == GLO.ATTACK_JAB_LEFT.ToString() || data == GLO.ATTACK_JAB_RIGHT.ToString())) || 
 		   (currentTraining == TutorialStep.StepType.doHookTraining && (data == GLO.ATTACK_HOOK_LEFT.ToString() || data == GLO.ATTACK_HOOK_RIGHT.ToString())) ||
 		   (currentTraining == TutorialStep.StepType.doUppercutTraining && (data == GLO.ATTACK_UPPERCUT_LEFT.ToString() || data == GLO.ATTACK_UPPERCUT_RIGHT.ToString())) ||

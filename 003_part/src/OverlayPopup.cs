@@ -18,9 +18,4 @@ public class OverlayPopup : MonoBehaviour
 		descriptionLabel.text = description;
 		NGUITools.SetActive(gameObject, true);
 	}
-
-	public void Close()
-	{
-		NGUITools.SetActive(gameObject, false);
-	}
 }

@@ -14,28 +14,23 @@ namespace AnimationOrTween
 	public enum Trigger { OnClick, OnHover, OnPress, OnHoverTrue, OnHoverFalse, OnPressTrue, OnPressFalse, OnActivate, OnActivateTrue, OnActivateFalse }
 }
 
-public enum UIWidgetPivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
 	public int depth;
-	public UIWidgetPivot pivot = UIWidgetPivot.Center;
 	public float alpha { get { return color.a; } set { color.a = value; } }
 	public virtual void MakePixelPerfect() { }
 }
 
 public class UIAtlas : MonoBehaviour
 {
-	public Material spriteMaterial;
 }
 
-public class UIFont : MonoBehaviour { }
 
 public class UILabel : UIWidget
 {
 	public string text = "";
-	public UIFont font;
 }
 
 public class UISprite : UIWidget
@@ -44,7 +39,6 @@ public class UISprite : UIWidget
 	public string spriteName = "";
 }
 public class UISlicedSprite : UISprite { }
-public class UITiledSprite : UISlicedSprite { }
 public class UIFilledSprite : UISprite { public float fillAmount = 1f; }
 
 public class UITexture : UIWidget
@@ -224,7 +218,7 @@ public class SpringPanel : MonoBehaviour
 
 public class UIScrollBar : MonoBehaviour
 {
-	public float scrollValue, barSize = 1f;
+	public float scrollValue;
 	public GameObject eventReceiver;
 	public string functionName = "OnScroll";
 }
@@ -313,8 +307,7 @@ public class UIInput : MonoBehaviour
 
 public class UITooltip : MonoBehaviour
 {
-	public static string shownText;
-	public static void ShowText(string tooltipText) { shownText = tooltipText; }
+	public static void ShowText(string tooltipText) { }
 }
 
 public class UIEventListener : MonoBehaviour

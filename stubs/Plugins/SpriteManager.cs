@@ -57,7 +57,6 @@ public class SpriteManager : MonoBehaviour
 
 	public void ShowSprite(Sprite s) { s.hidden = false; }
 	public void HideSprite(Sprite s) { s.hidden = true; }
-	public void RemoveSprite(Sprite s) { sprites.Remove(s); }
 }
 
 public class LinkedSpriteManager : SpriteManager { }

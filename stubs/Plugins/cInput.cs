@@ -36,7 +36,6 @@ public class cInput : MonoBehaviour
 	static int scanIndex = -1, scanOption;
 
 	public static GUISkin cSkin;
-	public static bool showingMenu;
 
 	public static int length { get { Init(); return bindings.Count; } }
 	public static bool scanning { get { return scanIndex >= 0; } }
@@ -115,9 +114,6 @@ public class cInput : MonoBehaviour
 	}
 	public static bool GetKey(string action) { return Test(action, Input.GetKey); }
 	public static bool GetKeyDown(string action) { return Test(action, Input.GetKeyDown); }
-	public static bool GetKeyUp(string action) { return Test(action, Input.GetKeyUp); }
-	public static bool GetButton(string action) { return GetKey(action); }
-	public static bool GetButtonDown(string action) { return GetKeyDown(action); }
 
 	public static float GetAxis(string axis)
 	{
@@ -125,7 +121,6 @@ public class cInput : MonoBehaviour
 		if (!axes.TryGetValue(axis, out a)) return 0f;
 		return (GetKey(a[1]) ? 1f : 0f) - (GetKey(a[0]) ? 1f : 0f);
 	}
-	public static float GetAxisRaw(string axis) { return GetAxis(axis); }
 
 	/// <summary>Puts every action back on its default keys.</summary>
 	public static void ResetInputs()
@@ -140,7 +135,7 @@ public class cInput : MonoBehaviour
 	/// <summary>Takes the joysticks' resting positions; there are none here.</summary>
 	public static void Calibrate() { }
 
-	public static void ShowMenu(bool show) { showingMenu = show; }
+	public static void ShowMenu(bool show) { }
 
 	void Update()
 	{

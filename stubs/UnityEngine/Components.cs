@@ -91,7 +91,6 @@ namespace UnityEngine
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g != null ? g.camera : (Camera)FindObjectOfType(typeof(Camera)); } }
 		public static Camera current { get { return main; } }
-		public static Camera[] allCameras { get { return FindObjectsOfType(typeof(Camera)).Cast<Camera>().ToArray(); } }
 
 		// A plain projection: one world unit is a hundredth of the screen height, centred on the camera.
 		public Vector3 WorldToScreenPoint(Vector3 p)

@@ -26,8 +26,6 @@ namespace UnityEngine
 	public struct NetworkViewID { }
 	public struct NetworkMessageInfo
 	{
-		public double timestamp;
-		public NetworkPlayer sender;
 		public NetworkView networkView;
 	}
 
@@ -37,7 +35,6 @@ namespace UnityEngine
 		internal readonly List<double> values = new List<double>();
 		int next;
 		public bool isWriting { get; internal set; }
-		public bool isReading { get { return !isWriting; } }
 		double Take() { return next < values.Count ? values[next++] : 0; }
 		public void Serialize(ref char value) { if (isWriting) values.Add(value); else value = (char)(int)Take(); }
 		public void Serialize(ref float value) { if (isWriting) values.Add(value); else value = (float)Take(); }
@@ -288,7 +285,6 @@ namespace UnityEngine
 
 	public static class MasterServer
 	{
-		public static string registeredGameType, registeredGameName;
-		public static void RegisterHost(string gameType, string gameName, string comment) { registeredGameType = gameType; registeredGameName = gameName; }
+		public static void RegisterHost(string gameType, string gameName, string comment) { }
 	}
 }

@@ -26,7 +26,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) { EngineLoop.Destroy(o, 0f); }
 		public static void Destroy(Object o, float t) { EngineLoop.Destroy(o, t); }
-		public static void DestroyImmediate(Object o) { EngineLoop.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o is Component ? ((Component)o).gameObject : o as GameObject;

@@ -35,5 +35,4 @@ namespace Boo.Lang
 
 namespace Boo.Lang.Runtime
 {
-	public static class RuntimeServices { }
 }

@@ -32,10 +32,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -336,21 +334,20 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task task;
 
-		/// <summary>Where requests go: set by the host to the stand-in server on this machine.</summary>
-		public static string server;
+		/// <summary>Where requests go: the stand-in server on this machine, or where the host points it.</summary>
+		public static string server = "http://127.0.0.1:8642";
 
 		/// <summary>An address off this machine goes to the server instead, path and query kept.</summary>
 		public static string Route(string address)
 		{
 			Uri uri;
-			if (server == null || !Uri.TryCreate(address, UriKind.Absolute, out uri) || uri.IsLoopback) return address;
+			if (!Uri.TryCreate(address, UriKind.Absolute, out uri) || uri.IsLoopback) return address;
 			return server.TrimEnd('/') + uri.PathAndQuery;
 		}
 		public string url { get; private set; }
 		public string text { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
-		public Dictionary<string, string> responseHeaders { get; private set; }
 
 		public WWW(string url) : this(url, (WWWForm)null) { }
 		public WWW(string url, WWWForm form)
@@ -370,14 +367,12 @@ namespace UnityEngine
 
 		async Task Fetch(HttpRequestMessage req)
 		{
-			responseHeaders = new Dictionary<string, string>();
 			try
 			{
 				using (HttpResponseMessage r = await client.SendAsync(req).ConfigureAwait(false))
 				{
 					bytes = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					text = Encoding.UTF8.GetString(bytes);
-					foreach (var h in r.Headers.Concat(r.Content.Headers)) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 					if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
 			}

@@ -93,8 +93,5 @@ namespace UnityEngine
 	public static class Social
 	{
 		public static SocialPlatforms.ISocialPlatform Active;
-		public static SocialPlatforms.ILocalUser localUser { get { return Active.localUser; } }
-		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
-		public static void LoadScores(string board, Action<SocialPlatforms.IScore[]> callback) { Active.LoadScores(board, callback); }
 	}
 }

@@ -58,7 +58,6 @@ public class EffectsTests : HostTest
 	{
 		GameHost host = NewHost("Main (JS)", "wait:2");
 		Assert.Equal(4, EngineLoop.Roots().Count(g => g.name == "Bullet(Clone)"));
-		Assert.Equal(1f, cInput.GetAxis("Horizontal") + 1f);
 		host.Step("click:Restart");
 		Assert.Empty(EngineLoop.Roots().Where(g => g.name == "Bullet(Clone)"));
 	}

@@ -12,6 +12,7 @@ public class MultiplayerTests
 	sealed class Peer : IDisposable
 	{
 		readonly Process process;
+		readonly string dataPath;
 		readonly StringBuilder output = new StringBuilder();
 
 		public Peer(int port, string name)
@@ -21,7 +22,8 @@ public class MultiplayerTests
 				RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
 			};
 			start.Environment["GAME_NET_PORT"] = port.ToString();
-			start.Environment["GAME_DATA_PATH"] = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-peer-" + name + "-" + port);
+			dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-peer-" + name + "-" + port);
+			start.Environment["GAME_DATA_PATH"] = dataPath;
 			process = Process.Start(start);
 			process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
 			process.BeginOutputReadLine();
@@ -43,7 +45,9 @@ public class MultiplayerTests
 		public void Dispose()
 		{
 			if (!process.HasExited) process.Kill();
+			process.WaitForExit();
 			process.Dispose();
+			if (System.IO.Directory.Exists(dataPath)) System.IO.Directory.Delete(dataPath, true);
 		}
 	}
 

@@ -97,15 +97,16 @@ public class ServicesTests : HostTest, IDisposable
 	[Fact]
 	public void TheSocialPlatformReportsAndLoadsScoresThroughTheServer()
 	{
-		new GameHost();
-		Assert.NotNull(GHPlatform.instance);
+		NewHost("MainMenu", "wait:0.1");
+		UnityEngine.SocialPlatforms.ISocialPlatform platform = Social.Active;
+		Assert.IsType<GHPlatform>(platform);
 		bool reported = false;
-		Social.ReportScore(420, "weekly", ok => reported = ok);
-		Social.Active.ReportScore(300, "weekly", ok => { });
+		platform.ReportScore(420, "weekly", ok => reported = ok);
+		platform.ReportScore(300, "weekly", ok => { });
 		EngineLoop.Run(0.5f);
 		Assert.True(reported);
 		UnityEngine.SocialPlatforms.IScore[] loaded = null;
-		Social.LoadScores("weekly", s => loaded = s);
+		platform.LoadScores("weekly", s => loaded = s);
 		EngineLoop.Run(0.5f);
 		Assert.Equal(new long[] { 420 }, loaded.Select(s => s.value).ToArray());
 		Assert.Equal("Anonybeast", loaded[0].userID);

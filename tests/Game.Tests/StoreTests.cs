@@ -102,38 +102,32 @@ public class StoreTests : HostTest
 /// <summary>J19: the Game Center mirror, with a player logged in by the test itself.</summary>
 public class GameCenterTests : HostTest
 {
-	static System.Collections.Generic.List<GameCenterAchievement> Reported()
-	{
-		return (System.Collections.Generic.List<GameCenterAchievement>)typeof(GameCenterManager).GetField("achievements", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-	}
-
-	[Fact]
-	public void UnlocksAreMirroredToGameCenterOnlyForALoggedInPlayer()
+	/// <summary>A scene's AchievementManager on Game Center, started, with its local file for the player gone.</summary>
+	static AchievementManager Manager(string player)
 	{
 		new GameHost();
 		new GameObject("GameCenterManager", typeof(GameCenterManager));
 		new GameObject("GameCenterIntegration", typeof(GameCenterIntegration));
 		AchievementManager manager = Scenes.Achievements(null);
 		manager.achievementSystem = AchievementManager.AchievementSystem.GameCenter;
+		File.Delete(Path.Combine(saveDir, manager.GetFilenameForPlayerId(player)));
 		EngineLoop.Frame();
-		manager.UnlockAchievement((int)Achievement.BoxingDebut);
-		Assert.Empty(Reported());
+		EngineLoop.Frame();
+		return manager;
+	}
 
+	[Fact]
+	public void UnlocksAreMirroredToGameCenterOnlyForALoggedInPlayer()
+	{
+		Manager("").UnlockAchievement((int)Achievement.BoxingDebut);
 		GameCenterManager.LogIn("player-7");
 		try
 		{
-			new GameHost();
-			new GameObject("GameCenterManager", typeof(GameCenterManager));
-			new GameObject("GameCenterIntegration", typeof(GameCenterIntegration));
-			manager = Scenes.Achievements(null);
-			manager.achievementSystem = AchievementManager.AchievementSystem.GameCenter;
-			EngineLoop.Frame();
-			EngineLoop.Frame();
-			manager.UnlockAchievement((int)Achievement.ProLeague);
-			Assert.Contains(Reported(), a => a.identifier == "gc.ProLeague" && a.completed);
-			GameCenterIntegration integration = (GameCenterIntegration)Object.FindObjectOfType(typeof(GameCenterIntegration));
-			Assert.Equal("player-7", integration.playerIdentifier());
-			Assert.True(File.Exists(Path.Combine(saveDir, manager.GetFilenameForPlayerId("player-7"))));
+			Manager("player-7").UnlockAchievement((int)Achievement.ProLeague);
+			AchievementManager elsewhere = Manager("player-7");
+			Assert.True(elsewhere.IsAchievementUnlocked((int)Achievement.ProLeague));
+			Assert.False(elsewhere.IsAchievementUnlocked((int)Achievement.BoxingDebut));
+			Assert.True(File.Exists(Path.Combine(saveDir, elsewhere.GetFilenameForPlayerId("player-7"))));
 		}
 		finally
 		{

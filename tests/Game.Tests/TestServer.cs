@@ -42,7 +42,7 @@ public sealed class TestServer : IDisposable
 }
 
 /// <summary>A host on an empty save folder, with the session state of a fresh start.</summary>
-public abstract class HostTest
+public abstract class HostTest : IDisposable
 {
 	protected static readonly string saveDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + Environment.ProcessId);
 
@@ -56,6 +56,11 @@ public abstract class HostTest
 		foreach (FieldInfo f in session.Keys) f.SetValue(null, session[f]);
 		typeof(PlayerInventory).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		((System.Collections.IList)typeof(cInput).GetField("bindings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+	}
+
+	public void Dispose()
+	{
+		if (System.IO.Directory.Exists(saveDir)) System.IO.Directory.Delete(saveDir, true);
 	}
 
 	protected GameHost NewHost(string scene, params string[] steps)

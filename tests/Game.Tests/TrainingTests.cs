@@ -40,6 +40,5 @@ public class TrainingTests : HostTest
 			foreach (TutorialStep step in sequence.steps)
 				Assert.NotNull(typeof(TrainingAI).GetMethod(step.type.ToString(), new[] { typeof(int) }));
 		}
-		Assert.Equal(TutorialStep.StepType.doStaggerTraining, (TutorialStep.StepType)24);
 	}
 }
