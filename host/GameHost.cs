@@ -108,6 +108,8 @@ public class GameHost
 				Console.WriteLine("[time] " + Time.time.ToString("0.00") + " scale " + Time.timeScale);
 				foreach (UIFilledSprite bar in UnityEngine.Object.FindObjectsOfType(typeof(UIFilledSprite)))
 					Console.WriteLine("[bar] " + bar.name + ": " + bar.fillAmount.ToString("0.00"));
+				foreach (UISlider slider in UnityEngine.Object.FindObjectsOfType(typeof(UISlider)))
+					Console.WriteLine("[bar] " + slider.name + ": " + slider.sliderValue.ToString("0.00"));
 				break;
 			case "quit":
 				return false;

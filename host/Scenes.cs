@@ -210,6 +210,7 @@ public static class Scenes
 			else if (f.FieldType == typeof(string[]) && f.GetValue(c) == null) f.SetValue(c, new string[0]);
 			else if (f.FieldType == typeof(Material)) f.SetValue(c, new Material { name = f.Name });
 			else if (f.FieldType == typeof(Transform)) f.SetValue(c, Obj(f.Name, c.gameObject).transform);
+			else if (f.FieldType == typeof(Animation) && c.animation != null) f.SetValue(c, c.animation);
 			else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
 			{
 				Component made = Obj(f.Name, c.gameObject).AddComponent(f.FieldType);
@@ -427,6 +428,7 @@ public static class Scenes
 	{
 		OnFireBar onFire = Add<UISlider>("OnFireBar", root).gameObject.AddComponent<OnFireBar>();
 		onFire.gameState = gameState;
+		onFire.trainingAI = gameState.trainingAI;
 		onFire.foregroundBarSprite = Add<UISprite>("OnFireFill", onFire.gameObject);
 		onFire.colorTweener = onFire.foregroundBarSprite.gameObject.AddComponent<TweenColor>();
 		onFire.sizeTweener = onFire.foregroundBarSprite.gameObject.AddComponent<TweenScale>();

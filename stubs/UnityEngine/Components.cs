@@ -150,7 +150,7 @@ namespace UnityEngine
 		public static void BeginHorizontal(params GUILayoutOption[] o) { }
 		public static void EndHorizontal() { }
 		public static void FlexibleSpace() { }
-		public static bool Button(string text, params GUILayoutOption[] o) { return GUI.Clicked(text); }
+		public static bool Button(string text, params GUILayoutOption[] o) { EngineLoop.guiText.Add(text); return GUI.Clicked(text); }
 	}
 	public static class Gizmos
 	{
@@ -266,7 +266,8 @@ namespace UnityEngine
 			foreach (AnimationState s in states.ToList())
 			{
 				if (!s.playing || dt == 0f) continue;
-				float from = s.time, len = Mathf.Max(s.length, 1e-4f);
+				// A clip starting forward fires its events at time 0 too.
+				float from = s.time == 0f && s.speed > 0f ? -1e-6f : s.time, len = Mathf.Max(s.length, 1e-4f);
 				s.time += dt * s.speed;
 				WrapMode m = Mode(s);
 				bool ended = s.time > len || s.time < 0f;

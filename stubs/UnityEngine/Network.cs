@@ -46,6 +46,7 @@ namespace UnityEngine
 	{
 		internal string viewID;
 		internal bool remote;
+		internal List<double> sentState;
 		public int group;
 		public Component observed;
 		public bool isMine { get { return !remote; } }
@@ -278,6 +279,9 @@ namespace UnityEngine
 				if (view.remote || view.observed == null || view.viewID == null) continue;
 				BitStream stream = new BitStream { isWriting = true };
 				Serialize(view, stream);
+				// Reliable and delta compressed, as a view's default: a state goes out only when it changed.
+				if (view.sentState != null && view.sentState.SequenceEqual(stream.values)) continue;
+				view.sentState = stream.values;
 				Send(new Dictionary<string, object> { { "t", "state" }, { "v", view.viewID }, { "d", stream.values } }, false);
 			}
 		}

@@ -77,6 +77,7 @@ public class MultiplayerTests
 			host.Step("key:z");
 			host.Step("wait:1");
 			Assert.True(guest.Saw("Would perform enemy action JabLeft"));
+			Assert.False(guest.Saw("Would perform enemy action JabLeft", 2, 2));
 			host.Step("quit");
 			Assert.True(guest.Saw("[scene] Matchmaking", 2));
 		}

@@ -67,6 +67,7 @@ public class ServicesTests : HostTest, IDisposable
 		int coins = GameSession.endlessModeCoins;
 
 		Until(host, () => host.Scene == GLO.challengeOverLevel, 150, "wait:10");
+		host.Step("wait:1.5");
 		int points = 100 + Mathf.RoundToInt(GameSession.endlessModeDamageDone * 100f);
 		Assert.Contains("scoreLabel: " + points + " POINTS", GameHost.Labels());
 		Assert.Equal(points, PlayerPrefs.GetInt("EndlessPersonalBest", 0));

@@ -32,6 +32,19 @@ public class TrainingTests : HostTest
 	}
 
 	[Fact]
+	public void TheOnFireBarStaysOnlyInTheOnFireLesson()
+	{
+		foreach (int lesson in new[] { 4, 3 })
+		{
+			MakeSave(9, 0);
+			GameHost host = NewHost(GLO.sceneSelectLevel, "wait:0.2", "click:Training", "click:" + lesson, "wait:2");
+			Assert.Equal(GLO.tutorialLevel, host.Scene);
+			Assert.Equal(lesson == 4, GameObject.Find("OnFireBar") != null);
+		}
+		Assert.Equal(TutorialStep.StepType.doOnFireTraining, Resources.Load<TutorialSequence>("TutorialSequences/TutorialSequence-Desktop-4").steps[1].type);
+	}
+
+	[Fact]
 	public void EverySequenceStepDispatchesToATrainingMethod()
 	{
 		for (int i = 0; i <= 9; i++)
