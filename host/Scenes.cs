@@ -628,13 +628,20 @@ public static class Scenes
 			UIButtonControlledObject close = answer.AddComponent<UIButtonControlledObject>();
 			close.target = store.equipPurchasePanel;
 			close.setActive = false;
+			UIButtonMessage move = answer.AddComponent<UIButtonMessage>();
+			move.target = root;
+			move.functionName = "MoveSelectedObjectToInventory";
 		}
 		OverlayPopup fullVersion = Add<OverlayPopup>("FullVersionOverlay", root, false);
 		Fill(fullVersion);
 		store.fullVersionOverlay = fullVersion.gameObject;
 		Fill(store);
-		Button(Obj("OpenStore", root), root, "OnOpenStore").AddComponent<UIButtonControlledObject>().target = store.storePanels;
-		Button(Obj("OpenInventory", root), root, "OnOpenInventory").AddComponent<UIButtonControlledObject>().target = store.inventoryPanels;
+		// Each opens its panel first, then tells the store.
+		GameObject openStore = Obj("OpenStore", root), openInventory = Obj("OpenInventory", root);
+		openStore.AddComponent<UIButtonControlledObject>().target = store.storePanels;
+		openInventory.AddComponent<UIButtonControlledObject>().target = store.inventoryPanels;
+		Button(openStore, root, "OnOpenStore");
+		Button(openInventory, root, "OnOpenInventory");
 		Add<UIButtonApplicationAction>("ResetProfile", root).action = UIButtonApplicationAction.Action.ResetProfile;
 		OverlayPopup tip = Add<OverlayPopup>("StoreTip", root, false);
 		Fill(tip);
@@ -662,6 +669,7 @@ public static class Scenes
 		});
 		GameObject back = Button(Obj("Back", root), root, "BackPressed");
 		scene.backButton = back.AddComponent<UIButtonKeys>();
+		scene.grid.GetComponent<UIGridElementKeySetter>().selectOnDownFromBottom = scene.backButton;
 		Fill(scene);
 	}
 
@@ -794,7 +802,6 @@ public static class Scenes
 			message.message = "ChangeTo" + filter;
 		}
 		Button(Obj("Fight", root), root, "FightPressed");
-		Button(Obj("Back", root), root, "BackPressed");
 	}
 
 	static void ChallengesOver()

@@ -19,6 +19,6 @@ public class StatRow : MonoBehaviour
 		if (bonus == 0f)
 			bonusLabel.text = string.Empty;
 		else
-			bonusLabel.text = (bonus > 0f ? "[00ff00]+" : "[ff0000]") + Mathf.RoundToInt(bonus * 100f) + "%";
+			bonusLabel.text = (bonus > 0f ? "[00ff00]+" : "[ff0000]") + (bonus * 100f).ToString("0") + "%";
 	}
 }

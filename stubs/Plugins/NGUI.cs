@@ -257,19 +257,24 @@ public class UICheckbox : MonoBehaviour
 	public bool isChecked { get { return mStarted ? mChecked : startsChecked; } set { Set(value); } }
 
 	void Awake() { mChecked = startsChecked; }
-	void Start() { mStarted = true; mChecked = startsChecked; if (checkSprite != null) checkSprite.alpha = mChecked ? 1f : 0f; }
-	void OnClick() { if (enabled) isChecked = !isChecked; }
+	/// <summary>Sends the starting state to the receiver, as NGUI does.</summary>
+	void Start() { mStarted = true; mChecked = startsChecked; if (checkSprite != null) checkSprite.alpha = mChecked ? 1f : 0f; Notify(); }
+	void OnClick() { if (enabled && (optionCanBeNone || !mChecked || radioButtonRoot == null)) isChecked = !isChecked; }
 
 	void Set(bool state)
 	{
 		if (!mStarted) { mChecked = startsChecked = state; return; }
-		if (!state && radioButtonRoot != null && !optionCanBeNone) return;
 		if (mChecked == state) return;
 		if (radioButtonRoot != null && state)
 			foreach (UICheckbox cb in radioButtonRoot.gameObject.GetComponentsInChildren<UICheckbox>(true))
 				if (cb != this) cb.Set(false);
 		mChecked = state;
 		if (checkSprite != null) checkSprite.alpha = state ? 1f : 0f;
+		Notify();
+	}
+
+	void Notify()
+	{
 		current = this;
 		GameObject receiver = eventReceiver != null ? eventReceiver : gameObject;
 		if (!string.IsNullOrEmpty(functionName)) receiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
