@@ -112,9 +112,10 @@ public class StubServer : IDisposable
 				if (r.HttpMethod == "GET" && token == null) return Json(Table("alltime", "endless"));
 				if (token == null || !users.ContainsKey(token)) return Json(new Dictionary<string, string> { { "error", "User token not recognized." } });
 				scores.Add(new Entry { token = token, board = "endless", score = long.Parse(f["score"]), when = DateTime.UtcNow });
-				List<long> best = Best("alltime", "endless").Select(e => e.score).ToList();
-				int place = best.IndexOf(long.Parse(f["score"])) + 1;
-				return Json(new Dictionary<string, string> { { "place", place <= 100 ? place.ToString() : "100+" }, { "threshold", best.Count >= 100 ? best[99].ToString() : "0" } });
+				// The player's place is that of their own best score on the board.
+				List<Entry> best = Best("alltime", "endless").ToList();
+				int place = best.FindIndex(e => e.token == token) + 1;
+				return Json(new Dictionary<string, string> { { "place", place <= 100 ? place.ToString() : "100+" }, { "threshold", best.Count >= 100 ? best[99].score.ToString() : "0" } });
 			case "scores":
 				string filter;
 				f.TryGetValue("filter", out filter);
