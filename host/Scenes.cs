@@ -570,11 +570,17 @@ public static class Scenes
 		Options(root, menu, play, endless.gameObject);
 		MenuEffects(root);
 
-		// The services the title screen starts: analytics and the version check.
+		// The services the title screen starts: the social platform, analytics and the version check.
 		Obj("GHPlatform").AddComponent<GHPlatform>();
 		GameObject analytics = Obj("AnalyticsWrapper");
 		analytics.AddComponent<AnalyticsWrapper>().googleAnalytics = analytics.AddComponent<Analytics>();
 		VersionChecker versions = Add<VersionChecker>("VersionChecker", root);
+		versions.versionPopup = Obj("versionPopup", versions.gameObject);
+		versions.applicationAction = Add<UIButtonApplicationAction>("Update", versions.versionPopup);
+		versions.applicationAction.action = UIButtonApplicationAction.Action.OpenURL;
+		GameObject skip = Button(Obj("Skip", versions.versionPopup), versions.gameObject, "SkipVersion");
+		skip.AddComponent<UIButtonControlledObject>().target = versions.versionPopup;
+		skip.GetComponent<UIButtonControlledObject>().setActive = false;
 		Fill(versions);
 		versions.versionChangelog.transform.parent = Add<UIDraggablePanel>("ChangelogPanel", versions.versionPopup).transform;
 		versions.versionPopup.SetActive(false);

@@ -122,9 +122,23 @@ public class ServicesTests : HostTest, IDisposable
 		typeof(VersionChecker).GetField("_checked", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		server.latestVersion = "1.2.0";
 		server.changelog = "Faster punches";
+		server.updateUrl = "http://update.example/";
 		host = NewHost("MainMenu", "wait:0.5");
 		Assert.Contains("versionAvailable: 1.2.0", GameHost.Labels());
 		Assert.Contains("versionChangelog: Faster punches", GameHost.Labels());
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try { host.Step("click:Update"); }
+		finally { Console.SetOut(console); }
+		Assert.Contains("[OpenURL] http://update.example/", log.ToString());
+		Assert.False(EngineLoop.QuitRequested);
+
+		host.Step("click:Skip");
+		Assert.Null(GameObject.Find("versionPopup"));
+		typeof(VersionChecker).GetField("_checked", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		NewHost("MainMenu", "wait:0.5");
+		Assert.Null(GameObject.Find("versionPopup"));
 	}
 
 	static void WaitFor(Func<bool> done)
