@@ -695,7 +695,10 @@ public static class Scenes
 	static void Options(GameObject root, GameObject menu, GameObject play, GameObject endless)
 	{
 		Add<Music>("Music");
+		// The options panel: loaded with the scene (its video settings apply the saved ones at once),
+		// closed from the first frame until the menu's Options entry opens it; its Back closes it.
 		GameObject options = Obj("Options", root);
+		options.AddComponent<StartsClosed>();
 		Label("OptionsTitle", options, "Options").gameObject.AddComponent<UILocalize>().key = "Options";
 
 		// Video: the resolution list, Apply, and the confirm panel that reverts unless kept.
@@ -735,6 +738,7 @@ public static class Scenes
 		});
 		config.presetList = Add<UIPopupList>("Preset", controls);
 		config.presetList.items.AddRange(new[] { "Keyboard Only", "Keyboard & Mouse (WASD)", "Keyboard & Mouse", "360 Controller", "Generic Joystick", "Custom" });
+		config.presetList.selection = "Keyboard Only";
 		config.presetList.eventReceiver = controls;
 		config.presetList.functionName = "ApplyPreset";
 		config.presetList.gameObject.AddComponent<UIButtonKeys>();
@@ -750,7 +754,16 @@ public static class Scenes
 		Localization localization = Add<Localization>("Localization");
 		localization.startingLanguage = "English";
 		localization.languages = new[] { Resources.Load<TextAsset>("Languages/English"), Resources.Load<TextAsset>("Languages/Deutsch") };
-		Add<LanguageSelection>("Language", options);
+		LanguageSelection language = Add<LanguageSelection>("Language", options);
+		GameObject back = Button(Obj("OptionsBack", options), controls, "BackPressed");
+		back.AddComponent<UIButtonControlledObject>().target = options;
+		back.GetComponent<UIButtonControlledObject>().setActive = false;
+		Column(resolutions.gameObject, video.gameObject, musicToggle, volume.gameObject, language.gameObject, config.configButton.gameObject);
+		config.grid.GetComponent<UIGridElementKeySetter>().selectOnDownFromBottom = back.AddComponent<UIButtonKeys>();
+		GameObject openOptions = Obj("OpenOptions", menu);
+		openOptions.AddComponent<UIButtonControlledObject>().target = options;
+		openOptions.AddComponent<UIButtonKeys>().selectOnClick = resolutions.GetComponent<UIButtonKeys>();
+		back.GetComponent<UIButtonKeys>().selectOnClick = openOptions.GetComponent<UIButtonKeys>();
 
 		// The menu's own buttons: arrows move between them, the tooltip and highlight follow.
 		GameObject quit = Obj("Quit", menu);
@@ -765,7 +778,7 @@ public static class Scenes
 		website.AddComponent<BoxCollider>();
 		website.AddComponent<UIButton>();
 		website.AddComponent<UIButtonKeysWithDisable>();
-		Column(play, endless, quit, website);
+		Column(play, endless, openOptions, quit, website);
 		UIButtonKeysUpdateWhenSelected upToQuit = quit.AddComponent<UIButtonKeysUpdateWhenSelected>();
 		upToQuit.direction = UIButtonKeysUpdateWhenSelected.Direction.Up;
 		upToQuit.targets = new[] { website.GetComponent<UIButtonKeys>() };
@@ -928,5 +941,14 @@ public static class Scenes
 			selected.message = character;
 			Add<UISlicedSprite>("Portrait", thumb).spriteName = character;
 		}
+	}
+}
+
+/// <summary>A panel the scene loads open, so its scripts wake, and closes before the first frame's other Starts.</summary>
+public class StartsClosed : MonoBehaviour
+{
+	void Start()
+	{
+		gameObject.SetActive(false);
 	}
 }

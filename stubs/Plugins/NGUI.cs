@@ -111,6 +111,9 @@ public class UIButtonKeys : MonoBehaviour
 	protected virtual void OnKey(KeyCode key)
 	{
 		if (!enabled || !NGUITools.GetActive(gameObject)) return;
+		// An open popup list takes the arrows itself.
+		UIPopupList list = GetComponent<UIPopupList>();
+		if (list != null && list.isOpen) return;
 		UIButtonKeys next = key == KeyCode.LeftArrow ? selectOnLeft : key == KeyCode.RightArrow ? selectOnRight
 			: key == KeyCode.UpArrow ? selectOnUp : key == KeyCode.DownArrow ? selectOnDown : null;
 		if (next != null) UICamera.selectedObject = next.gameObject;
@@ -241,6 +244,14 @@ public class UISlider : MonoBehaviour
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, mValue, SendMessageOptions.DontRequireReceiver);
 		}
 	}
+
+	/// <summary>Left and right move the thumb by a step.</summary>
+	void OnKey(KeyCode key)
+	{
+		float step = numberOfSteps > 1 ? 1f / (numberOfSteps - 1) : 0.125f;
+		if (key == KeyCode.LeftArrow) sliderValue = mValue - step;
+		else if (key == KeyCode.RightArrow) sliderValue = mValue + step;
+	}
 }
 
 public class UICheckbox : MonoBehaviour
@@ -300,6 +311,28 @@ public class UIPopupList : MonoBehaviour
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, mSelection, SendMessageOptions.DontRequireReceiver);
 		}
 	}
+
+	public bool isOpen { get; private set; }
+	int mHighlight;
+	/// <summary>The item up and down have moved to while the list is open.</summary>
+	public string highlighted { get { return isOpen ? items[mHighlight] : null; } }
+
+	/// <summary>A click opens the list at the current item; a click on the open list picks the highlighted one.</summary>
+	void OnClick()
+	{
+		if (!isOpen && items.Count > 0) { isOpen = true; mHighlight = Mathf.Max(0, items.IndexOf(mSelection)); }
+		else if (isOpen) { isOpen = false; selection = items[mHighlight]; }
+	}
+
+	void OnKey(KeyCode key)
+	{
+		if (!isOpen) return;
+		if (key == KeyCode.UpArrow) mHighlight = Mathf.Max(0, mHighlight - 1);
+		else if (key == KeyCode.DownArrow) mHighlight = Mathf.Min(items.Count - 1, mHighlight + 1);
+		else if (key == KeyCode.Escape) isOpen = false;
+	}
+
+	void OnSelect(bool selected) { if (!selected) isOpen = false; }
 }
 
 public class UIInput : MonoBehaviour

@@ -16,7 +16,7 @@ public class OptionsTests : HostTest
 	public void AResolutionKeptIsSavedAndOneNotConfirmedIsReverted()
 	{
 		NewRun();
-		GameHost host = NewHost(GLO.mainMenuLevel, "wait:0.2");
+		GameHost host = NewHost(GLO.mainMenuLevel, "wait:0.2", "click:OpenOptions");
 		Assert.Equal(1280, Screen.width);
 		GameObject.Find("Resolution").GetComponent<UIPopupList>().selection = "800x600";
 		host.Step("click:ApplyVideo");
@@ -43,7 +43,7 @@ public class OptionsTests : HostTest
 	public void AReboundPunchKeyPunchesInTheFight()
 	{
 		MakeSave(0, 0);
-		GameHost host = NewHost(GLO.mainMenuLevel, "wait:0.2", "click:001B-Option 0", "key:v", "wait:1");
+		GameHost host = NewHost(GLO.mainMenuLevel, "wait:0.2", "click:OpenOptions", "wait:0.1", "click:001B-Option 0", "key:v", "wait:1");
 		Assert.Equal("V", cInput.GetText("Right Punch", 1));
 		Assert.Equal("Custom", PlayerPrefs.GetString("CurrentControlPreset"));
 
@@ -59,7 +59,7 @@ public class OptionsTests : HostTest
 	[Fact]
 	public void TheMusicCheckboxAndVolumeReachMusic()
 	{
-		GameHost host = NewHost(GLO.mainMenuLevel, "wait:0.2");
+		GameHost host = NewHost(GLO.mainMenuLevel, "wait:0.2", "click:OpenOptions");
 		Music.instance.LoadTrack("Fight1");
 		Assert.True(Music.instance.audio.isPlaying);
 		host.Step("click:MusicToggle");
@@ -74,8 +74,10 @@ public class OptionsTests : HostTest
 	public void ChoosingALanguageRelabelsTheMenu()
 	{
 		GameHost host = NewHost(GLO.mainMenuLevel, "wait:0.2");
+		Assert.DoesNotContain("OptionsTitle: Options", GameHost.Labels());
+		foreach (string step in new[] { "key:down", "key:down", "key:return", "wait:0.1" }) host.Step(step);
 		Assert.Contains("OptionsTitle: Options", GameHost.Labels());
-		GameObject.Find("Language").GetComponent<UIPopupList>().selection = "Deutsch";
+		foreach (string step in new[] { "key:down", "key:down", "key:down", "key:down", "key:return", "key:down", "key:return" }) host.Step(step);
 		Assert.Contains("OptionsTitle: Optionen", GameHost.Labels());
 		Assert.Equal("Deutsch", PlayerPrefs.GetString("Language"));
 	}
