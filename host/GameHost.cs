@@ -110,6 +110,8 @@ public class GameHost
 					Console.WriteLine("[bar] " + bar.name + ": " + bar.fillAmount.ToString("0.00"));
 				foreach (UISlider slider in UnityEngine.Object.FindObjectsOfType(typeof(UISlider)))
 					Console.WriteLine("[bar] " + slider.name + ": " + slider.sliderValue.ToString("0.00"));
+				foreach (UISprite sprite in UnityEngine.Object.FindObjectsOfType(typeof(CharacterOutfitter)).SelectMany(o => ((Component)o).GetComponentsInChildren<UISprite>()).Where(s => s.enabled && s.spriteName != ""))
+					Console.WriteLine("[sprite] " + sprite.name + ": " + sprite.spriteName);
 				foreach (UIPopupList list in UnityEngine.Object.FindObjectsOfType(typeof(UIPopupList)))
 					Console.WriteLine("[list] " + list.name + ": " + list.selection + (list.isOpen ? " (open at " + list.highlighted + ")" : ""));
 				break;

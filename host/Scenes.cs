@@ -606,6 +606,10 @@ public static class Scenes
 		store.stats = Add<Stats>("Stats", root);
 		store.outfitter = Add<CharacterOutfitter>("Outfit", root);
 		store.outfitter.items = store.items;
+		// The character's gear sprites (blank art), each with the tween its flash plays.
+		Fill(store.outfitter);
+		foreach (UISprite sprite in store.outfitter.GetComponentsInChildren<UISprite>())
+			sprite.gameObject.AddComponent<TweenScale>().enabled = false;
 		store.equippedInventoryPanel = Add<EquippedInventoryPanel>("Equipped", root);
 		store.equippedInventoryPanel.items = store.items;
 		Fill(store.equippedInventoryPanel);

@@ -32,6 +32,9 @@ public class StoreTests : HostTest
 		host.Step("click:EquipYes");
 		Assert.Equal("GLV-1", PlayerInventory.instance.equippedGearIds["Gloves"]);
 		Assert.Equal("[00ff00]+5%", GameObject.Find("attackStats").GetComponent<StatRow>().bonusLabel.text);
+		Assert.Equal("GLV-1-Front", GameObject.Find("glovesSpriteFront").GetComponent<UISprite>().spriteName);
+		host.Step("click:OpenInventory");
+		Assert.Contains(GameObject.Find("InventoryTable").GetComponentsInChildren<EquipmentItem>(), i => i.item.id == "GLV-1");
 
 		Restart();
 		PlayerProfile.LoadProfile(1);
