@@ -412,6 +412,7 @@ public class EquipmentStoreManager : MonoBehaviour {
 		GameObject newObject = NGUITools.AddChild(inventoryTable, selectedObject);
         newObject.GetComponent<EquipmentItem>().displayContext = EquipmentItem.Context.Inventory;
         newObject.GetComponent<UIDragPanelContents>().draggablePanel = NGUITools.FindInParents<UIDraggablePanel>(inventoryTable);
+        newObject.GetComponent<UIButtonMessage>().target = NGUITools.FindInParents<UIControllableCenterOnChild>(newObject).gameObject;
 		
 		inventoryItems.Add(newObject);
 		
