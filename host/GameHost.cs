@@ -106,6 +106,7 @@ public class GameHost
 				foreach (string line in Labels()) Console.WriteLine("[label] " + line);
 				foreach (string line in EngineLoop.guiText) Console.WriteLine("[gui] " + line.Replace("\n", "\\n"));
 				Console.WriteLine("[time] " + Time.time.ToString("0.00") + " scale " + Time.timeScale);
+				if (UICamera.selectedObject != null) Console.WriteLine("[selected] " + UICamera.selectedObject.name + (NGUITools.GetActive(UICamera.selectedObject) ? "" : " (hidden)"));
 				foreach (UIFilledSprite bar in UnityEngine.Object.FindObjectsOfType(typeof(UIFilledSprite)))
 					Console.WriteLine("[bar] " + bar.name + ": " + bar.fillAmount.ToString("0.00"));
 				foreach (UISlider slider in UnityEngine.Object.FindObjectsOfType(typeof(UISlider)))

@@ -375,8 +375,12 @@ public static class Scenes
 		tip.hardDesc.AddComponent<UILabel>().text = "Normal: the monsters fight at full strength.";
 		tip.difficultyPanel.SetActive(false);
 		Button(tip.difficultyButton, root, "OpenDifficultyPanel");
-		Button(Obj("ChangeDifficulty", tip.difficultyPanel), root, "SwitchDifficulty");
-		Button(Obj("OK", root), root, "OKPressed");
+		GameObject change = Button(Obj("ChangeDifficulty", tip.difficultyPanel), root, "SwitchDifficulty");
+		// The panel opens with nothing selected; a key press selects its button.
+		change.AddComponent<ReselectOnInput>();
+		GameObject ok = Button(Obj("OK", root), root, "OKPressed");
+		Column(ok, tip.difficultyButton, change);
+		ok.GetComponent<UIButtonKeys>().startsSelected = true;
 	}
 
 	/// <summary>Gives the AudioControl fields of c their audio source.</summary>
@@ -581,6 +585,8 @@ public static class Scenes
 		GameObject skip = Button(Obj("Skip", versions.versionPopup), versions.gameObject, "SkipVersion");
 		skip.AddComponent<UIButtonControlledObject>().target = versions.versionPopup;
 		skip.GetComponent<UIButtonControlledObject>().setActive = false;
+		versions.yourVersion = Label("yourVersion", versions.versionPopup);
+		versions.versionAvailable = Label("versionAvailable", versions.versionPopup);
 		Fill(versions);
 		versions.versionChangelog.transform.parent = Add<UIDraggablePanel>("ChangelogPanel", versions.versionPopup).transform;
 		versions.versionPopup.SetActive(false);
@@ -588,10 +594,19 @@ public static class Scenes
 
 	// ---- J18, J19: the equipment store and the achievements ----
 
-	static UIControllableCenterOnChild Table(string name, GameObject parent, GameObject target, string message)
+	/// <summary>A row of items in a scrolling panel that follows the key selection; up goes to the tab, down to the button.</summary>
+	static UIControllableCenterOnChild Table(string name, GameObject parent, GameObject target, string message, GameObject tab, GameObject button)
 	{
-		GameObject table = Obj(name, parent);
+		GameObject panel = Obj(name + "Panel", parent);
+		panel.AddComponent<UIPanel>();
+		panel.AddComponent<UIDraggablePanel>();
+		GameObject table = Obj(name, panel);
+		panel.AddComponent<UIDraggablePanelKeyNavigator>().eventReceiver = table;
 		table.AddComponent<UIGrid>();
+		UIGridElementKeySetter keys = table.AddComponent<UIGridElementKeySetter>();
+		keys.selectOnUpFromTop = tab.GetComponent<UIButtonKeys>();
+		keys.selectOnDownFromBottom = button.AddComponent<UIButtonKeys>();
+		keys.selectOnDownFromBottom.selectOnUp = keys.selectOnUpFromTop;
 		UIControllableCenterOnChild center = table.AddComponent<UIControllableCenterOnChild>();
 		center.target = target;
 		center.centeredMessage = message;
@@ -617,19 +632,46 @@ public static class Scenes
 			slot.gameObject.AddComponent<UIButtonTooltip>();
 		store.storePanels = Obj("StorePanels", root);
 		store.inventoryPanels = Obj("InventoryPanels", root);
-		store.storeTable = Table("StoreTable", store.storePanels, root, "SelectedStoreObject").gameObject;
-		store.inventoryTable = Table("InventoryTable", store.inventoryPanels, root, "SelectedInventoryObject").gameObject;
+		// The first visit's tip, over the store and selected while open; its OK closes it.
+		OverlayPopup tip = Add<OverlayPopup>("StoreTip", root, false);
+		Fill(tip);
+		GameObject tipOK = Obj("TipOK", tip.gameObject);
+		tipOK.AddComponent<UIButtonControlledObject>().target = tip.gameObject;
+		tipOK.GetComponent<UIButtonControlledObject>().setActive = false;
+		tipOK.AddComponent<UIButtonKeys>().startsSelected = true;
+		OverlayPopupOpenOnStart firstVisit = Add<OverlayPopupOpenOnStart>("StoreTipOnStart", root);
+		firstVisit.overlayPopup = tip;
+		firstVisit.key = "StoreIntro";
+		firstVisit.title = "The Gear Shop";
+		firstVisit.description = "Spend your purses on gear. Equipped gear adds to your stats.";
+		// The tabs: each opens its panel first, then tells the store.
+		GameObject openStore = Obj("OpenStore", root), openInventory = Obj("OpenInventory", root);
+		openStore.AddComponent<UIButtonControlledObject>().target = store.storePanels;
+		openInventory.AddComponent<UIButtonControlledObject>().target = store.inventoryPanels;
+		foreach (GameObject other in new[] { store.inventoryPanels, store.storePanels })
+		{
+			UIButtonControlledObject close = (other == store.storePanels ? openInventory : openStore).AddComponent<UIButtonControlledObject>();
+			close.target = other;
+			close.setActive = false;
+		}
+		Button(openStore, root, "OnOpenStore");
+		Button(openInventory, root, "OnOpenInventory");
+		Row(openStore, openInventory);
+		openStore.GetComponent<UIButtonKeys>().startsSelected = true;
+		tipOK.GetComponent<UIButtonKeys>().selectOnClick = openStore.GetComponent<UIButtonKeys>();
+		store.storeBuyButton = Button(Obj("Buy", store.storePanels), root, "BuySelectedObject");
+		Label("BuyLabel", store.storeBuyButton, "BUY");
+		store.inventoryEquipButton = Button(Obj("Equip", store.inventoryPanels), root, "EquipSelectedObject");
+		store.storeTable = Table("StoreTable", store.storePanels, root, "SelectedStoreObject", openStore, store.storeBuyButton).gameObject;
+		store.inventoryTable = Table("InventoryTable", store.inventoryPanels, root, "SelectedInventoryObject", openInventory, store.inventoryEquipButton).gameObject;
 		store.itemPrefab = EngineLoop.Prefab(delegate
 		{
-			GameObject item = new GameObject("Item", typeof(UIButtonMessage), typeof(BoxCollider), typeof(UIDragPanelContents));
+			GameObject item = new GameObject("Item", typeof(UIButtonMessage), typeof(BoxCollider), typeof(UIDragPanelContents), typeof(UIButtonKeys));
 			Add<UISprite>("Background", item);
 			EquipmentItem equipment = item.AddComponent<EquipmentItem>();
 			Fill(equipment);
 			return item;
 		});
-		store.storeBuyButton = Button(Obj("Buy", store.storePanels), root, "BuySelectedObject");
-		Label("BuyLabel", store.storeBuyButton, "BUY");
-		store.inventoryEquipButton = Button(Obj("Equip", store.inventoryPanels), root, "EquipSelectedObject");
 		store.equipPurchasePanel = Obj("EquipNow", root, false);
 		store.equipYesButton = Button(Obj("EquipYes", store.equipPurchasePanel), root, "EquipSelectedObject");
 		GameObject no = Button(Obj("EquipNo", store.equipPurchasePanel), root, "DontEquipSelectedObject");
@@ -641,25 +683,14 @@ public static class Scenes
 			UIButtonMessage move = answer.AddComponent<UIButtonMessage>();
 			move.target = root;
 			move.functionName = "MoveSelectedObjectToInventory";
+			answer.AddComponent<UIButtonKeys>().selectOnClick = store.storeBuyButton.GetComponent<UIButtonKeys>();
 		}
+		Row(store.equipYesButton, no);
 		OverlayPopup fullVersion = Add<OverlayPopup>("FullVersionOverlay", root, false);
 		Fill(fullVersion);
 		store.fullVersionOverlay = fullVersion.gameObject;
 		Fill(store);
-		// Each opens its panel first, then tells the store.
-		GameObject openStore = Obj("OpenStore", root), openInventory = Obj("OpenInventory", root);
-		openStore.AddComponent<UIButtonControlledObject>().target = store.storePanels;
-		openInventory.AddComponent<UIButtonControlledObject>().target = store.inventoryPanels;
-		Button(openStore, root, "OnOpenStore");
-		Button(openInventory, root, "OnOpenInventory");
 		Add<UIButtonApplicationAction>("ResetProfile", root).action = UIButtonApplicationAction.Action.ResetProfile;
-		OverlayPopup tip = Add<OverlayPopup>("StoreTip", root, false);
-		Fill(tip);
-		OverlayPopupOpenOnStart firstVisit = Add<OverlayPopupOpenOnStart>("StoreTipOnStart", root);
-		firstVisit.overlayPopup = tip;
-		firstVisit.key = "StoreIntro";
-		firstVisit.title = "The Gear Shop";
-		firstVisit.description = "Spend your purses on gear. Equipped gear adds to your stats.";
 	}
 
 	static void AchievementsScene()
@@ -696,11 +727,23 @@ public static class Scenes
 		}
 	}
 
+	/// <summary>Links buttons for the arrow keys, left to right.</summary>
+	static void Row(params GameObject[] buttons)
+	{
+		Column(buttons);
+		foreach (UIButtonKeys keys in buttons.Select(b => b.GetComponent<UIButtonKeys>()))
+		{
+			keys.selectOnLeft = keys.selectOnUp;
+			keys.selectOnRight = keys.selectOnDown;
+			keys.selectOnUp = keys.selectOnDown = null;
+		}
+	}
+
 	static void Options(GameObject root, GameObject menu, GameObject play, GameObject endless)
 	{
 		Add<Music>("Music");
-		// The options panel: loaded with the scene (its video settings apply the saved ones at once),
-		// closed from the first frame until the menu's Options entry opens it; its Back closes it.
+		// The options panel: loaded with the scene (its video settings apply the saved ones),
+		// closed once its scripts have started until the menu's Options entry opens it; its Back closes it.
 		GameObject options = Obj("Options", root);
 		options.AddComponent<StartsClosed>();
 		Label("OptionsTitle", options, "Options").gameObject.AddComponent<UILocalize>().key = "Options";
@@ -714,8 +757,12 @@ public static class Scenes
 		confirm.videoSettings = video;
 		confirm.timeLeftLabel = Label("TimeLeft", confirm.gameObject);
 		confirm.revertButton = Button(Obj("Revert", confirm.gameObject), confirm.gameObject, "RevertSettings");
-		Button(Obj("Keep", confirm.gameObject), confirm.gameObject, "ConfirmSettings");
+		GameObject keep = Button(Obj("Keep", confirm.gameObject), confirm.gameObject, "ConfirmSettings");
 		video.confirmPanel = confirm.gameObject;
+		// Apply selects Keep; either answer gives the selection back.
+		Row(keep, confirm.revertButton);
+		video.gameObject.AddComponent<UIButtonKeys>().selectOnClick = keep.GetComponent<UIButtonKeys>();
+		keep.GetComponent<UIButtonKeys>().selectOnClick = confirm.revertButton.GetComponent<UIButtonKeys>().selectOnClick = video.GetComponent<UIButtonKeys>();
 
 		// Music: the checkbox and the volume slider drive Music.
 		GameObject musicToggle = Obj("MusicToggle", options);
@@ -824,7 +871,12 @@ public static class Scenes
 			message.target = root;
 			message.message = "ChangeTo" + filter;
 		}
-		Button(Obj("Fight", root), root, "FightPressed");
+		UIButtonKeys fight = Button(Obj("Fight", root), root, "FightPressed").AddComponent<UIButtonKeys>();
+		fight.startsSelected = true;
+		Row(filters.transform.Cast<Transform>().Select(t => t.gameObject).ToArray());
+		foreach (UIButtonKeys filter in filters.GetComponentsInChildren<UIButtonKeys>())
+			filter.selectOnDown = fight;
+		fight.selectOnUp = filters.transform.Find("Week").GetComponent<UIButtonKeys>();
 	}
 
 	static void ChallengesOver()
@@ -881,10 +933,11 @@ public static class Scenes
 		select.nextFightButton = nextFight;
 		select.nextFightLabel = Label("NextFightLabel", nextFight);
 		select.tutorialButton = Obj("Training", root);
-		select.tutorialButton.AddComponent<UIButtonKeys>();
 		select.rematchButton = Button(Obj("Rematch", root), root, "Rematch");
 		select.prepareButton = Button(Obj("Gear", root), root, "Gear");
 		select.mainMenuButton = Button(Obj("BackToMenu", root), root, "MainMenu");
+		// PrepareMenu links NEXT FIGHT to Training when Rematch and Gear are hidden.
+		Column(nextFight, select.rematchButton, select.prepareButton, select.tutorialButton, select.mainMenuButton);
 		GameObject trainingPanel = Obj("TrainingMenu", root, false);
 		TrainingMenu training = trainingPanel.AddComponent<TrainingMenu>();
 		training.trainingButtons = new GameObject[10];
@@ -896,6 +949,8 @@ public static class Scenes
 			Label("Lesson" + i, lesson, "Lesson " + (i + 1));
 			training.trainingButtons[i] = lesson;
 		}
+		Column(training.trainingButtons);
+		select.tutorialButton.GetComponent<UIButtonKeys>().selectOnClick = training.trainingButtons[0].GetComponent<UIButtonKeys>();
 		training.fader = Obj("Fader", trainingPanel, false);
 		select.tutorialButton.AddComponent<UIButtonControlledObject>().target = trainingPanel;
 		Fill(select);
@@ -904,14 +959,18 @@ public static class Scenes
 		GameObject dismiss = Button(Obj("Dismiss", select.newTutorialPopup), select.newTutorialPopup, "OnDismissed");
 		dismiss.AddComponent<UIButtonControlledObject>().target = select.newTutorialPopup;
 		dismiss.GetComponent<UIButtonControlledObject>().setActive = false;
-		YesNo(select.confirmPanel, "NGPlusYes", "NGPlusNo");
-		YesNo(select.normalRestartPanel, "NormalRestartYes", "NormalRestartNo");
+		// The popup sits above NEXT FIGHT: up reaches it while it shows.
+		UIButtonKeys dismissKeys = dismiss.AddComponent<UIButtonKeys>();
+		dismissKeys.selectOnClick = dismissKeys.selectOnDown = nextFight.GetComponent<UIButtonKeys>();
+		dismissKeys.selectOnDown.selectOnUp = dismissKeys;
+		YesNo(select.confirmPanel, "NGPlusYes", "NGPlusNo", dismissKeys.selectOnClick);
+		YesNo(select.normalRestartPanel, "NormalRestartYes", "NormalRestartNo", dismissKeys.selectOnClick);
 		foreach (GameObject panel in new[] { select.gameOverPanel, select.titleBoutPanel, select.confirmPanel, select.normalRestartPanel, select.newTutorialPopup, select.fadeOutOverlay })
 			panel.SetActive(false);
 	}
 
-	/// <summary>A confirm panel's Yes and No buttons, sending to the scene's script; a key press selects Yes.</summary>
-	static void YesNo(GameObject panel, string yes, string no)
+	/// <summary>A confirm panel's Yes and No buttons, sending to the scene's script; a key press selects Yes, No gives the selection back.</summary>
+	static void YesNo(GameObject panel, string yes, string no, UIButtonKeys back)
 	{
 		GameObject root = panel.transform.parent.gameObject;
 		UIButtonKeys yesKeys = Button(Obj(yes, panel), root, yes).AddComponent<UIButtonKeys>();
@@ -919,6 +978,7 @@ public static class Scenes
 		yesKeys.gameObject.AddComponent<ReselectOnInput>();
 		yesKeys.selectOnRight = yesKeys.selectOnDown = noKeys;
 		noKeys.selectOnLeft = noKeys.selectOnUp = yesKeys;
+		noKeys.selectOnClick = back;
 	}
 
 	static void Rematches()
@@ -944,15 +1004,24 @@ public static class Scenes
 			selected.target = root;
 			selected.message = character;
 			Add<UISlicedSprite>("Portrait", thumb).spriteName = character;
+			thumb.AddComponent<UIButtonKeys>().startsSelected = i == 0;
 		}
+		// Two rows of six, linked for the arrow keys as the grid's key setter does in the editor.
+		grid.AddComponent<UIGrid>().maxPerLine = 6;
+		grid.AddComponent<UIGridElementKeySetter>().ReassignUIButtonKeysWithinGrid();
 	}
 }
 
-/// <summary>A panel the scene loads open, so its scripts wake, and closes before the first frame's other Starts.</summary>
+/// <summary>
+/// A panel the scene loads open, so its scripts wake and finish starting (the video settings apply
+/// the saved ones a frame after Awake, the controls build their rows a frame after Start), then closes.
+/// </summary>
 public class StartsClosed : MonoBehaviour
 {
-	void Start()
+	System.Collections.IEnumerator Start()
 	{
+		yield return null;
+		yield return new WaitForEndOfFrame();
 		gameObject.SetActive(false);
 	}
 }

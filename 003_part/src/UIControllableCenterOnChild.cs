@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// On a scrolling table of items: centres the table on an item (a click sends CenterOnObject) and
-/// reports the centred item to target with centeredMessage. Recenter picks the first item shown.
+/// On a scrolling table of items: centres the table on an item (a click sends CenterOnObject, the
+/// panel's key navigator OnButtonKeyNavigation) and reports the centred item to target with
+/// centeredMessage. Recenter picks the first item shown.
 /// </summary>
 public class UIControllableCenterOnChild : MonoBehaviour
 {
@@ -22,8 +23,20 @@ public class UIControllableCenterOnChild : MonoBehaviour
 			target.SendMessage(centeredMessage, item, SendMessageOptions.DontRequireReceiver);
 	}
 
+	/// <summary>The panel's key navigator reports a selection moved by the arrow keys: centres on that item.</summary>
+	void OnButtonKeyNavigation()
+	{
+		GameObject item = UICamera.selectedObject;
+		if (item != centered && item.transform.parent == transform)
+			CenterOnObject(item);
+	}
+
+	/// <summary>After the items were built or filtered: relinks their keys, then centres.</summary>
 	public void Recenter()
 	{
+		UIGridElementKeySetter keys = GetComponent<UIGridElementKeySetter>();
+		if (keys != null)
+			keys.ReassignUIButtonKeysWithinGrid();
 		if (centered != null && NGUITools.GetActive(centered))
 		{
 			CenterOnObject(centered);

@@ -116,7 +116,7 @@ public class UIButtonKeys : MonoBehaviour
 		if (list != null && list.isOpen) return;
 		UIButtonKeys next = key == KeyCode.LeftArrow ? selectOnLeft : key == KeyCode.RightArrow ? selectOnRight
 			: key == KeyCode.UpArrow ? selectOnUp : key == KeyCode.DownArrow ? selectOnDown : null;
-		if (next != null) UICamera.selectedObject = next.gameObject;
+		if (next != null && NGUITools.GetActive(next.gameObject)) UICamera.selectedObject = next.gameObject;
 	}
 	protected virtual void OnClick() { if (enabled && selectOnClick != null) UICamera.selectedObject = selectOnClick.gameObject; }
 }

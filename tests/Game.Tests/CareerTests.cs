@@ -113,7 +113,9 @@ public class CareerTests : HostTest
 		Assert.Equal(1, PlayerProfile.playthroughs);
 
 		MakeSave(GLO.NUM_OPPONENTS, 0, Difficulty.NORMAL);
-		host = NewHost("SceneSelect", "wait:0.1", "key:return", "wait:0.1", "key:return");
+		host = NewHost("SceneSelect", "wait:0.1", "key:return", "wait:0.1", "key:down", "key:down", "key:return");
+		Assert.Null(GameObject.Find("NormalRestartNo"));
+		host.Step("key:return");
 		Assert.NotNull(GameObject.Find("NormalRestartNo"));
 		foreach (string step in new[] { "key:down", "key:up", "key:return", "wait:1.5" }) host.Step(step);
 		Assert.Equal(GLO.introLevel, host.Scene);

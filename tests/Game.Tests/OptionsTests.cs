@@ -10,6 +10,7 @@ public class OptionsTests : HostTest
 	static void NewRun()
 	{
 		typeof(VideoSettings).GetField("settingsDirty", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		QualitySettings.SetQualityLevel(3);
 	}
 
 	[Fact]
@@ -26,6 +27,7 @@ public class OptionsTests : HostTest
 		host.Step("wait:16");
 		Assert.Equal(1280, Screen.width);
 		Assert.Equal("1280x720", PlayerPrefs.GetString("ResolutionDesc"));
+		Assert.Equal(4, QualitySettings.GetQualityLevel());
 
 		GameObject.Find("Resolution").GetComponent<UIPopupList>().selection = "960x640";
 		host.Step("click:ApplyVideo");

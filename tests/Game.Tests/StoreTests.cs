@@ -34,7 +34,8 @@ public class StoreTests : HostTest
 		Assert.Equal("[00ff00]+5%", GameObject.Find("attackStats").GetComponent<StatRow>().bonusLabel.text);
 		Assert.Equal("GLV-1-Front", GameObject.Find("glovesSpriteFront").GetComponent<UISprite>().spriteName);
 		host.Step("click:OpenInventory");
-		Assert.Contains(GameObject.Find("InventoryTable").GetComponentsInChildren<EquipmentItem>(), i => i.item.id == "GLV-1");
+		host.Step("click:" + GameObject.Find("InventoryTable").GetComponentsInChildren<EquipmentItem>().First(i => i.item.id == "GLV-1").name);
+		Assert.Contains("inventoryItemName: Initiate Gloves", GameHost.Labels());
 
 		Restart();
 		PlayerProfile.LoadProfile(1);
@@ -46,6 +47,25 @@ public class StoreTests : HostTest
 		Assert.False(File.Exists(Path.Combine(saveDir, "savegame_1.ht")));
 		Assert.False(File.Exists(Path.Combine(saveDir, "achievements.ia")));
 		Assert.Equal(OutfitStoreItems.defaultGlovesId, PlayerInventory.instance.equippedGearIds["Gloves"]);
+	}
+
+	[Fact]
+	public void TheStoreIsShoppedByKeysAlone()
+	{
+		MakeSave(1, 500);
+		GameHost host = NewHost(GLO.characterLevel, "wait:0.1");
+		Assert.Contains("titleLabel: The Gear Shop", GameHost.Labels());
+		foreach (string step in new[] { "key:return", "key:return", "key:right" }) host.Step(step);
+		Assert.Contains("storeItemName: Initiate Armor", GameHost.Labels());
+		foreach (string step in new[] { "key:down", "key:return", "key:right", "key:return" }) host.Step(step);
+		Assert.Equal(350, PlayerProfile.money);
+		Assert.Equal("Buy", UICamera.selectedObject.name);
+
+		foreach (string step in new[] { "key:up", "key:right", "key:return" }) host.Step(step);
+		Until(host, () => UICamera.selectedObject.GetComponent<EquipmentItem>().item.id == "TOP-1", 12, "key:right");
+		Assert.Contains("inventoryItemName: Initiate Armor", GameHost.Labels());
+		foreach (string step in new[] { "key:down", "key:return" }) host.Step(step);
+		Assert.Equal("TOP-1", PlayerInventory.instance.equippedGearIds["Armor"]);
 	}
 
 	[Fact]

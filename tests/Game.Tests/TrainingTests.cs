@@ -10,9 +10,9 @@ public class TrainingTests : HostTest
 	public void ALessonFromTheMenuCountsTheRepsAndEndsInSceneSelect()
 	{
 		MakeSave(0, 0);
-		GameHost host = NewHost(GLO.sceneSelectLevel, "wait:0.2", "click:Training");
+		GameHost host = NewHost(GLO.sceneSelectLevel, "wait:0.2", "key:down", "key:return");
 		Assert.Contains("Lesson1: ???", GameHost.Labels());
-		host.Step("click:0");
+		host.Step("key:return");
 		host.Step("wait:2");
 		Assert.Equal(GLO.tutorialLevel, host.Scene);
 		Assert.Contains(GameHost.Labels(), l => l.StartsWith("CoachText: Welcome to the gym"));
