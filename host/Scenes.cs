@@ -889,9 +889,9 @@ public static class Scenes
 		results.achievementManager = Achievements(root);
 		Fill(results);
 		results.newTopScoreLabel.gameObject.SetActive(false);
-		Button(Obj("Submit", root), root, "SubmitHighScore");
+		GameObject submit = Button(Obj("Submit", root), root, "SubmitHighScore");
 		Button(results.retryButton, root, "RetryPressed");
-		Button(Obj("Back", root), root, "BackPressed");
+		Row(submit, results.retryButton, Button(Obj("Back", root), root, "BackPressed"));
 	}
 
 	// ---- J5-J7, J12: the career menus ----
