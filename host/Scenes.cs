@@ -963,8 +963,8 @@ public static class Scenes
 		UIButtonKeys dismissKeys = dismiss.AddComponent<UIButtonKeys>();
 		dismissKeys.selectOnClick = dismissKeys.selectOnDown = nextFight.GetComponent<UIButtonKeys>();
 		dismissKeys.selectOnDown.selectOnUp = dismissKeys;
-		YesNo(select.confirmPanel, "NGPlusYes", "NGPlusNo", dismissKeys.selectOnClick);
-		YesNo(select.normalRestartPanel, "NormalRestartYes", "NormalRestartNo", dismissKeys.selectOnClick);
+		YesNo(select.confirmPanel, "NGPlusYes", "NGPlusNo", nextFight.GetComponent<UIButtonKeys>());
+		YesNo(select.normalRestartPanel, "NormalRestartYes", "NormalRestartNo", nextFight.GetComponent<UIButtonKeys>());
 		foreach (GameObject panel in new[] { select.gameOverPanel, select.titleBoutPanel, select.confirmPanel, select.normalRestartPanel, select.newTutorialPopup, select.fadeOutOverlay })
 			panel.SetActive(false);
 	}
