@@ -308,6 +308,7 @@ public static class Scenes
 		story.dialogueLabel = Label("DialogueLabel", story.storyElements);
 		story.nextButton = Button(Obj("Next", story.storyElements), story.gameObject, "NextStep");
 		story.nextButton.AddComponent<UIButtonKeys>().startsSelected = true;
+		Button(Obj("SkipDialogue", story.storyElements), story.gameObject, "Skip");
 		story.playerReadyPrefab = story.playerDefeatedPrefab = EngineLoop.Prefab(delegate { return new GameObject("PlayerModel", typeof(CharacterOutfitter)); });
 		Fill(story);
 		gameState.story = story;

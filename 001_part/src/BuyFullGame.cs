@@ -14,10 +14,10 @@ public class BuyFullGame : MonoBehaviour
     {
         string link = buyGameURL;
         // The tags are appended with a leading "?", so buyGameURL must not already carry a query
-        // string. The medium field is not used; the tag is always "demo".
+        // string.
         if(useAnalyticsTags)
         {
-            link += "?utm_source="+Application.platform+"_demo&utm_medium=demo&utm_campaign=version_"+GLO.VERSION;
+            link += "?utm_source="+Application.platform+"_demo&utm_medium="+medium+"&utm_campaign=version_"+GLO.VERSION;
         }
         Debug.Log("Clicking Buy Full Game");
         Application.OpenURL(link);

@@ -89,9 +89,9 @@ public class CoachTip : MonoBehaviour
 		}
 		else
 		{
-			// Out of range index leaves for scene select and returns an empty string, not null.
+			// Out of range index leaves for scene select and returns null.
 			Application.LoadLevel(GLO.sceneSelectLevel);
-			return "";
+			return null;
 		}
 	}
 	

@@ -145,7 +145,7 @@ using UnityEngine;
 						else
 						{
 							// Ping-pong reverses at each end, so four frames play 0,1,2,3,2,1,0; a
-							// single frame moves to index 1 and fails on the next lookup.
+							// single frame stays at index 0.
 							if (curFrame == 0)
 							{
 								pingpongDirection = 1;
@@ -154,7 +154,7 @@ using UnityEngine;
 							{
 								pingpongDirection = -1;
 							}
-							curFrame += pingpongDirection;
+							curFrame = (curFrame + pingpongDirection) % primaryFrameCount;
 						}
 						if (s != null)
 						{
@@ -182,7 +182,7 @@ using UnityEngine;
 							{
 								pingpongDirection = -1;
 							}
-							curFrame += pingpongDirection;
+							curFrame = (curFrame + pingpongDirection) % secondaryFrameCount;
 						}
 						if (s != null)
 						{

@@ -1072,7 +1072,7 @@ public class EnemyController : MonoBehaviour
 	/// The modifier multiplies each base speed from the data. Because it is an int, only whole
 	/// multiples change the speed.
 	/// </summary>
-	public virtual void UpdateModifiableAnimationSpeeds(int modifier)
+	public virtual void UpdateModifiableAnimationSpeeds(float modifier)
 	{
 		int playthrough = 0;
 		if(gameState.fightType == GameType.ENDLESS)
@@ -1283,11 +1283,11 @@ public class EnemyController : MonoBehaviour
 		float speedUpRound3 = 1.15f;
 		if(roundsWon == 1)
 		{
-			UpdateModifiableAnimationSpeeds((int) speedUpRound2); // we just crossed a threshold so only have to update before the next match, not in idle
+			UpdateModifiableAnimationSpeeds(speedUpRound2); // we just crossed a threshold so only have to update before the next match, not in idle
 		}
 		else if(roundsWon == 2)
 		{
-			UpdateModifiableAnimationSpeeds((int) speedUpRound3); // we just crossed a threshold so only have to update before the next match, not in idle
+			UpdateModifiableAnimationSpeeds(speedUpRound3); // we just crossed a threshold so only have to update before the next match, not in idle
 		}
 	}
 	
@@ -1962,7 +1962,7 @@ public class EnemyController : MonoBehaviour
 		// Getting up plays the knockdown clip in reverse, so the onGetUp event at time 0 fires at
 		// the end.
 		DoAnimation(knockdownName + sideSuffix, true);
-		yield return new WaitForSeconds(charAnimation[knockdownName].length);
+		yield return new WaitForSeconds(charAnimation[knockdownName + sideSuffix].length);
 	}
 	
 	// called to simulate a player who is standing very close

@@ -87,7 +87,7 @@ public class EnhancedText : MonoBehaviour {
 	
 	public void Show(){ if(!myText) CacheReferences(); myGO.SetActiveRecursively(true); myText.enabled = true; }
 	
-	public void Hide(){ if(!myText) CacheReferences(); myGO.SetActiveRecursively(false); myText.enabled = false; }
+	public void Hide(){ if(!myText) CacheReferences(); myGO.SetActiveRecursively(false); myText.enabled = false; bouncing = false; }
 	
 	/// <summary>
 	/// Starts from the current offset, not initialPosition, so a new call mid-animation continues

@@ -129,7 +129,7 @@ public class GameOver : MonoBehaviour
 		screenshotBaseColor = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		screenshotDarkenedColor = new Color(0.2f, 0.2f, 0.2f, 0.5f);
 		photoStart = new Vector2(-240f, -160f);
-		photoEnd = new Vector2(0f, 0f);
+		photoEnd = new Vector2(-120f, -80f);
 		photoStartSize = new Vector2(480f, 320f);
 		photoEndSize = new Vector2(240f, 160f);
 		flashTime = 0.06f;

@@ -997,10 +997,9 @@ enemyGradualRegenAccel = 50f;}
 	else
 		winLoseSprite.spriteName = "YouLose";
 	
-	// "Match" KO is shown when this knockout decides the match. The player side tests roundsToWin
-	// - 1 because playerRoundsWon is only incremented later in RoundOver. The enemy side compares
-	// against roundsToWin itself, unlike the player side.
-	if (((endType == RoundEndType.PlayerWon) && (playerRoundsWon >= roundsToWin - 1)) || ((endType == RoundEndType.EnemyWon) && (enemyRoundsWon >= roundsToWin)))
+	// "Match" KO is shown when this knockout decides the match. Both sides test roundsToWin - 1
+	// because the rounds won are only incremented later in RoundOver.
+	if (((endType == RoundEndType.PlayerWon) && (playerRoundsWon >= roundsToWin - 1)) || ((endType == RoundEndType.EnemyWon) && (enemyRoundsWon >= roundsToWin - 1)))
 	{
 		NGUITools.SetActive(koAnim.gameObject, true);
 		koAnim.Play("KO-Regular-Match");
@@ -1048,7 +1047,7 @@ enemyGradualRegenAccel = 50f;}
 	
 	if (endType == RoundEndType.PlayerWon && playerRoundsWon >= (roundsToWin - 1))
 		yield return new WaitForSeconds(2f);
-	else if (endType == RoundEndType.EnemyWon && enemyRoundsWon >= roundsToWin)
+	else if (endType == RoundEndType.EnemyWon && enemyRoundsWon >= roundsToWin - 1)
 		yield return new WaitForSeconds(2.15f);
 	else
 		yield return new WaitForSeconds(1f);

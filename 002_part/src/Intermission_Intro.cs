@@ -162,13 +162,14 @@ public class Intermission_Intro : MonoBehaviour
 		
 
 		//animate out
-		StartCoroutine(StopAndFade());
+		if(scrolling)
+			StartCoroutine(StopAndFade());
 	}
 
 	public void Update() {
-		// Any key skips ahead; each press starts another StopAndFade, and the scroll end also
-		// starts one.
-		if(Input.anyKeyDown)
+		// Any key skips ahead while scrolling; StopAndFade clears scrolling, so the fade starts
+		// once.
+		if(scrolling && Input.anyKeyDown)
 			StartCoroutine(StopAndFade());
 	}
 	

@@ -158,9 +158,11 @@ public class PlaneAnimator : MonoBehaviour{
 			}
 		}
 		
-		// Only the speed decays here; with factor 0 it stays constant. E.g. factor 2 at 60 fps
-		// multiplies speed by about 0.967 each frame.
-		if( animatingRotation )
+		// Turns by the current speed, then the speed decays; with factor 0 it stays constant. E.g.
+		// factor 2 at 60 fps multiplies speed by about 0.967 each frame.
+		if( animatingRotation ){
+			myTransform.Rotate(rotationAxis, rotationDegreesPerSecond * Time.deltaTime);
 			rotationDegreesPerSecond = Mathf.Clamp(1 - Time.deltaTime * rotationEaseFactor, 0, 1) * rotationDegreesPerSecond;
+		}
 	}
 }

@@ -140,9 +140,9 @@ public class RecapScene : MonoBehaviour {
 		int moneyVelocity = 1;
         float targetDuration = 3.0f;
 
-        // Step size aims to finish the count in about three seconds, ignoring sound and frame
-        // time. For 600 coins that is 200 per tick; below 3 coins it falls back to 1.
-        moneyVelocity = Mathf.Max(1, (int)(earnedAmount / targetDuration));
+        // Step size aims to finish the count in about three seconds of ticks, ignoring sound and
+        // frame time. For 600 coins that is 10 per tick; below 120 coins it steps by 1.
+        moneyVelocity = Mathf.Max(1, (int)(earnedAmount * moneyChangeDelay / targetDuration));
 
 		// The loop always ends: each step adds at least 1 and the clamp stops exactly at
 		// earnedAmount. If earnedAmount is zero or negative the loop never runs and the tally is
@@ -174,6 +174,7 @@ public class RecapScene : MonoBehaviour {
             tallyComplete = true;
         }
         else{
+            open = false;
             StartCoroutine(EndRecap());
         }
 	}

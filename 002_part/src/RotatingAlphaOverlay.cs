@@ -110,12 +110,12 @@ using UnityEngine;
 		{
 			float startTime = Time.time;
 			float endTime = startTime + duration;
+			float startAlpha = tempColor.a;
 			while (Time.time < endTime)
 			{
 				float timeLeft = endTime - Time.time;
-				// The fade starts from initialAlpha, not from the strength-scaled alpha set in
-				// Trigger.
-				tempColor.a = initialAlpha * (timeLeft / duration);
+				// The fade starts from the strength-scaled alpha set in Trigger.
+				tempColor.a = startAlpha * (timeLeft / duration);
 				sprite.SetColor(tempColor);
 				// Steps in timestep intervals, so alpha may jump at most one step before Trigger
 				// hides the sprite.

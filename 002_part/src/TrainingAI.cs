@@ -405,8 +405,8 @@ public class TrainingAI : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each qualifying event adds one rep. The counter check uses &gt;=, so a rep landing past the
-	/// target still finishes the step.
+	/// Each qualifying event adds one rep. Only the rep that reaches the target finishes the step;
+	/// a later one before the next exercise is counted but does not advance again.
 	/// </summary>
 	public virtual IEnumerator didRep()
 	{
@@ -414,7 +414,7 @@ public class TrainingAI : MonoBehaviour
         NGUITools.PlaySound(exerciseSound);
         UpdateReps();
 		
-		if(trainingCounter >= trainingReps)
+		if(trainingCounter == trainingReps)
 		{
             enemyController.canCounterAttack = false;
 			playerController.DisableAllControls();

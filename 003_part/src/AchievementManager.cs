@@ -266,6 +266,7 @@ public class AchievementManager : MonoBehaviour
 		{
 			this.playerId = string.Empty;
 		}
+		this.currentAchievements = this.LoadAchievements();
 	}
 
 	/// <summary>
@@ -296,9 +297,9 @@ public class AchievementManager : MonoBehaviour
 			{
 				int id = array[i];
 				string gCIdentifierForAchievementId = this.GetGCIdentifierForAchievementId(id);
-				// A local id with no Game Center mapping gives an empty identifier and index -1
-				// here.
-				if (!list.Contains(gCIdentifierForAchievementId))
+				// A local id with no Game Center mapping gives an empty identifier and is not
+				// reported.
+				if (gCIdentifierForAchievementId != string.Empty && !list.Contains(gCIdentifierForAchievementId))
 				{
 					int indexForGCAchievementIdentifier = this.GetIndexForGCAchievementIdentifier(gCIdentifierForAchievementId);
 					this.gameCenterIntegration.reportAchievement(this.gcAchievementIds[indexForGCAchievementIdentifier], 100f);
@@ -376,6 +377,7 @@ public class AchievementManager : MonoBehaviour
 		if (index == -1)
 		{
 			Debug.Log("Attempted to display unknown achievement ID " + achievementId);
+			NGUITools.SetActive(this.achievementPanel, false);
 			yield break;
 		}
 		this.achievementLabel.text = "ACHIEVEMENT UNLOCKED!\n[009900]" + this.achievementTitles[index];

@@ -48,6 +48,7 @@ public class AudioControl : MonoBehaviour
 	}
 	public float GetClipLength()
 	{
+		if (!this.myAudio) this.myAudio = base.audio;
 		return this.myAudio.clip.length;
 	}
 	public void Play()
@@ -96,6 +97,7 @@ public class AudioControl : MonoBehaviour
 	public IEnumerator FadeOut(float duration)
 	{
 		float startTime = Time.time;
+		if (!this.myAudio) this.myAudio = base.audio;
 		float startVolume = this.myAudio.volume;
 		while (Time.time - startTime < duration)
 		{

@@ -84,7 +84,7 @@ public class BBMultiplayer : MonoBehaviour
 		{
 			Network.RemoveRPCsInGroup(0);
 			Network.RemoveRPCsInGroup(1);
-			base.networkView.RPC("LoadLevel", RPCMode.Server,
+			base.networkView.RPC("LoadLevel", RPCMode.AllBuffered,
 			                     new object[]
 			{
 				"Matchmaking", 

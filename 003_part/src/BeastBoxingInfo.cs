@@ -57,9 +57,9 @@ public class BeastBoxingInfo : MonoBehaviour
 			Debug.LogError("Couldn't load text file Resources/_levelorder.txt");
 		}
 		
-		// Every line, including a trailing empty one, must have six colon-separated fields and a
-		// unique first field, or parsing throws.
-		string[] data = textAsset.text.Split("\n"[0]);
+		// Every line must have six colon-separated fields and a unique first field, or parsing
+		// throws; a trailing newline is trimmed first.
+		string[] data = textAsset.text.TrimEnd().Split("\n"[0]);
 		int i = 0;
 		matchCharacters = new string[data.Length];
 		characterNames.Clear();

@@ -29,7 +29,7 @@ public class CharacterOutfitter : MonoBehaviour
 	{
 		get	{
 			if (unmaskedHead != null)
-				return unmaskedHead.enabled;
+				return !unmaskedHead.enabled;
 			return false;
 		}
 		set	{

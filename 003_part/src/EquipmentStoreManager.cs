@@ -80,9 +80,11 @@ public class EquipmentStoreManager : MonoBehaviour {
         NGUITools.SetActive(inventoryPanels, true);
 
         // Builds one entry per purchased id. GetItemById returns null for an id no longer in the
-        // catalogue, and the icon lookup below then dereferences that null.
+        // catalogue, and that id is skipped.
         foreach( string itemId in PlayerInventory.instance.purchasedGearIds ) {
 			OutfitItem item = items.GetItemById(itemId);
+			if (item == null)
+				continue;
 
             GameObject newItem = NGUITools.AddChild(inventoryTable, itemPrefab);
             // The object is named after the item id. Unlike the store, inventory names carry no

@@ -22,8 +22,10 @@ public class EquippedInventoryPanel : MonoBehaviour {
     /// </summary>
     public void Refresh() {
         foreach (KeyValuePair<string, string> entry in PlayerInventory.instance.equippedGearIds) {
-            // GetItemById returns null for an unknown id, and reading item.type would then throw.
+            // GetItemById returns null for an unknown id, and that slot keeps its sprite.
             var item = items.GetItemById(entry.Value);
+            if (item == null)
+                continue;
             switch(item.type) {
                 case OutfitItem.Type.Accessory:
                     this.accessorySprite.spriteName = item.iconSpriteName;

@@ -79,11 +79,14 @@ public class FileIO {
         if( debugData ) {
             Debug.Log("Writing string to file " + filePath);
         }
-		// Prefs mode stores the string without a checksum, unlike the array and hashtable writers.
+		// Both modes store the checksum line first, like the array and hashtable writers. Appending
+		// rewrites the file with the validated old data and the new data under one checksum.
 		if (dataMethod == "file") {
 		    try
 		    {
-		        StreamWriter sw = new StreamWriter(filePath, append);
+		        if (append && File.Exists(filePath))
+		            data = FileIO.GetValidatedString(File.ReadAllText(filePath)) + data;
+		        StreamWriter sw = new StreamWriter(filePath, false);
 			    sw.Write(FileIO.ContentsWithChecksum(data));
 			    sw.Close();
 	
@@ -99,7 +102,7 @@ public class FileIO {
 				return false;
 			}
 		} else if (dataMethod == "prefs") {
-			PlayerPrefs.SetString(filePath, data);
+			PlayerPrefs.SetString(filePath, FileIO.ContentsWithChecksum(data));
 			if (debugData) {
                 Debug.Log("Wrote " + data);
             }
@@ -119,12 +122,12 @@ public class FileIO {
 				System.Text.StringBuilder stringarray = new System.Text.StringBuilder();
 				int i;
 				// Values are joined with '|'. Example: {3,7,9} is stored as "3|7|9". An empty
-				// array throws on intArray[i] with i = 0, which is caught in file mode but not in
-				// prefs mode.
+				// array is stored as an empty line.
 				for( i = 0; i < (intArray.Length-1); i++ ) {
 					stringarray.Append(intArray[i]).Append("|");
 				}
-				stringarray.Append(intArray[i]);
+				if (intArray.Length > 0)
+					stringarray.Append(intArray[i]);
 				
 				StreamWriter sw = new StreamWriter(filePath, false);
 				sw.Write(FileIO.ContentsWithChecksum(stringarray.ToString()));
@@ -146,7 +149,8 @@ public class FileIO {
 			for( i = 0; i < (intArray.Length-1); i++ ) {
 				stringarray.Append(intArray[i]).Append("|");
 			}
-			stringarray.Append(intArray[i]);
+			if (intArray.Length > 0)
+				stringarray.Append(intArray[i]);
 			
 			PlayerPrefs.SetString(filePath, FileIO.ContentsWithChecksum(stringarray.ToString()));
 			
@@ -342,15 +346,16 @@ public class FileIO {
 				stmp = sr.ReadLine();		
 				// Only the second line is read; int arrays are always written on one line.
 				if( stmp == null ) {
+					sr.Close();
 			        return new int[0];
 			    }	
 				sr.Close();
 				string[] stringarray = stmp.Split('|');
 				int[] returnarray = new int[stringarray.Length];
 				for( int i = 0; i < stringarray.Length; i++ ) {
-					// int.Parse runs before checksum validation, so non-numeric data throws
-					// instead of returning empty.
-					returnarray[i] = int.Parse(stringarray[i]);
+					// Parsed before checksum validation; a non-numeric field reads as 0 and the
+					// edited data then fails validation.
+					int.TryParse(stringarray[i], out returnarray[i]);
 				}
 				if( debugData ) {
 					Debug.Log("Read intArray: " + returnarray);
@@ -408,6 +413,7 @@ public class FileIO {
 		        string stmp;
 				stmp = sr.ReadLine();		
 				if( stmp == null ) {
+					sr.Close();
 			        return new string[0];
 			    }	
 				sr.Close();
@@ -479,8 +485,9 @@ public class FileIO {
 		}
 		Hashtable ht = new Hashtable();
 		if (dataMethod == "file") {
+			StreamReader sr = null;
 			try {
-				StreamReader sr = new StreamReader(filePath);		
+				sr = new StreamReader(filePath);		
 		        string checksum = sr.ReadLine();
 		        ArrayList strings = new ArrayList();
 				string stmp;		
@@ -490,7 +497,7 @@ public class FileIO {
 				if( stmp != null && stmp != String.Empty ) {				
 					string[] values = stmp.Split('|');				
 					// Hashtable.Add throws on a duplicate key, which the general catch turns into
-					// a partial table.
+					// an empty table.
 					ht.Add(values[0],values[1]);		
 					strings.Add(String.Copy(stmp));
 				}
@@ -529,7 +536,8 @@ public class FileIO {
 			catch (Exception e)
 			{
 				Debug.LogError("An Exception Occurred: " + e.ToString());
-				return ht;
+				if (sr != null) sr.Close();
+				return new Hashtable();
 			}
 		} else if (dataMethod == "prefs") {
 			string rawData = PlayerPrefs.GetString(filePath, String.Empty);

@@ -93,7 +93,8 @@ public class GHPlatform : MonoBehaviour, ISocialPlatform
 	void Awake()
 	{
 
-		// Keeps one platform per session; any later copy removes its own component.
+		// Keeps one platform per session; any later copy removes its own component and is not kept
+		// across scene loads.
 		if (_instance == null)
 		{
 			_instance = this;
@@ -104,6 +105,7 @@ public class GHPlatform : MonoBehaviour, ISocialPlatform
 		else
 		{
 			Destroy(this);
+			return;
 		}
 
 		// Keeps the object across scene loads so the static instance stays valid.

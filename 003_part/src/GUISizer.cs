@@ -25,7 +25,8 @@ public class GUISizer
 	public static void BeginGUI()
 	{
 		// At exactly 1024x768 nothing is pushed, so EndGUI finds an empty stack and changes
-		// nothing.
+		// nothing, and the scale is 1.
+		_scale = 1.0f;
 		if (Screen.width != WIDTH || Screen.height != HEIGHT)
 		{
 

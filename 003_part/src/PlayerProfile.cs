@@ -163,14 +163,14 @@ public class PlayerProfile : MonoBehaviour
 		}
 		
 		// Advances only while fromMatch is below GLO.NUM_OPPONENTS. For example, fromMatch 3 gives
-		// currentMatch 4 and highestMatch 4. highestMatch follows currentMatch even if it was
-		// higher before.
+		// currentMatch 4 and highestMatch 4. highestMatch only rises, so a replayed earlier match
+		// keeps the progress.
 		if (tmpMatch < GLO.NUM_OPPONENTS)
 		{
 			Debug.Log("Advancing current match");
 			
 			currentMatch = fromMatch + 1;
-			highestMatch = currentMatch; 
+			highestMatch = Mathf.Max(highestMatch, currentMatch); 
 			
 			// Write data to disk
 			SaveActiveProfile(); 

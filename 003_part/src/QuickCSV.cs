@@ -183,9 +183,9 @@ public class QuickCSV
     /// </summary>
     public void UnloadData()
     {
-        // After this, Get reports uninitialized data until a new load. numRows keeps its old
-        // value.
+        // After this, Get reports uninitialized data until a new load, and there are no rows.
         _data = null;
+        _numRows = 0;
         if( _assetRef != null )
         {
             Resources.UnloadAsset( _assetRef );    

@@ -143,6 +143,11 @@ public class StoryManagerNew : MonoBehaviour {
 	void ReturnCharactersToStartingPositions()
 	{
 		lastTweens = null;
+		if(customizedCharacterTransform != null)
+		{
+			Destroy(customizedCharacterTransform.gameObject);
+			customizedCharacterTransform = null;
+		}
 
 		foreach(UITweener tween in leftTweenTarget.GetComponentsInChildren<UITweener>())
 			tween.enabled = false;

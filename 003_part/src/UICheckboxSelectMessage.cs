@@ -12,12 +12,12 @@ public class UICheckboxSelectMessage : MonoBehaviour
 	public bool sendInactiveMessage = true;
 
 	/// <summary>
-	/// Hovering reports the same message as being selected, so receivers treat hover and selection
-	/// alike.
+	/// Hovering over it reports the same message as being selected, so receivers treat hover and
+	/// selection alike.
 	/// </summary>
-	void OnHover()
+	void OnHover(bool isOver)
 	{
-		if (target != null)
+		if (isOver && target != null)
 		{
 			target.SendMessage("OnCheckboxSelected", message, SendMessageOptions.DontRequireReceiver);
 		}

@@ -47,7 +47,7 @@ public class UIGridElementKeySetter : MonoBehaviour
 		if(ug.maxPerLine != 0) {
 			numCols = ug.maxPerLine;
 		} else {
-			numCols = numItems;
+			numCols = Mathf.Max(numItems, 1);
 		}
 		
 		// For example, 7 children with maxPerLine 3 give 3 columns and 3 rows, with the last row

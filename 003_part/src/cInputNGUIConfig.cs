@@ -174,6 +174,9 @@ public class cInputNGUIConfig : MonoBehaviour
                 break;
         }
 
+        // No set was found for the selection, so the bindings stay as they are.
+        if (targetSetPrefix == "Default-")
+            return;
         InputSet.ChangeKeys(targetSetPrefix, baseSetPrefix);
         RefreshWidgets();
     }

@@ -31,6 +31,8 @@ public class EndingTests : HostTest
 	{
 		GameHost host = NewHost(GLO.gameOverLevel, "wait:30");
 		Assert.Contains(GameHost.Labels(), l => l.StartsWith("Epilogue: And so the kid"));
+		Rect photo = ((GameOver)UnityEngine.Object.FindObjectOfType(typeof(GameOver))).screenshotOverlay.pixelInset;
+		Assert.Equal(-photo.width / 2, photo.x, 2);
 		Until(host, () => host.Scene == GLO.creditsLevel, 60, "wait:1");
 		Assert.True(GameSession.backToSceneSelectFromCredits);
 		host.Step("key:space");

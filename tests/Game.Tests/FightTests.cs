@@ -29,7 +29,35 @@ public class FightTests : HostTest
 		Until(host, () => Array.Exists(GameHost.Labels(), l => l == "title: YOU WIN!"), 10, "key:return", "wait:1.2");
 		Assert.Equal(MatchPurseData.instance.GetValue(0, 0), PlayerProfile.money);
 		Assert.Contains(GameHost.Labels(), l => l.StartsWith("fightStats: Jabs: ") && !l.StartsWith("fightStats: Jabs: 0/0"));
-		Until(host, () => host.Scene == GLO.sceneSelectLevel, 5, "key:space", "wait:1.5");
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		try { foreach (string step in new[] { "key:space", "wait:0.1", "key:space", "wait:0.1", "key:space", "wait:0.1", "key:space", "wait:3" }) host.Step(step); }
+		finally { Console.SetOut(console); }
+		Assert.Equal(GLO.sceneSelectLevel, host.Scene);
+		Assert.Single(log.ToString().Split('\n'), l => l.Trim() == "Ending Recap");
+	}
+
+	[Fact]
+	public void SkippingTheDialogueRemovesThePlayersModel()
+	{
+		MakeSave(0, 0);
+		GameHost host = NewHost(GLO.fightLevel, "wait:1", "key:return", "wait:1.2");
+		Assert.NotNull(GameObject.Find("Player_Customized"));
+		host.Step("click:SkipDialogue");
+		host.Step("wait:2");
+		Assert.Null(GameObject.Find("Player_Customized"));
+	}
+
+	[Fact]
+	public void AtMatchNineTheOpponentSpeedsUpAfterLosingARound()
+	{
+		GameHost host = StartFight(9);
+		GameState state = State;
+		state.enemyController.GetComponent<EnemyAI>().enabled = false;
+		Until(host, () => state.playerRoundsWon == 1 && state.gameMode == GameMode.Fight, 400, "key:z", "wait:0.3", "key:x", "wait:0.3");
+		float speed = ((Animation)typeof(EnemyController).GetField("charAnimation", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(state.enemyController))["jab_01_L"].speed;
+		Assert.Equal(EnemyData.instance.GetValue(EnemyData.Characteristic.JAB_SPEED, 0) * 1.1f, speed, 3);
 	}
 
 	[Fact]
