@@ -282,7 +282,7 @@ enemyGradualRegenAccel = 50f;}
 		// Get arm material
 		var itemID = PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Gloves.ToString()];
 		var item = outfitItems.GetItemById( itemID );
-		setName = item.setKey;
+		setName = item != null ? item.setKey : "Default";
 	}
 	else
 	{

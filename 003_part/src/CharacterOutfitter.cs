@@ -85,14 +85,15 @@ public class CharacterOutfitter : MonoBehaviour
 
 	/// <summary>
 	/// Only a missing accessorySprite stops this early. Every slot name must be a key in
-	/// equippedGearIds and resolve to an item, otherwise the lookup throws.
+	/// equippedGearIds; an id that resolves to no item shows its slot empty.
 	/// </summary>
 	public void UpdateOutfit()
 	{
 		if (accessorySprite == null)
 			return;
 
-		string accessorySpriteName = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Accessory.ToString()]).gearSpriteName;
+		OutfitItem accessoryItem = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Accessory.ToString()]);
+		string accessorySpriteName = accessoryItem != null ? accessoryItem.gearSpriteName : "defaultGear";
 		// "defaultGear" marks an empty slot, so the sprite is hidden instead of showing that name.
 		if (accessorySpriteName == "defaultGear") {
 			accessorySprite.enabled = false;
@@ -103,7 +104,8 @@ public class CharacterOutfitter : MonoBehaviour
 			accessorySprite.MakePixelPerfect();
 		}
 
-		string ArmBandSpriteName = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.ArmBand.ToString()]).gearSpriteName;
+		OutfitItem ArmBandItem = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.ArmBand.ToString()]);
+		string ArmBandSpriteName = ArmBandItem != null ? ArmBandItem.gearSpriteName : "defaultGear";
 		if (ArmBandSpriteName == "defaultGear") {
 			armBandSpriteRight.enabled = false;
 			armBandSpriteLeft.enabled = false;
@@ -118,7 +120,8 @@ public class CharacterOutfitter : MonoBehaviour
 			armBandSpriteRight.MakePixelPerfect();
 		}
 
-		string ShoulderPadSpriteName = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Shoulders.ToString()]).gearSpriteName;
+		OutfitItem ShoulderPadItem = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Shoulders.ToString()]);
+		string ShoulderPadSpriteName = ShoulderPadItem != null ? ShoulderPadItem.gearSpriteName : "defaultGear";
 		if (ShoulderPadSpriteName == "defaultGear") {
 			shoulderSpriteLeft.enabled = false;
 			shoulderSpriteRight.enabled = false;
@@ -130,7 +133,8 @@ public class CharacterOutfitter : MonoBehaviour
 			shoulderSpriteLeft.MakePixelPerfect();
 			shoulderSpriteRight.MakePixelPerfect();
 		}
-		string armorSpriteName = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Armor.ToString()]).gearSpriteName;
+		OutfitItem armorItem = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Armor.ToString()]);
+		string armorSpriteName = armorItem != null ? armorItem.gearSpriteName : "defaultGear";
 		if (armorSpriteName == "defaultGear") {
 			armorSprite.enabled = false;
 		} else {
@@ -139,7 +143,8 @@ public class CharacterOutfitter : MonoBehaviour
 			armorSprite.MakePixelPerfect();
 		}
 
-		string pantsSpriteName = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Pants.ToString()]).gearSpriteName;
+		OutfitItem pantsItem = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Pants.ToString()]);
+		string pantsSpriteName = pantsItem != null ? pantsItem.gearSpriteName : "defaultGear";
 		if (pantsSpriteName == "defaultGear") {
 			pantsSprite.enabled = false;
 		} else {
@@ -148,7 +153,8 @@ public class CharacterOutfitter : MonoBehaviour
 			pantsSprite.MakePixelPerfect();
 		}
 
-		string glovesSpriteName = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Gloves.ToString()]).gearSpriteName;
+		OutfitItem glovesItem = items.GetItemById(PlayerInventory.instance.equippedGearIds[OutfitItem.Type.Gloves.ToString()]);
+		string glovesSpriteName = glovesItem != null ? glovesItem.gearSpriteName : "defaultGear";
 		if (glovesSpriteName == "defaultGear") {
 			glovesSpriteFront.enabled = false;
 			glovesSpriteRear.enabled = false;

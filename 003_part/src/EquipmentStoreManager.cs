@@ -439,8 +439,11 @@ public class EquipmentStoreManager : MonoBehaviour {
     void UpdateComparisonPanel() {
         if (this.selectedItem != null) {
 			// Looks up the equipped item for the selected item's slot, keyed by the Type enum name
-			// such as "Armor". Every slot shown must therefore have an entry in equippedGearIds.
+			// such as "Armor". Every slot shown must therefore have an entry in equippedGearIds; an
+			// id no longer in the catalogue leaves the comparison as it was.
 			OutfitItem equippedItem = items.GetItemById( PlayerInventory.instance.equippedGearIds[this.selectedItem.type.ToString()] );
+			if (equippedItem == null)
+				return;
 			
             if (equippedItem.id == this.selectedItem.id) {
                 inventoryCurrentItemName.text = "Currently Equipped";

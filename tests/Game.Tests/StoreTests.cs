@@ -22,7 +22,7 @@ public class StoreTests : HostTest
 	public void BuyingGearTakesTheMoneyEquipsItAndLastsUntilTheProfileIsReset()
 	{
 		MakeSave(1, 500);
-		FileIO.WriteHashtableToFile(FileIO.GetDocumentsPath() + PlayerInventory.inventoryFilename, new System.Collections.Hashtable { { "Purchased", "RETIRED-1" } });
+		FileIO.WriteHashtableToFile(FileIO.GetDocumentsPath() + PlayerInventory.inventoryFilename, new System.Collections.Hashtable { { "Purchased", "RETIRED-1" }, { "Gloves", "RETIRED-1" } });
 		GameHost host = NewHost(GLO.characterLevel, "wait:0.1", "click:OpenStore");
 		host.Step("click:" + StoreItem("GLV-1").name);
 		Assert.Contains("storeItemName: Initiate Gloves", GameHost.Labels());
