@@ -32,7 +32,7 @@ public class Analytics : MonoBehaviour
 	
 	private void Awake()
 	{
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 		// When analytics is disabled, no ids are set and no launch page is logged.
 		if (PlayerPrefs.GetString("AnalyticsEnabled", "true") == "false")
 		{
@@ -40,19 +40,19 @@ public class Analytics : MonoBehaviour
 		}
 		// String.GetHashCode may differ between runtimes, so siteId is only stable for one runtime
 		// build.
-		siteId = this.domain.GetHashCode();
+		siteId = domain.GetHashCode();
 		cookieId = PlayerPrefs.GetInt("cookieId", -1);
 		// -1 marks a first launch; a fresh random id is saved along with the first-session time.
 		if (cookieId < 0)
 		{
-			cookieId = this.RandomID();
+			cookieId = RandomID();
 			PlayerPrefs.SetInt("cookieId", cookieId);
-			PlayerPrefs.SetInt("firstSessionStart", this.Epoch());
+			PlayerPrefs.SetInt("firstSessionStart", Epoch());
 		}
-		firstSessionStart = PlayerPrefs.GetInt("firstSessionStart", this.Epoch());
-		lastSessionStart = PlayerPrefs.GetInt("lastSessionStart", this.Epoch());
+		firstSessionStart = PlayerPrefs.GetInt("firstSessionStart", Epoch());
+		lastSessionStart = PlayerPrefs.GetInt("lastSessionStart", Epoch());
 		visits = PlayerPrefs.GetInt("visits", 1);
-		sessionStart = this.Epoch();
+		sessionStart = Epoch();
 		// Saves this session's start and a higher visit count for the next launch, after the
 		// previous values are read.
 		PlayerPrefs.SetInt("lastSessionStart", sessionStart);
@@ -62,77 +62,60 @@ public class Analytics : MonoBehaviour
 	
 	public void LogPage(string action)
 	{
-		this.LogEvent(action, string.Empty, 0);
+		LogEvent(action, string.Empty, 0);
 	}
 	
 	public void LogEvent(string action, string opt_label, int opt_value)
 	{
-		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		string str = applicationName + "-" + GLO.VERSION;
-		dictionary["utmje"] = "0";
-		dictionary["utmcs"] = "-";
-		dictionary["utmfl"] = "-";
-		dictionary["utmcr"] = "1";
-		dictionary["utmwv"] = "4.6.5";
-		dictionary["utmac"] = this.uacode;
-		dictionary["utmdt"] = WWW.EscapeURL(this.applicationName);
-		dictionary["utmhn"] = WWW.EscapeURL(this.domain);
-		int num = this.RandomID();
-		dictionary["utmn"] = num.ToString();
-		dictionary["utmsc"] = WWW.EscapeURL("24-bit");
-		dictionary["utmsr"] = string.Format("{0}x{1}", Screen.width, Screen.height);
-		dictionary["utmul"] = "en";
-		dictionary["utmp"] = WWW.EscapeURL("Analytics-" + this.applicationName);
+		Dictionary<string, string> parameters = new Dictionary<string, string>();
+		string category = applicationName + "-" + GLO.VERSION;
+		parameters["utmje"] = "0";
+		parameters["utmcs"] = "-";
+		parameters["utmfl"] = "-";
+		parameters["utmcr"] = "1";
+		parameters["utmwv"] = "4.6.5";
+		parameters["utmac"] = uacode;
+		parameters["utmdt"] = WWW.EscapeURL(applicationName);
+		parameters["utmhn"] = WWW.EscapeURL(domain);
+		parameters["utmn"] = RandomID().ToString();
+		parameters["utmsc"] = WWW.EscapeURL("24-bit");
+		parameters["utmsr"] = string.Format("{0}x{1}", Screen.width, Screen.height);
+		parameters["utmul"] = "en";
+		parameters["utmp"] = WWW.EscapeURL("Analytics-" + applicationName);
 		// The __utma value packs site, visitor, first, previous and current session times and
 		// visit count, joined by dots.
-		string text = string.Format("__utma={0}.{1}.{2}.{3}.{4}.{5};", new object[]
-		                            {
-			this.siteId,
-			this.cookieId,
-			this.firstSessionStart,
-			this.lastSessionStart,
-			this.sessionStart,
-			this.visits
-		});
-		string text2 = string.Format("__utmb={0};", this.siteId);
-		string text3 = string.Format("__utmc={0};", this.siteId);
-		string text4 = string.Format("__utmz={0}.{1}.{2}.1.utmccn=(direct)|utmcsr=(direct)|utmcmd=(none);", this.siteId, this.Epoch(), this.visits);
-		dictionary["utmcc"] = WWW.EscapeURL(string.Format("{0}+{1}+{2}+{3}", new object[]
-		                                                  {
-			text,
-			text2,
-			text3,
-			text4
-		}));
+		string utma = string.Format("__utma={0}.{1}.{2}.{3}.{4}.{5};",
+			siteId, cookieId, firstSessionStart, lastSessionStart, sessionStart, visits);
+		string utmb = string.Format("__utmb={0};", siteId);
+		string utmc = string.Format("__utmc={0};", siteId);
+		string utmz = string.Format("__utmz={0}.{1}.{2}.1.utmccn=(direct)|utmcsr=(direct)|utmcmd=(none);", siteId, Epoch(), visits);
+		parameters["utmcc"] = WWW.EscapeURL(string.Format("{0}+{1}+{2}+{3}", utma, utmb, utmc, utmz));
 		// An event is sent only with a non-empty action. Example: action "Quit", label "Menu",
 		// value 3 gives 5(MyGame-ver*Quit*Menu)(3). An empty action sends a plain page view.
-		if (str.Length > 0 && action.Length > 0)
+		if (category.Length > 0 && action.Length > 0)
 		{
-			string text5 = "5(" + str + "*" + action;
+			string utme = "5(" + category + "*" + action;
 			if (opt_label.Length > 0)
 			{
-				text5 = text5 + "*" + opt_label + ")(" + opt_value.ToString() + ")";
+				utme = utme + "*" + opt_label + ")(" + opt_value.ToString() + ")";
 			}
 			else
 			{
-				text5 += ")";
+				utme += ")";
 			}
-			dictionary["utme"] = text5;
-			dictionary["utmt"] = "event";
+			parameters["utme"] = utme;
+			parameters["utmt"] = "event";
 		}
-		string text6 = "http://www.google-analytics.com/__utm.gif?";
-		foreach (KeyValuePair<string, string> current in dictionary)
+		string url = "http://www.google-analytics.com/__utm.gif?";
+		foreach (KeyValuePair<string, string> parameter in parameters)
 		{
-			text6 += string.Format("{0}={1}&", current.Key, current.Value);
+			url += string.Format("{0}={1}&", parameter.Key, parameter.Value);
 		}
 		// Removes the trailing '&' left by the loop.
-		text6 = text6.Substring(0, text6.Length - 1);
-		HTTP.Request request = new HTTP.Request("get", text6);
+		url = url.Substring(0, url.Length - 1);
+		HTTP.Request request = new HTTP.Request("get", url);
 		string operatingSystem = SystemInfo.operatingSystem;
-		string[] array = operatingSystem.Split(new char[]
-		                                       {
-			" "[0]
-		});
+		string[] osParts = operatingSystem.Split(new char[]{' '});
 		if (Application.isEditor)
 		{
 			request.AddHeader("User-Agent", "Unity-Editor/" + operatingSystem);
@@ -140,7 +123,7 @@ public class Analytics : MonoBehaviour
 		else
 		{
 			// The first word of the OS string becomes the platform part of the agent.
-			request.AddHeader("User-Agent", "Unity-" + array[0] + "/" + operatingSystem + " (http://unity3d.com)");
+			request.AddHeader("User-Agent", "Unity-" + osParts[0] + "/" + operatingSystem + " (http://unity3d.com)");
 		}
 		request.Send();
 	}
@@ -149,7 +132,7 @@ public class Analytics : MonoBehaviour
 	{
 		// Used as the cache-buster and the visitor id; never negative, so it never matches the -1
 		// "unset" marker.
-		return UnityEngine.Random.Range(0, 2147483647);
+		return UnityEngine.Random.Range(0, int.MaxValue);
 	}
 	
 	private int Epoch()
