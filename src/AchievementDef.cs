@@ -15,11 +15,11 @@ public class AchievementDef
 	{
 		get
 		{
-			return this._achievementId;
+			return _achievementId;
 		}
 		set
 		{
-			this._achievementId = value;
+			_achievementId = value;
 		}
 	}
 
@@ -27,11 +27,11 @@ public class AchievementDef
 	{
 		get
 		{
-			return this._title;
+			return _title;
 		}
 		set
 		{
-			this._title = value;
+			_title = value;
 		}
 	}
 
@@ -39,11 +39,11 @@ public class AchievementDef
 	{
 		get
 		{
-			return this._icon;
+			return _icon;
 		}
 		set
 		{
-			this._icon = value;
+			_icon = value;
 		}
 	}
 }

@@ -17,7 +17,7 @@ public class AchievementManager : MonoBehaviour
 		GameCenter
 	}
 
-	public AchievementManager.AchievementSystem achievementSystem;
+	public AchievementSystem achievementSystem;
 	private bool achievementsEnabled = true;
 	private bool gcAvailable;
 	public AudioClip unlockClip;
@@ -71,55 +71,55 @@ public class AchievementManager : MonoBehaviour
 
 	private List<GameCenterAchievement> currentGCAchievements = new List<GameCenterAchievement>();
 
-	public event AchievementManager.AchievementManagerEventHandler SyncedWithGameCenter;
+	public event AchievementManagerEventHandler SyncedWithGameCenter;
 	
 	private void DebugAchievements()
 	{
-		for (int i = 0; i < this.currentAchievements.Length; i++)
+		for (int i = 0; i < currentAchievements.Length; i++)
 		{
-			Debug.Log(i + ": " + this.currentAchievements[i]);
+			Debug.Log(i + ": " + currentAchievements[i]);
 		}
 	}
 
 	private void Start()
 	{
-		if (!this.noNewAchievementMode)
+		if (!noNewAchievementMode)
 		{
-			this.notificationQueue = new Queue();
+			notificationQueue = new Queue();
 		}
 		// The player id must be set before LoadAchievements below, because it selects which
 		// achievements file is read.
-		if (this.achievementSystem == AchievementManager.AchievementSystem.GameCenter)
+		if (achievementSystem == AchievementSystem.GameCenter)
 		{
-			if (this.gameCenterIntegration == null)
+			if (gameCenterIntegration == null)
 			{
-				this.gameCenterIntegration = (GameCenterIntegration)UnityEngine.Object.FindObjectOfType(typeof(GameCenterIntegration));
+				gameCenterIntegration = (GameCenterIntegration)UnityEngine.Object.FindObjectOfType(typeof(GameCenterIntegration));
 			}
 			if (GameObject.Find("GameCenterManager"))
 			{
 				Debug.Log("Starting AchievementManager");
-				if (this.achievementsEnabled)
+				if (achievementsEnabled)
 				{
-					this.gcAvailable = this.gameCenterIntegration.isLoggedIn;
+					gcAvailable = gameCenterIntegration.isLoggedIn;
 				}
 				else
 				{
-					this.gcAvailable = false;
+					gcAvailable = false;
 				}
-				if (this.gcAvailable)
+				if (gcAvailable)
 				{
-					this.AttachAuthenticationHandlers();
-					this.ChangeGameCenterPlayer(this.gameCenterIntegration.playerIdentifier());
-					this.gameCenterIntegration.getAchievements();
+					AttachAuthenticationHandlers();
+					ChangeGameCenterPlayer(gameCenterIntegration.playerIdentifier());
+					gameCenterIntegration.getAchievements();
 				}
 			}
 			else
 			{
-				this.gcAvailable = false;
-				this.ChangeGameCenterPlayer(string.Empty);
+				gcAvailable = false;
+				ChangeGameCenterPlayer(string.Empty);
 			}
 		}
-		this.currentAchievements = this.LoadAchievements();
+		currentAchievements = LoadAchievements();
 	}
 
 	public int GetTopLocalScore(string categoryId)
@@ -137,11 +137,11 @@ public class AchievementManager : MonoBehaviour
 
 		int result = localLeaderboard.PostScore(points);
 		
-		if (this.achievementSystem == AchievementManager.AchievementSystem.GameCenter)
+		if (achievementSystem == AchievementSystem.GameCenter)
 		{
-			if (this.gcAvailable)
+			if (gcAvailable)
 			{
-				this.gameCenterIntegration.reportScore(points, categoryId);
+				gameCenterIntegration.reportScore(points, categoryId);
 			}
 			else
 			{
@@ -168,7 +168,7 @@ public class AchievementManager : MonoBehaviour
 
 	public void OnDisable()
 	{
-		this.RemoveEventHandlers();
+		RemoveEventHandlers();
 	}
 
 	/// <summary>
@@ -177,13 +177,13 @@ public class AchievementManager : MonoBehaviour
 	/// </summary>
 	public void AttachAuthenticationHandlers()
 	{
-		if (this.achievementSystem == AchievementManager.AchievementSystem.GameCenter)
+		if (achievementSystem == AchievementSystem.GameCenter)
 		{
-			GameCenterManager.playerAuthenticated += new Action(this.PlayerLoggedIn);
-			GameCenterManager.playerLoggedOut += new Action(this.PlayerLoggedOut);
-			GameCenterManager.playerFailedToAuthenticate += new Action<string>(this.PlayerLoginFailed);
-			GameCenterManager.achievementsLoaded += new Action<List<GameCenterAchievement>>(this.GCAchievementsLoaded);
-			GameCenterManager.loadAchievementsFailed += new Action<string>(this.GCAchievementsLoadFailed);
+			GameCenterManager.playerAuthenticated += new Action(PlayerLoggedIn);
+			GameCenterManager.playerLoggedOut += new Action(PlayerLoggedOut);
+			GameCenterManager.playerFailedToAuthenticate += new Action<string>(PlayerLoginFailed);
+			GameCenterManager.achievementsLoaded += new Action<List<GameCenterAchievement>>(GCAchievementsLoaded);
+			GameCenterManager.loadAchievementsFailed += new Action<string>(GCAchievementsLoadFailed);
 			GameCenterManager.reportScoreFinished += new Action<string>(ReportScoreFinished);
 			GameCenterManager.reportScoreFailed += new Action<string>(ReportScoreFailed);
 		}
@@ -191,13 +191,13 @@ public class AchievementManager : MonoBehaviour
 
 	public void RemoveEventHandlers()
 	{
-		if (this.achievementSystem == AchievementManager.AchievementSystem.GameCenter)
+		if (achievementSystem == AchievementSystem.GameCenter)
 		{
-			GameCenterManager.playerAuthenticated -= new Action(this.PlayerLoggedIn);
-			GameCenterManager.playerLoggedOut -= new Action(this.PlayerLoggedOut);
-			GameCenterManager.playerFailedToAuthenticate -= new Action<string>(this.PlayerLoginFailed);
-			GameCenterManager.achievementsLoaded -= new Action<List<GameCenterAchievement>>(this.GCAchievementsLoaded);
-			GameCenterManager.loadAchievementsFailed -= new Action<string>(this.GCAchievementsLoadFailed);
+			GameCenterManager.playerAuthenticated -= new Action(PlayerLoggedIn);
+			GameCenterManager.playerLoggedOut -= new Action(PlayerLoggedOut);
+			GameCenterManager.playerFailedToAuthenticate -= new Action<string>(PlayerLoginFailed);
+			GameCenterManager.achievementsLoaded -= new Action<List<GameCenterAchievement>>(GCAchievementsLoaded);
+			GameCenterManager.loadAchievementsFailed -= new Action<string>(GCAchievementsLoadFailed);
 			GameCenterManager.reportScoreFinished -= new Action<string>(ReportScoreFinished);
 			GameCenterManager.reportScoreFailed -= new Action<string>(ReportScoreFailed);
 		}
@@ -207,8 +207,8 @@ public class AchievementManager : MonoBehaviour
 	{
 		if (achievements != null)
 		{
-			this.currentGCAchievements = achievements;
-			this.SyncWithGameCenter();
+			currentGCAchievements = achievements;
+			SyncWithGameCenter();
 		}
 	}
 
@@ -219,18 +219,18 @@ public class AchievementManager : MonoBehaviour
 
 	public void PlayerLoggedIn()
 	{
-		this.ChangeGameCenterPlayer(this.gameCenterIntegration.playerIdentifier());
+		ChangeGameCenterPlayer(gameCenterIntegration.playerIdentifier());
 	}
 
 	public void PlayerLoggedOut()
 	{
-		this.ChangeGameCenterPlayer(string.Empty);
+		ChangeGameCenterPlayer(string.Empty);
 	}
 
 	public void PlayerLoginFailed(string error)
 	{
 		Debug.LogError("Player login failed: " + error);
-		this.ChangeGameCenterPlayer(string.Empty);
+		ChangeGameCenterPlayer(string.Empty);
 	}
 
 	/// <summary>
@@ -241,18 +241,18 @@ public class AchievementManager : MonoBehaviour
 	{
 		if (playerId == string.Empty)
 		{
-			return this.filename + ".ia";
+			return filename + ".ia";
 		}
-		return this.filename + "_" + S.Md5Sum(this.ps + playerId) + ".ia";
+		return filename + "_" + S.Md5Sum(ps + playerId) + ".ia";
 	}
 
 	private void Update()
 	{
-		if (this.achievementSystem != AchievementManager.AchievementSystem.None && !this.noNewAchievementMode && !this.showingNotification && this.notificationQueue.Count > 0)
+		if (achievementSystem != AchievementSystem.None && !noNewAchievementMode && !showingNotification && notificationQueue.Count > 0)
 		{
 			// showingNotification gates this, so only one pop-up coroutine runs at a time; the
 			// rest wait in the queue.
-			base.StartCoroutine(this.DisplayAchievement((int)this.notificationQueue.Dequeue()));
+			StartCoroutine(DisplayAchievement((int)notificationQueue.Dequeue()));
 		}
 	}
 
@@ -266,7 +266,7 @@ public class AchievementManager : MonoBehaviour
 		{
 			this.playerId = string.Empty;
 		}
-		this.currentAchievements = this.LoadAchievements();
+		currentAchievements = LoadAchievements();
 	}
 
 	/// <summary>
@@ -275,44 +275,44 @@ public class AchievementManager : MonoBehaviour
 	/// </summary>
 	public void SyncWithGameCenter()
 	{
-		if (this.achievementSystem == AchievementManager.AchievementSystem.GameCenter && this.gcAvailable)
+		if (achievementSystem == AchievementSystem.GameCenter && gcAvailable)
 		{
 			bool flag = false;
 			List<string> list = new List<string>();
-			foreach (GameCenterAchievement current in this.currentGCAchievements)
+			foreach (GameCenterAchievement current in currentGCAchievements)
 			{
 				if (current.completed)
 				{
-					int achievementIdForGCAchievementIdentifier = this.GetAchievementIdForGCAchievementIdentifier(current.identifier);
-					if (!this.IsAchievementUnlocked(achievementIdForGCAchievementIdentifier))
+					int achievementIdForGCAchievementIdentifier = GetAchievementIdForGCAchievementIdentifier(current.identifier);
+					if (!IsAchievementUnlocked(achievementIdForGCAchievementIdentifier))
 					{
-						this.SilentlyUnlockAchievement(achievementIdForGCAchievementIdentifier);
+						SilentlyUnlockAchievement(achievementIdForGCAchievementIdentifier);
 						flag = true;
 					}
 					list.Add(current.identifier);
 				}
 			}
-			int[] array = this.currentAchievements;
+			int[] array = currentAchievements;
 			for (int i = 0; i < array.Length; i++)
 			{
 				int id = array[i];
-				string gCIdentifierForAchievementId = this.GetGCIdentifierForAchievementId(id);
+				string gCIdentifierForAchievementId = GetGCIdentifierForAchievementId(id);
 				// A local id with no Game Center mapping gives an empty identifier and is not
 				// reported.
 				if (gCIdentifierForAchievementId != string.Empty && !list.Contains(gCIdentifierForAchievementId))
 				{
-					int indexForGCAchievementIdentifier = this.GetIndexForGCAchievementIdentifier(gCIdentifierForAchievementId);
-					this.gameCenterIntegration.reportAchievement(this.gcAchievementIds[indexForGCAchievementIdentifier], 100f);
+					int indexForGCAchievementIdentifier = GetIndexForGCAchievementIdentifier(gCIdentifierForAchievementId);
+					gameCenterIntegration.reportAchievement(gcAchievementIds[indexForGCAchievementIdentifier], 100f);
 					flag = true;
 				}
 			}
 			if (flag)
 			{
-				FileIO.WriteIntArrayToFile(FileIO.GetDocumentsPath() + this.GetFilenameForPlayerId(this.playerId), this.currentAchievements);
+				FileIO.WriteIntArrayToFile(FileIO.GetDocumentsPath() + GetFilenameForPlayerId(playerId), currentAchievements);
 			}
-			if (this.SyncedWithGameCenter != null)
+			if (SyncedWithGameCenter != null)
 			{
-				this.SyncedWithGameCenter();
+				SyncedWithGameCenter();
 			}
 		}
 	}
@@ -323,9 +323,9 @@ public class AchievementManager : MonoBehaviour
 	private int GetIndexForAchievementId(int achievementId)
 	{
 		int result = -1;
-		for (int i = 0; i < this.achievementIds.Length; i++)
+		for (int i = 0; i < achievementIds.Length; i++)
 		{
-			if (this.achievementIds[i] == achievementId)
+			if (achievementIds[i] == achievementId)
 			{
 				result = i;
 			}
@@ -335,85 +335,85 @@ public class AchievementManager : MonoBehaviour
 
 	private int GetAchievementIdForGCAchievementIdentifier(string gcIdentifier)
 	{
-		int indexForGCAchievementIdentifier = this.GetIndexForGCAchievementIdentifier(gcIdentifier);
+		int indexForGCAchievementIdentifier = GetIndexForGCAchievementIdentifier(gcIdentifier);
 		if (indexForGCAchievementIdentifier != -1)
 		{
-			return this.achievementIds[indexForGCAchievementIdentifier];
+			return achievementIds[indexForGCAchievementIdentifier];
 		}
 		return -1;
 	}
 
 	private int GetIndexForGCAchievementIdentifier(string gcIdentifier)
 	{
-		return Array.IndexOf<string>(this.gcAchievementIds, gcIdentifier);
+		return Array.IndexOf<string>(gcAchievementIds, gcIdentifier);
 	}
 
 	private string GetGCIdentifierForAchievementId(int achievementId)
 	{
 		int num = -1;
-		for (int i = 0; i < this.achievementIds.Length; i++)
+		for (int i = 0; i < achievementIds.Length; i++)
 		{
-			if (this.achievementIds[i] == achievementId)
+			if (achievementIds[i] == achievementId)
 			{
 				num = i;
 			}
 		}
 		if (num != -1)
 		{
-			return this.gcAchievementIds[num];
+			return gcAchievementIds[num];
 		}
 		return string.Empty;
 	}
 
 	public IEnumerator DisplayAchievement(int achievementId)
 	{
-		if (this.achievementSystem == AchievementManager.AchievementSystem.None)
+		if (achievementSystem == AchievementSystem.None)
 		{
 			yield break;
 		}
-		NGUITools.SetActive(this.achievementPanel, true);
+		NGUITools.SetActive(achievementPanel, true);
 		int index = -1;
-		index = this.GetIndexForAchievementId(achievementId);
+		index = GetIndexForAchievementId(achievementId);
 		if (index == -1)
 		{
 			Debug.Log("Attempted to display unknown achievement ID " + achievementId);
-			NGUITools.SetActive(this.achievementPanel, false);
+			NGUITools.SetActive(achievementPanel, false);
 			yield break;
 		}
-		this.achievementLabel.text = "ACHIEVEMENT UNLOCKED!\n[009900]" + this.achievementTitles[index];
-		this.achievementSprite.spriteName = this.achievementIconNames[index];
-		ActiveAnimation.Play(this.achievementAnim, "AchievementPopupSpring", AnimationOrTween.Direction.Forward, AnimationOrTween.EnableCondition.EnableThenPlay, AnimationOrTween.DisableCondition.DoNotDisable);
-		this.showingNotification = true;
-		NGUITools.PlaySound(this.unlockClip);
+		achievementLabel.text = "ACHIEVEMENT UNLOCKED!\n[009900]" + achievementTitles[index];
+		achievementSprite.spriteName = achievementIconNames[index];
+		ActiveAnimation.Play(achievementAnim, "AchievementPopupSpring", AnimationOrTween.Direction.Forward, AnimationOrTween.EnableCondition.EnableThenPlay, AnimationOrTween.DisableCondition.DoNotDisable);
+		showingNotification = true;
+		NGUITools.PlaySound(unlockClip);
 		// The forward spring plays for animTime, then the pop-up stays for displayTime before the
 		// reverse animation.
-		yield return new WaitForSeconds(this.animTime + this.displayTime);
-		ActiveAnimation.Play(this.achievementAnim, "AchievementPopupSpring", AnimationOrTween.Direction.Reverse, AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DisableAfterReverse);
-		yield return new WaitForSeconds(this.animTime);
-		this.showingNotification = false;
-		NGUITools.SetActive(this.achievementPanel, false);
+		yield return new WaitForSeconds(animTime + displayTime);
+		ActiveAnimation.Play(achievementAnim, "AchievementPopupSpring", AnimationOrTween.Direction.Reverse, AnimationOrTween.EnableCondition.DoNothing, AnimationOrTween.DisableCondition.DisableAfterReverse);
+		yield return new WaitForSeconds(animTime);
+		showingNotification = false;
+		NGUITools.SetActive(achievementPanel, false);
 		yield break;
 	}
 
 	public int[] LoadAchievements()
 	{
-		if (this.achievementSystem == AchievementManager.AchievementSystem.None)
+		if (achievementSystem == AchievementSystem.None)
 		{
 			return new int[0];
 		}
-		return FileIO.ReadFileToIntArray(FileIO.GetDocumentsPath() + this.GetFilenameForPlayerId(this.playerId));
+		return FileIO.ReadFileToIntArray(FileIO.GetDocumentsPath() + GetFilenameForPlayerId(playerId));
 	}
 
 	public int[] GetAchievements()
 	{
-		return this.currentAchievements;
+		return currentAchievements;
 	}
 
 	public bool IsAchievementUnlocked(int achievementId)
 	{
-		for (int i = 0; i < this.currentAchievements.Length; i++)
+		for (int i = 0; i < currentAchievements.Length; i++)
 		{
-			if (achievementId == this.currentAchievements[i])
+			if (achievementId == currentAchievements[i])
 			{
 				return true;
 			}
@@ -423,13 +423,13 @@ public class AchievementManager : MonoBehaviour
 
 	public void QueueAchievementDisplay(int achievementId)
 	{
-		if (this.achievementSystem == AchievementManager.AchievementSystem.None)
+		if (achievementSystem == AchievementSystem.None)
 		{
 			return;
 		}
-		if (!this.noNewAchievementMode)
+		if (!noNewAchievementMode)
 		{
-			this.notificationQueue.Enqueue(achievementId);
+			notificationQueue.Enqueue(achievementId);
 		}
 	}
 
@@ -439,11 +439,11 @@ public class AchievementManager : MonoBehaviour
 	/// </summary>
 	public void SilentlyUnlockAchievement(int achievementId)
 	{
-		if (this.achievementSystem == AchievementManager.AchievementSystem.None)
+		if (achievementSystem == AchievementSystem.None)
 		{
 			return;
 		}
-		if (!this.achievementsEnabled)
+		if (!achievementsEnabled)
 		{
 			return;
 		}
@@ -451,50 +451,50 @@ public class AchievementManager : MonoBehaviour
 		{
 			Debug.LogWarning("Warning: negative achievement id " + achievementId + " passed to SilentlyUnlockAchievement");
 		}
-		if (this.IsAchievementUnlocked(achievementId))
+		if (IsAchievementUnlocked(achievementId))
 		{
 			Debug.Log("Achievement Already Unlocked: " + achievementId);
 			return;
 		}
 		Debug.Log("Trying to silently unlock achievement " + achievementId);
 		// The array grows by one on each unlock; unlock order is kept.
-		int[] array = new int[this.currentAchievements.Length + 1];
-		for (int i = 0; i < this.currentAchievements.Length; i++)
+		int[] array = new int[currentAchievements.Length + 1];
+		for (int i = 0; i < currentAchievements.Length; i++)
 		{
-			array[i] = this.currentAchievements[i];
+			array[i] = currentAchievements[i];
 		}
-		array[this.currentAchievements.Length] = achievementId;
-		this.currentAchievements = array;
-		if (this.achievementSystem == AchievementManager.AchievementSystem.GameCenter && this.gcAvailable)
+		array[currentAchievements.Length] = achievementId;
+		currentAchievements = array;
+		if (achievementSystem == AchievementSystem.GameCenter && gcAvailable)
 		{
-			int indexForAchievementId = this.GetIndexForAchievementId(achievementId);
+			int indexForAchievementId = GetIndexForAchievementId(achievementId);
 			Debug.Log("Online achievement index for " + achievementId + " is " + indexForAchievementId);
 			if (indexForAchievementId != -1)
 			{
-				Debug.Log("Reporting achievement " + this.gcAchievementIds[indexForAchievementId] + " to GC");
-				this.gameCenterIntegration.reportAchievement(this.gcAchievementIds[indexForAchievementId], 100f);
+				Debug.Log("Reporting achievement " + gcAchievementIds[indexForAchievementId] + " to GC");
+				gameCenterIntegration.reportAchievement(gcAchievementIds[indexForAchievementId], 100f);
 			}
 		}
 	}
 
 	public void UnlockAchievement(int achievementId)
 	{
-		if (this.achievementSystem == AchievementManager.AchievementSystem.None)
+		if (achievementSystem == AchievementSystem.None)
 		{
 			return;
 		}
-		if (!this.achievementsEnabled)
+		if (!achievementsEnabled)
 		{
 			return;
 		}
-		if (this.IsAchievementUnlocked(achievementId))
+		if (IsAchievementUnlocked(achievementId))
 		{
 			return;
 		}
-		this.SilentlyUnlockAchievement(achievementId);
+		SilentlyUnlockAchievement(achievementId);
 		// Save after adding so the new id is on disk before the pop-up shows.
-		FileIO.WriteIntArrayToFile(FileIO.GetDocumentsPath() + this.GetFilenameForPlayerId(this.playerId), this.currentAchievements);
-		this.QueueAchievementDisplay(achievementId);
+		FileIO.WriteIntArrayToFile(FileIO.GetDocumentsPath() + GetFilenameForPlayerId(playerId), currentAchievements);
+		QueueAchievementDisplay(achievementId);
 	}
 
 	public void SubmitHighScore(int score, string displayString, int leaderboardId)

@@ -12,21 +12,21 @@ public class AudioControl : MonoBehaviour
 	{
 		get
 		{
-			if (this.myAudio)
+			if (myAudio)
 			{
-				return this.myAudio.volume;
+				return myAudio.volume;
 			}
-			return base.audio.volume;
+			return audio.volume;
 		}
 		set
 		{
-			if (this.myAudio)
+			if (myAudio)
 			{
-				this.myAudio.volume = value;
+				myAudio.volume = value;
 			}
 			else
 			{
-				base.audio.volume = value;
+				audio.volume = value;
 			}
 		}
 	}
@@ -35,59 +35,59 @@ public class AudioControl : MonoBehaviour
 	{
 		get
 		{
-			return this._soundEnabled;
+			return _soundEnabled;
 		}
 		set
 		{
-			this._soundEnabled = value;
+			_soundEnabled = value;
 		}
 	}
 	private void Start()
 	{
-		this.myAudio = base.audio;
+		myAudio = audio;
 	}
 	public float GetClipLength()
 	{
-		if (!this.myAudio) this.myAudio = base.audio;
-		return this.myAudio.clip.length;
+		if (!myAudio) myAudio = audio;
+		return myAudio.clip.length;
 	}
 	public void Play()
 	{
-		if (this._soundEnabled)
+		if (_soundEnabled)
 		{
-			if (this.myAudio)
+			if (myAudio)
 			{
-				this.myAudio.Play();
+				myAudio.Play();
 			}
 			else
 			{
-				base.audio.Play();
+				audio.Play();
 			}
 		}
 	}
 	public void PlayOneShot(AudioClip newClip)
 	{
-		if (this._soundEnabled)
+		if (_soundEnabled)
 		{
-			if (this.myAudio)
+			if (myAudio)
 			{
-				this.myAudio.PlayOneShot(newClip);
+				myAudio.PlayOneShot(newClip);
 			}
 			else
 			{
-				base.audio.PlayOneShot(newClip);
+				audio.PlayOneShot(newClip);
 			}
 		}
 	}
 	public void Stop()
 	{
-		if (this.myAudio)
+		if (myAudio)
 		{
-			this.myAudio.Stop();
+			myAudio.Stop();
 		}
 		else
 		{
-			base.audio.Stop();
+			audio.Stop();
 		}
 	}
 	/// <summary>
@@ -97,15 +97,15 @@ public class AudioControl : MonoBehaviour
 	public IEnumerator FadeOut(float duration)
 	{
 		float startTime = Time.time;
-		if (!this.myAudio) this.myAudio = base.audio;
-		float startVolume = this.myAudio.volume;
+		if (!myAudio) myAudio = audio;
+		float startVolume = myAudio.volume;
 		while (Time.time - startTime < duration)
 		{
-			this.myAudio.volume = Mathf.Lerp(startVolume, 0f, (Time.time - startTime) / duration);
+			myAudio.volume = Mathf.Lerp(startVolume, 0f, (Time.time - startTime) / duration);
 			yield return 0;
 		}
-		this.myAudio.Stop();
-		this.myAudio.volume = startVolume;
+		myAudio.Stop();
+		myAudio.volume = startVolume;
 		yield break;
 	}
 }

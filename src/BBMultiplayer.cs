@@ -32,16 +32,16 @@ public class BBMultiplayer : MonoBehaviour
 	{
 		if (_instance != null)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		else
 		{
 			_instance = this;
-			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 		// Its own RPCs go in group 1 so StartGame can clear groups 0 and 1 without touching other
 		// groups.
-		base.networkView.group = 1;
+		networkView.group = 1;
 	}
 	
 	private void OnGUI()
@@ -70,11 +70,11 @@ public class BBMultiplayer : MonoBehaviour
 		Network.RemoveRPCsInGroup(1);
 		// Buffered to all peers; the prefix rises by one each load so messages tagged for the old
 		// level are rejected.
-		base.networkView.RPC("LoadLevel", RPCMode.AllBuffered,
+		networkView.RPC("LoadLevel", RPCMode.AllBuffered,
 		                     new object[]
 		{
 			"FightStage-Multiplayer",
-			this.lastLevelPrefix + 1
+			lastLevelPrefix + 1
 		});
 	}
 
@@ -84,11 +84,11 @@ public class BBMultiplayer : MonoBehaviour
 		{
 			Network.RemoveRPCsInGroup(0);
 			Network.RemoveRPCsInGroup(1);
-			base.networkView.RPC("LoadLevel", RPCMode.AllBuffered,
+			networkView.RPC("LoadLevel", RPCMode.AllBuffered,
 			                     new object[]
 			{
 				"Matchmaking", 
-				this.lastLevelPrefix + 1
+				lastLevelPrefix + 1
 			});
 		}
 	}
@@ -100,7 +100,7 @@ public class BBMultiplayer : MonoBehaviour
 	[RPC]
 	public IEnumerator LoadLevel(string level, int levelPrefix)
 	{
-		this.lastLevelPrefix = levelPrefix;
+		lastLevelPrefix = levelPrefix;
 		GameSession.fightType = GameType.Multiplayer;
 		// Multiplayer always uses the second level entry and a fixed opponent.
 		GameSession.nextStageName = BeastBoxingInfo.Instance.levelNames[1];
@@ -125,6 +125,6 @@ public class BBMultiplayer : MonoBehaviour
 	
 	private void OnDisconnectedFromServer()
 	{
-		Application.LoadLevel(this.disconnectedLevel);
+		Application.LoadLevel(disconnectedLevel);
 	}
 }

@@ -156,22 +156,22 @@ public class EquipmentStoreManager : MonoBehaviour {
     }
 
     void OnInventorySetFilter( string val ) {
-        this.inventorySetFilter = val;
+        inventorySetFilter = val;
         FilterInventory();
     }
 
     void OnInventoryTypeFilter( string val ) {
-        this.inventoryTypeFilter = val;
+        inventoryTypeFilter = val;
         FilterInventory();
     }
 
     void OnStoreSetFilter( string val ) {
-        this.storeSetFilter = val;
+        storeSetFilter = val;
         FilterStore();
     }
 
     void OnStoreTypeFilter( string val ) {
-        this.storeTypeFilter = val;
+        storeTypeFilter = val;
         FilterStore();
     }
 
@@ -265,17 +265,17 @@ public class EquipmentStoreManager : MonoBehaviour {
 			return;
 		}
 
-        this.selectedObject = obj;
+        selectedObject = obj;
 
-        this.selectedItem = obj.GetComponent<EquipmentItem>().item;
+        selectedItem = obj.GetComponent<EquipmentItem>().item;
 		
 		// Only logged. A null item still throws on the very next line.
-		if( this.selectedItem == null ) {
+		if( selectedItem == null ) {
 			Debug.LogWarning("Item not findable by id!");
 		}
 		
-        inventoryItemName.text = this.selectedItem.name;
-        inventoryItemBonuses.text = this.selectedItem.GetHumanDescription();
+        inventoryItemName.text = selectedItem.name;
+        inventoryItemBonuses.text = selectedItem.GetHumanDescription();
 
         // An empty description is replaced with a grey "Default" label. GetHumanDescription itself
         // returns "No bonuses" rather than an empty string.
@@ -283,18 +283,18 @@ public class EquipmentStoreManager : MonoBehaviour {
             inventoryItemBonuses.text = "[888888]Default";
         }
 
-        if( PlayerInventory.instance.PlayerEquippedGear(this.selectedItem) ) {
+        if( PlayerInventory.instance.PlayerEquippedGear(selectedItem) ) {
             NGUITools.SetActive( inventoryEquipButton, false );
         } else {
             NGUITools.SetActive( inventoryEquipButton, true );
         }
 
-        this.inventoryItemTitleAnim.Play();
+        inventoryItemTitleAnim.Play();
 
 		RefreshEquipIcons();
-        this.selectedObject = obj;
+        selectedObject = obj;
 
-        inventorySelectionType.text = this.selectedItem.GetHumanTypeName();
+        inventorySelectionType.text = selectedItem.GetHumanTypeName();
 
         UpdateComparisonPanel();
 
@@ -311,16 +311,16 @@ public class EquipmentStoreManager : MonoBehaviour {
             return;
         }
 
-        this.selectedObject = obj;
+        selectedObject = obj;
 
-        this.selectedItem = obj.GetComponent<EquipmentItem>().item;
+        selectedItem = obj.GetComponent<EquipmentItem>().item;
 
-        if (this.selectedItem == null) {
+        if (selectedItem == null) {
             Debug.LogWarning("Item not findable by id!");
         }
 
-        storeItemName.text = this.selectedItem.name;
-        storeItemBonuses.text = this.selectedItem.GetHumanDescription();
+        storeItemName.text = selectedItem.name;
+        storeItemBonuses.text = selectedItem.GetHumanDescription();
 
         if (storeItemBonuses.text == string.Empty) {
             storeItemBonuses.text = "[888888]Default";
@@ -338,17 +338,17 @@ public class EquipmentStoreManager : MonoBehaviour {
 
             // Both branches currently produce the same text. Cost formatting uses N0 with group
             // separators, for example 12500 gives "$12,500".
-            if (PlayerProfile.money >= this.selectedItem.cost) {
-                storeItemCostLabel.text = "$" + string.Format("{0:N0}", this.selectedItem.cost);
+            if (PlayerProfile.money >= selectedItem.cost) {
+                storeItemCostLabel.text = "$" + string.Format("{0:N0}", selectedItem.cost);
             } else {
-                storeItemCostLabel.text = "$" + string.Format("{0:N0}", this.selectedItem.cost);
+                storeItemCostLabel.text = "$" + string.Format("{0:N0}", selectedItem.cost);
             }
         }
 
-        this.storeItemTitleAnim.Play();
-        this.selectedObject = obj;
+        storeItemTitleAnim.Play();
+        selectedObject = obj;
 
-        storeSelectionType.text = this.selectedItem.GetHumanSetName()+ " - " + this.selectedItem.GetHumanTypeName();
+        storeSelectionType.text = selectedItem.GetHumanSetName()+ " - " + selectedItem.GetHumanTypeName();
 
         UpdateComparisonPanel();
 
@@ -386,12 +386,12 @@ public class EquipmentStoreManager : MonoBehaviour {
     }
 
     void EquipSelectedObject() {
-        if (!PlayerInventory.instance.PlayerHasGear(this.selectedItem)) {
+        if (!PlayerInventory.instance.PlayerHasGear(selectedItem)) {
             Debug.LogWarning("Can't equip item that isn't owned!" + selectedObject.name);
             return;
         }
 
-		PlayerInventory.instance.EquipGear(this.selectedItem);
+		PlayerInventory.instance.EquipGear(selectedItem);
 		
         RefreshEquipIcons();
         UpdateCharacterInfo();
@@ -437,15 +437,15 @@ public class EquipmentStoreManager : MonoBehaviour {
     }
 
     void UpdateComparisonPanel() {
-        if (this.selectedItem != null) {
+        if (selectedItem != null) {
 			// Looks up the equipped item for the selected item's slot, keyed by the Type enum name
 			// such as "Armor". Every slot shown must therefore have an entry in equippedGearIds; an
 			// id no longer in the catalogue leaves the comparison as it was.
-			OutfitItem equippedItem = items.GetItemById( PlayerInventory.instance.equippedGearIds[this.selectedItem.type.ToString()] );
+			OutfitItem equippedItem = items.GetItemById( PlayerInventory.instance.equippedGearIds[selectedItem.type.ToString()] );
 			if (equippedItem == null)
 				return;
 			
-            if (equippedItem.id == this.selectedItem.id) {
+            if (equippedItem.id == selectedItem.id) {
                 inventoryCurrentItemName.text = "Currently Equipped";
                 inventoryCurrentItemBonuses.text = string.Empty;
 
@@ -494,7 +494,7 @@ public class EquipmentStoreManager : MonoBehaviour {
 
         NGUITools.PlaySound(purchaseItemSound);
 		
-        PlayerInventory.instance.AddGear( this.selectedItem );
+        PlayerInventory.instance.AddGear( selectedItem );
 
         UpdateMyCoins();
 
@@ -550,7 +550,7 @@ public class EquipmentStoreManager : MonoBehaviour {
     }
 
     void StatsTogglePressed( GameObject go ) {
-        if( this.characteristicsPanel.activeInHierarchy ) {
+        if( characteristicsPanel.activeInHierarchy ) {
             NGUITools.SetActive(statsPanel, true);
             NGUITools.SetActive(characteristicsPanel, false);
         } else {
@@ -564,7 +564,7 @@ public class EquipmentStoreManager : MonoBehaviour {
     }
 
     void PrevInventoryLimitReached() {
-        UICamera.selectedObject = this.inventoryFilterOptionObject;
+        UICamera.selectedObject = inventoryFilterOptionObject;
     }
 
     string F( int number ) {

@@ -28,28 +28,28 @@ public class EquippedInventoryPanel : MonoBehaviour {
                 continue;
             switch(item.type) {
                 case OutfitItem.Type.Accessory:
-                    this.accessorySprite.spriteName = item.iconSpriteName;
-                    this.accessorySprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    accessorySprite.spriteName = item.iconSpriteName;
+                    accessorySprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
                     break;
                 case OutfitItem.Type.ArmBand:
-                    this.armBandsSprite.spriteName = item.iconSpriteName;
-                    this.armBandsSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    armBandsSprite.spriteName = item.iconSpriteName;
+                    armBandsSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
                     break;
                 case OutfitItem.Type.Armor:
-                    this.armorSprite.spriteName = item.iconSpriteName;
-                    this.armorSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    armorSprite.spriteName = item.iconSpriteName;
+                    armorSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
                     break;
                 case OutfitItem.Type.Gloves:
-                    this.glovesSprite.spriteName = item.iconSpriteName;
-                    this.glovesSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    glovesSprite.spriteName = item.iconSpriteName;
+                    glovesSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
                     break;
                 case OutfitItem.Type.Pants:
-                    this.pantsSprite.spriteName = item.iconSpriteName;
-                    this.pantsSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    pantsSprite.spriteName = item.iconSpriteName;
+                    pantsSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
                     break;
                 case OutfitItem.Type.Shoulders:
-                    this.shouldersSprite.spriteName = item.iconSpriteName;
-                    this.shouldersSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
+                    shouldersSprite.spriteName = item.iconSpriteName;
+                    shouldersSprite.GetComponent<UIButtonTooltip>().text = item.name + "\n" + item.GetHumanDescription();
                     break;
             }
         }

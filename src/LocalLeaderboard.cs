@@ -13,7 +13,7 @@ public class LocalLeaderboard
 	{
 		get
 		{
-			return this._topScores;
+			return _topScores;
 		}
 	}
 
@@ -23,7 +23,7 @@ public class LocalLeaderboard
 	{
 		get
 		{
-			return this._scoreDates;
+			return _scoreDates;
 		}
 	}
 
@@ -40,20 +40,20 @@ public class LocalLeaderboard
 		if (FileIO.FileExists(FileIO.GetDocumentsPath() + "LeaderboardScores_" + categoryId) &&
 		    FileIO.FileExists(FileIO.GetDocumentsPath() + "LeaderboardDates_" + categoryId))
 		{
-			this._topScores = FileIO.ReadFileToIntArray(FileIO.GetDocumentsPath() + "LeaderboardScores_" + categoryId);
-			this._scoreDates = FileIO.ReadFileToStringArray(FileIO.GetDocumentsPath() + "LeaderboardDates_" + categoryId);
+			_topScores = FileIO.ReadFileToIntArray(FileIO.GetDocumentsPath() + "LeaderboardScores_" + categoryId);
+			_scoreDates = FileIO.ReadFileToStringArray(FileIO.GetDocumentsPath() + "LeaderboardDates_" + categoryId);
 		}
 		else
 		{
-			this._topScores = new int[this.numScores];
-			this._scoreDates = new string[this.numScores];
-			for (int i = 0; i < this.numScores; i++)
+			_topScores = new int[numScores];
+			_scoreDates = new string[numScores];
+			for (int i = 0; i < numScores; i++)
 			{
-				this._topScores[i] = 0;
-				this._scoreDates[i] = string.Empty;
+				_topScores[i] = 0;
+				_scoreDates[i] = string.Empty;
 			}
-			FileIO.WriteIntArrayToFile(FileIO.GetDocumentsPath() + "LeaderboardScores_" + categoryId, this._topScores);
-			FileIO.WriteStringArrayToFile(FileIO.GetDocumentsPath() + "LeaderboardDates_" + categoryId, this._scoreDates);
+			FileIO.WriteIntArrayToFile(FileIO.GetDocumentsPath() + "LeaderboardScores_" + categoryId, _topScores);
+			FileIO.WriteStringArrayToFile(FileIO.GetDocumentsPath() + "LeaderboardDates_" + categoryId, _scoreDates);
 		}
 	}
 
@@ -63,24 +63,24 @@ public class LocalLeaderboard
 	/// </summary>
 	public int PostScore(int newScore)
 	{
-		if (this._topScores == null || this._scoreDates == null)
+		if (_topScores == null || _scoreDates == null)
 		{
 			Debug.LogError("CANNOT POST SCORE, LEADERBOARD NOT LOADED!");
 			return -1;
 		}
-		for (int i = 0; i < this.numScores; i++)
+		for (int i = 0; i < numScores; i++)
 		{
-			if (newScore > this._topScores[i])
+			if (newScore > _topScores[i])
 			{
 				// Shifts lower entries down one slot from the bottom up, dropping the last.
 				// Example: [9,7,5,3,1] with 6 gives [9,7,6,5,3] and returns 2.
-				for (int j = this.numScores - 1; j > i; j--)
+				for (int j = numScores - 1; j > i; j--)
 				{
-					this._topScores[j] = this._topScores[j - 1];
-					this._scoreDates[j] = this._scoreDates[j - 1];
+					_topScores[j] = _topScores[j - 1];
+					_scoreDates[j] = _scoreDates[j - 1];
 				}
-				this._topScores[i] = newScore;
-				this._scoreDates[i] = DateTime.Now.ToString("yyyy-MM-dd");
+				_topScores[i] = newScore;
+				_scoreDates[i] = DateTime.Now.ToString("yyyy-MM-dd");
 
 				FileIO.WriteIntArrayToFile(FileIO.GetDocumentsPath() + "LeaderboardScores_" + categoryId, _topScores);
 				FileIO.WriteStringArrayToFile(FileIO.GetDocumentsPath() + "LeaderboardDates_" + categoryId, _scoreDates);

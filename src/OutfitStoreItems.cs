@@ -52,7 +52,7 @@ public class OutfitItem {
     public bool availableInDemo;
 
     public string GetHumanSetName() {
-        switch(this.setKey) {
+        switch(setKey) {
             case "Initiate":
                 return "Initiate's Garb";
             case "Coach":
@@ -66,12 +66,12 @@ public class OutfitItem {
             case "Beast":
                 return "Beastly Armor";
         }
-        return this.setKey;
+        return setKey;
     }
 
     public string GetHumanTypeName() {
         string humanType = type.ToString();
-        switch(this.type) {
+        switch(type) {
             case OutfitItem.Type.Armor:
                 humanType = "Chest";
                 break;
@@ -259,37 +259,37 @@ public class OutfitStoreItems : ScriptableObject {
 	/// returned when no item has the id.
 	/// </summary>
 	public OutfitItem GetItemById( string id ) {
-		foreach( var item in this.accessories ) {
+		foreach( var item in accessories ) {
 			if( item.id == id ) {
 				return item;
 			}
 		}
 		
-		foreach( var item in this.armBands ) {
+		foreach( var item in armBands ) {
 			if( item.id == id ) {
 				return item;
 			}
 		}
 		
-		foreach( var item in this.armor ) {
+		foreach( var item in armor ) {
 			if( item.id == id ) {
 				return item;
 			}
 		}
 
-        foreach (var item in this.pants) {
+        foreach (var item in pants) {
             if (item.id == id) {
                 return item;
             }
         }
 
-        foreach (var item in this.gloves) {
+        foreach (var item in gloves) {
             if (item.id == id) {
                 return item;
             }
         }
 
-        foreach (var item in this.shoulders) {
+        foreach (var item in shoulders) {
             if (item.id == id) {
                 return item;
             }

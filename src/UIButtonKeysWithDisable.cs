@@ -11,7 +11,7 @@ public class UIButtonKeysWithDisable : UIButtonKeys {
 		{
 			if(selectOnClick != null) {
 				// Objects without a UIButton are treated as enabled.
-				if(base.GetComponent<UIButton>() == null || base.GetComponent<UIButton>().isEnabled)
+				if(GetComponent<UIButton>() == null || GetComponent<UIButton>().isEnabled)
 				{
 					UICamera.selectedObject = selectOnClick.gameObject;
 				}

@@ -41,7 +41,7 @@ public class UIGridElementKeySetter : MonoBehaviour
 		Transform t = transform;
 		int cellIndexCol = 0;
 		int cellIndexRow = 0;
-		UIGrid ug = this.GetComponent<UIGrid>();
+		UIGrid ug = GetComponent<UIGrid>();
 		int numItems = t.childCount;
 		
 		if(ug.maxPerLine != 0) {
