@@ -277,36 +277,34 @@ public class AchievementManager : MonoBehaviour
 	{
 		if (achievementSystem == AchievementSystem.GameCenter && gcAvailable)
 		{
-			bool flag = false;
-			List<string> list = new List<string>();
-			foreach (GameCenterAchievement current in currentGCAchievements)
+			bool changed = false;
+			List<string> completedIdentifiers = new List<string>();
+			foreach (GameCenterAchievement gcAchievement in currentGCAchievements)
 			{
-				if (current.completed)
+				if (gcAchievement.completed)
 				{
-					int achievementIdForGCAchievementIdentifier = GetAchievementIdForGCAchievementIdentifier(current.identifier);
-					if (!IsAchievementUnlocked(achievementIdForGCAchievementIdentifier))
+					int achievementId = GetAchievementIdForGCAchievementIdentifier(gcAchievement.identifier);
+					if (!IsAchievementUnlocked(achievementId))
 					{
-						SilentlyUnlockAchievement(achievementIdForGCAchievementIdentifier);
-						flag = true;
+						SilentlyUnlockAchievement(achievementId);
+						changed = true;
 					}
-					list.Add(current.identifier);
+					completedIdentifiers.Add(gcAchievement.identifier);
 				}
 			}
-			int[] array = currentAchievements;
-			for (int i = 0; i < array.Length; i++)
+			foreach (int id in currentAchievements)
 			{
-				int id = array[i];
-				string gCIdentifierForAchievementId = GetGCIdentifierForAchievementId(id);
+				string gcIdentifier = GetGCIdentifierForAchievementId(id);
 				// A local id with no Game Center mapping gives an empty identifier and is not
 				// reported.
-				if (gCIdentifierForAchievementId != string.Empty && !list.Contains(gCIdentifierForAchievementId))
+				if (gcIdentifier != string.Empty && !completedIdentifiers.Contains(gcIdentifier))
 				{
-					int indexForGCAchievementIdentifier = GetIndexForGCAchievementIdentifier(gCIdentifierForAchievementId);
-					gameCenterIntegration.reportAchievement(gcAchievementIds[indexForGCAchievementIdentifier], 100f);
-					flag = true;
+					int index = GetIndexForGCAchievementIdentifier(gcIdentifier);
+					gameCenterIntegration.reportAchievement(gcAchievementIds[index], 100f);
+					changed = true;
 				}
 			}
-			if (flag)
+			if (changed)
 			{
 				FileIO.WriteIntArrayToFile(FileIO.GetDocumentsPath() + GetFilenameForPlayerId(playerId), currentAchievements);
 			}
@@ -335,10 +333,10 @@ public class AchievementManager : MonoBehaviour
 
 	private int GetAchievementIdForGCAchievementIdentifier(string gcIdentifier)
 	{
-		int indexForGCAchievementIdentifier = GetIndexForGCAchievementIdentifier(gcIdentifier);
-		if (indexForGCAchievementIdentifier != -1)
+		int index = GetIndexForGCAchievementIdentifier(gcIdentifier);
+		if (index != -1)
 		{
-			return achievementIds[indexForGCAchievementIdentifier];
+			return achievementIds[index];
 		}
 		return -1;
 	}
@@ -350,17 +348,17 @@ public class AchievementManager : MonoBehaviour
 
 	private string GetGCIdentifierForAchievementId(int achievementId)
 	{
-		int num = -1;
+		int index = -1;
 		for (int i = 0; i < achievementIds.Length; i++)
 		{
 			if (achievementIds[i] == achievementId)
 			{
-				num = i;
+				index = i;
 			}
 		}
-		if (num != -1)
+		if (index != -1)
 		{
-			return gcAchievementIds[num];
+			return gcAchievementIds[index];
 		}
 		return string.Empty;
 	}

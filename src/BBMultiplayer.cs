@@ -70,12 +70,7 @@ public class BBMultiplayer : MonoBehaviour
 		Network.RemoveRPCsInGroup(1);
 		// Buffered to all peers; the prefix rises by one each load so messages tagged for the old
 		// level are rejected.
-		networkView.RPC("LoadLevel", RPCMode.AllBuffered,
-		                     new object[]
-		{
-			"FightStage-Multiplayer",
-			lastLevelPrefix + 1
-		});
+		networkView.RPC("LoadLevel", RPCMode.AllBuffered, "FightStage-Multiplayer", lastLevelPrefix + 1);
 	}
 
 	public void ReturnToMatchmaking()
@@ -84,12 +79,7 @@ public class BBMultiplayer : MonoBehaviour
 		{
 			Network.RemoveRPCsInGroup(0);
 			Network.RemoveRPCsInGroup(1);
-			networkView.RPC("LoadLevel", RPCMode.AllBuffered,
-			                     new object[]
-			{
-				"Matchmaking", 
-				lastLevelPrefix + 1
-			});
+			networkView.RPC("LoadLevel", RPCMode.AllBuffered, "Matchmaking", lastLevelPrefix + 1);
 		}
 	}
 	
@@ -113,12 +103,10 @@ public class BBMultiplayer : MonoBehaviour
 		yield return null;
 		Network.isMessageQueueRunning = true;
 		Network.SetSendingEnabled(0, true);
-		GameObject[] array = (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
-		for (int i = 0; i < array.Length; i++)
+		foreach (GameObject go in (GameObject[])FindObjectsOfType(typeof(GameObject)))
 		{
-			GameObject gameObject = array[i];
 			// Tells every object that the level finished loading over the network.
-			gameObject.SendMessage("OnNetworkLoadedLevel", SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnNetworkLoadedLevel", SendMessageOptions.DontRequireReceiver);
 		}
 		yield break;
 	}
