@@ -49,7 +49,7 @@ public class AchievementManager : MonoBehaviour
 
 	private int[] currentAchievements;
 
-	private string ps = string.Empty;
+	private string playerIdSalt = string.Empty;
 
 	private string filename = "achievements";
 
@@ -93,7 +93,7 @@ public class AchievementManager : MonoBehaviour
 		{
 			if (gameCenterIntegration == null)
 			{
-				gameCenterIntegration = (GameCenterIntegration)UnityEngine.Object.FindObjectOfType(typeof(GameCenterIntegration));
+				gameCenterIntegration = (GameCenterIntegration)FindObjectOfType(typeof(GameCenterIntegration));
 			}
 			if (GameObject.Find("GameCenterManager"))
 			{
@@ -234,8 +234,8 @@ public class AchievementManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The empty id maps to the shared file; any other id is hashed, salted by ps, so each player
-	/// gets a separate file.
+	/// The empty id maps to the shared file; any other id is hashed, salted by playerIdSalt, so each
+	/// player gets a separate file.
 	/// </summary>
 	public string GetFilenameForPlayerId(string playerId)
 	{
@@ -243,7 +243,7 @@ public class AchievementManager : MonoBehaviour
 		{
 			return filename + ".ia";
 		}
-		return filename + "_" + S.Md5Sum(ps + playerId) + ".ia";
+		return filename + "_" + S.Md5Sum(playerIdSalt + playerId) + ".ia";
 	}
 
 	private void Update()
@@ -343,7 +343,7 @@ public class AchievementManager : MonoBehaviour
 
 	private int GetIndexForGCAchievementIdentifier(string gcIdentifier)
 	{
-		return Array.IndexOf<string>(gcAchievementIds, gcIdentifier);
+		return Array.IndexOf(gcAchievementIds, gcIdentifier);
 	}
 
 	private string GetGCIdentifierForAchievementId(int achievementId)

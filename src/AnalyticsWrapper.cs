@@ -30,7 +30,7 @@ public class AnalyticsWrapper : MonoBehaviour
 		if(_instance == null)
 		{
 			_instance = this;
-			UnityEngine.Object.DontDestroyOnLoad(gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{

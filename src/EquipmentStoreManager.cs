@@ -92,9 +92,9 @@ public class EquipmentStoreManager : MonoBehaviour {
             newItem.name = itemId;
 
             var background = newItem.transform.Find("Background");
-            var spriteOr = background.GetComponent<UISprite>();
-            spriteOr.spriteName = item.iconSpriteName;
-            spriteOr.MakePixelPerfect();
+            var backgroundSprite = background.GetComponent<UISprite>();
+            backgroundSprite.spriteName = item.iconSpriteName;
+            backgroundSprite.MakePixelPerfect();
 
             newItem.GetComponent<BoxCollider>().size = new Vector3(itemSize.x, itemSize.y, 0f);
 
@@ -131,9 +131,9 @@ public class EquipmentStoreManager : MonoBehaviour {
             i++;
 
             var background = newItem.transform.Find("Background");
-            var spriteOr = background.GetComponent<UISprite>();
-            spriteOr.spriteName = item.iconSpriteName;
-            spriteOr.MakePixelPerfect();
+            var backgroundSprite = background.GetComponent<UISprite>();
+            backgroundSprite.spriteName = item.iconSpriteName;
+            backgroundSprite.MakePixelPerfect();
 
             newItem.GetComponent<BoxCollider>().size = new Vector3(itemSize.x, itemSize.y, 0f);
 

@@ -11,7 +11,7 @@ public class FileIO {
 	/// Salt prepended to the data before hashing, so a checksum only matches data written with the
 	/// same salt.
 	/// </summary>
-	public static string sl = "CHECKSUM_SALT_PLACEHOLDER";
+	public static string checksumSalt = "CHECKSUM_SALT_PLACEHOLDER";
 
 	/// <summary>
 	/// Selects the storage backend for every method: "file" writes to disk, "prefs" uses the path
@@ -42,12 +42,12 @@ public class FileIO {
 	/// Stored format is the checksum on the first line, then the data.
 	/// </summary>
 	public static string ContentsWithChecksum(string contents) {
-		contents = S.Md5Sum(sl+contents) + "\n" + contents;
+		contents = S.Md5Sum(checksumSalt+contents) + "\n" + contents;
 		return contents;
 	}
 	
 	public static bool ValidateString(string checksum, string contents) {
-        if (checksum == S.Md5Sum(sl + contents))
+        if (checksum == S.Md5Sum(checksumSalt + contents))
         {
             return true;
         }
@@ -65,7 +65,7 @@ public class FileIO {
 		int lineEnd = contents.IndexOf('\n',0);
 		string checksum = contents.Substring(0,lineEnd);
 		string data = contents.Substring(lineEnd + 1);
-		string computedChecksum = S.Md5Sum(sl+data);
+		string computedChecksum = S.Md5Sum(checksumSalt+data);
 		if (checksum == computedChecksum) {
 			return data;
 		} else {
@@ -270,15 +270,15 @@ public class FileIO {
 		        // First line is the checksum; the remaining lines are rejoined with "\n" and must
 		        // hash to it.
 		        string checksum = sr.ReadLine();
-		        string stmp;
-				stmp = sr.ReadLine();
-		        if (stmp != null) {
-					ret.Add(String.Copy(stmp));
+		        string line;
+				line = sr.ReadLine();
+		        if (line != null) {
+					ret.Add(String.Copy(line));
 				}
-				while (stmp != null) {					
-					stmp = sr.ReadLine();
-					if( stmp != null ) {						
-						ret.Add(String.Copy(stmp));
+				while (line != null) {					
+					line = sr.ReadLine();
+					if( line != null ) {						
+						ret.Add(String.Copy(line));
 					}					
 				}
 				sr.Close();
@@ -342,15 +342,15 @@ public class FileIO {
 			if( FileIO.FileExists(filePath) ) {
 				StreamReader sr = new StreamReader(filePath);
 		        string checksum = sr.ReadLine();
-		        string stmp;
-				stmp = sr.ReadLine();		
+		        string line;
+				line = sr.ReadLine();		
 				// Only the second line is read; int arrays are always written on one line.
-				if( stmp == null ) {
+				if( line == null ) {
 					sr.Close();
 			        return new int[0];
 			    }	
 				sr.Close();
-				string[] stringarray = stmp.Split('|');
+				string[] stringarray = line.Split('|');
 				int[] returnarray = new int[stringarray.Length];
 				for( int i = 0; i < stringarray.Length; i++ ) {
 					// Parsed before checksum validation; a non-numeric field reads as 0 and the
@@ -360,7 +360,7 @@ public class FileIO {
 				if( debugData ) {
 					Debug.Log("Read intArray: " + returnarray);
 				}
-				if(FileIO.ValidateString(checksum, stmp)) {
+				if(FileIO.ValidateString(checksum, line)) {
 					if( debugData ) {
 						Debug.Log("Data valid");
 					}
@@ -410,14 +410,14 @@ public class FileIO {
 			if( FileIO.FileExists(filePath) ) {
 				StreamReader sr = new StreamReader(filePath);
 		        string checksum = sr.ReadLine();
-		        string stmp;
-				stmp = sr.ReadLine();		
-				if( stmp == null ) {
+		        string line;
+				line = sr.ReadLine();		
+				if( line == null ) {
 					sr.Close();
 			        return new string[0];
 			    }	
 				sr.Close();
-				string[] stringarray = stmp.Split('|');
+				string[] stringarray = line.Split('|');
 				string[] returnarray = new string[stringarray.Length];
 				for( int i = 0; i < stringarray.Length; i++ ) {
 					returnarray[i] = stringarray[i];
@@ -425,7 +425,7 @@ public class FileIO {
 				if( debugData ) {
 					Debug.Log("Read intArray: " + returnarray);
 				}				
-				if(FileIO.ValidateString(checksum, stmp)) {
+				if(FileIO.ValidateString(checksum, line)) {
 					if( debugData ) {
 						Debug.Log("Data valid");
 					}
@@ -490,23 +490,23 @@ public class FileIO {
 				sr = new StreamReader(filePath);		
 		        string checksum = sr.ReadLine();
 		        ArrayList strings = new ArrayList();
-				string stmp;		
-				stmp = sr.ReadLine();		
+				string line;		
+				line = sr.ReadLine();		
 				// Reading stops at the first empty line; entries after it are ignored and the
 				// checksum will then fail.
-				if( stmp != null && stmp != String.Empty ) {				
-					string[] values = stmp.Split('|');				
+				if( line != null && line != String.Empty ) {				
+					string[] values = line.Split('|');				
 					// Hashtable.Add throws on a duplicate key, which the general catch turns into
 					// an empty table.
 					ht.Add(values[0],values[1]);		
-					strings.Add(String.Copy(stmp));
+					strings.Add(String.Copy(line));
 				}
-				while (stmp != null && stmp != String.Empty) {				
-					stmp = sr.ReadLine();
-					if( stmp != null ) {						
-						string[] values = stmp.Split('|');				
+				while (line != null && line != String.Empty) {				
+					line = sr.ReadLine();
+					if( line != null ) {						
+						string[] values = line.Split('|');				
 						ht.Add(values[0],values[1]);
-						strings.Add(String.Copy(stmp));
+						strings.Add(String.Copy(line));
 					}
 				}
 				sr.Close();
@@ -549,12 +549,12 @@ public class FileIO {
 			string checksum = fileContents[0]; //first line is the checksum
 			ArrayList strings = new ArrayList();
 			for( int i = 1; i < fileContents.Length; i++ ) { //fileContents[0] is the checksum
-				string stmp = fileContents[i];
+				string line = fileContents[i];
 				// Empty lines are skipped here, unlike the file branch which stops at them.
-				if (stmp != null && stmp != String.Empty ) {				
-					string[] values = stmp.Split('|');				
+				if (line != null && line != String.Empty ) {				
+					string[] values = line.Split('|');				
 					ht.Add(values[0],values[1]);		
-					strings.Add(String.Copy(stmp));
+					strings.Add(String.Copy(line));
 				}
 			}
 

@@ -36,8 +36,8 @@ public class GUISizer
 			var tempMatrix = Matrix4x4.identity;
 
        
-			float sx = (float)Screen.width;
-			float sy = (float)Screen.height;
+			float sx = Screen.width;
+			float sy = Screen.height;
 			float screenRatio = sx / sy;
 			
 			_scale = 1.0f;
@@ -46,15 +46,15 @@ public class GUISizer
 			
 			// E.g. 1280x720: ratio 1.78 exceeds 1.33, so scale is 720/768 = 0.9375 and the
 			// 960-wide area is centred with 160 px on each side.
-			if (screenRatio < GUISizer.WIDTH / GUISizer.HEIGHT)
+			if (screenRatio < WIDTH / HEIGHT)
 			{
-				_scale = (Screen.width / GUISizer.WIDTH);
-				displaceVector.y += (Screen.height - GUISizer.HEIGHT*_scale)*0.5f;
+				_scale = (Screen.width / WIDTH);
+				displaceVector.y += (Screen.height - HEIGHT*_scale)*0.5f;
 			}
 			else
 			{
-				_scale = (Screen.height / GUISizer.HEIGHT);
-				displaceVector.x += (Screen.width - GUISizer.WIDTH * _scale)*0.5f;
+				_scale = (Screen.height / HEIGHT);
+				displaceVector.x += (Screen.width - WIDTH * _scale)*0.5f;
 			}
 
             tempMatrix.SetTRS(displaceVector, Quaternion.identity, Vector3.one * _scale);

@@ -138,26 +138,24 @@ public class PlayerProfile : MonoBehaviour
 	
 	public static void AdvanceActiveProfileCurrentMatchFrom(int fromMatch)
 	{
-		int tmpMatch = fromMatch;
-		
 		// Unlocked on every call, before the league-final checks.
-		achievementManager.UnlockAchievement(491134);
+		achievementManager.UnlockAchievement((int)Achievement.BoxingDebut);
 
 		// Achievements:
 		// Bush League Champion
 		// Pro League Champion
-		if (tmpMatch == GLO.BUSH_LEAGUE_FINAL)
+		if (fromMatch == GLO.BUSH_LEAGUE_FINAL)
 		{
-			achievementManager.UnlockAchievement(491204);
+			achievementManager.UnlockAchievement((int)Achievement.BushLeague);
 		}
-		else if (tmpMatch == GLO.PRO_LEAGUE_FINAL)
+		else if (fromMatch == GLO.PRO_LEAGUE_FINAL)
 		{
-			achievementManager.UnlockAchievement(491214);
+			achievementManager.UnlockAchievement((int)Achievement.ProLeague);
 		}
-		else if (tmpMatch == GLO.ULTRA_LEAGUE_FINAL)
+		else if (fromMatch == GLO.ULTRA_LEAGUE_FINAL)
 		{
 			// They won the game!!!!
-			achievementManager.UnlockAchievement(491224); 
+			achievementManager.UnlockAchievement((int)Achievement.UltraLeague); 
 			// Marking the game won also saves the profile, so the Ultra final saves twice.
 			SetActiveProfileGameWon(1);
 		}
@@ -165,7 +163,7 @@ public class PlayerProfile : MonoBehaviour
 		// Advances only while fromMatch is below GLO.NUM_OPPONENTS. For example, fromMatch 3 gives
 		// currentMatch 4 and highestMatch 4. highestMatch only rises, so a replayed earlier match
 		// keeps the progress.
-		if (tmpMatch < GLO.NUM_OPPONENTS)
+		if (fromMatch < GLO.NUM_OPPONENTS)
 		{
 			Debug.Log("Advancing current match");
 			
@@ -272,7 +270,7 @@ public class PlayerProfile : MonoBehaviour
 		{
 			// Unlocked whenever a decrement reaches zero or below, including when the interest was
 			// already zero.
-			achievementManager.UnlockAchievement(491184);
+			achievementManager.UnlockAchievement((int)Achievement.AnythingElseOn);
 			newInterestLevel = 0;
 		}
 		
@@ -302,7 +300,7 @@ public class PlayerProfile : MonoBehaviour
 		// purchase repeats the unlock call.
 		if (moneySpent > 500)
 		{
-			achievementManager.UnlockAchievement(491274);
+			achievementManager.UnlockAchievement((int)Achievement.Baller);
 		}
 		
 		SaveActiveProfile(); 
@@ -351,15 +349,15 @@ public class PlayerProfile : MonoBehaviour
 		// third and later.
 		if( playthroughs == 0)
 		{
-			achievementManager.UnlockAchievement(491284);
+			achievementManager.UnlockAchievement((int)Achievement.GameWonEasy);
 		}
 		else if( playthroughs == 1)
 		{
-			achievementManager.UnlockAchievement(491294);
+			achievementManager.UnlockAchievement((int)Achievement.GameWonNormal);
 		}
 		else if( playthroughs >= 2)
 		{
-			achievementManager.UnlockAchievement(491304);
+			achievementManager.UnlockAchievement((int)Achievement.GameWonHard);
 		}
 
                 AnalyticsWrapper.instance.RecordEvent("WonGame", "OnPlaythrough", playthroughs);				
