@@ -41,11 +41,11 @@ public class UIGridElementKeySetter : MonoBehaviour
 		Transform t = transform;
 		int cellIndexCol = 0;
 		int cellIndexRow = 0;
-		UIGrid ug = GetComponent<UIGrid>();
+		UIGrid grid = GetComponent<UIGrid>();
 		int numItems = t.childCount;
 		
-		if(ug.maxPerLine != 0) {
-			numCols = ug.maxPerLine;
+		if(grid.maxPerLine != 0) {
+			numCols = grid.maxPerLine;
 		} else {
 			numCols = Mathf.Max(numItems, 1);
 		}
@@ -60,7 +60,7 @@ public class UIGridElementKeySetter : MonoBehaviour
 		
 		// Cells are filled in the same order UIGrid lays out its children, so the key links match
 		// what is on screen.
-		if(ug.sorted) {
+		if(grid.sorted) {
 			
 			// Sorted alphabetically - copied from UIGrid
 			
@@ -70,10 +70,10 @@ public class UIGridElementKeySetter : MonoBehaviour
 
 			for (int i = 0, imax = list.Count; i < imax; ++i)
 			{
-				Transform t2 = list[i];
-				if (!t2.gameObject.active && ug.hideInactive) continue;
+				Transform child = list[i];
+				if (!child.gameObject.active && grid.hideInactive) continue;
 				
-				itemKeys[cellIndexRow, cellIndexCol] = t2.GetComponent<UIButtonKeys>();
+				itemKeys[cellIndexRow, cellIndexCol] = child.GetComponent<UIButtonKeys>();
 				
 				// Cells fill row by row, so any empty cells left by the count are at the end of
 				// the grid.
@@ -89,7 +89,7 @@ public class UIGridElementKeySetter : MonoBehaviour
 			for (int i = 0; i < t.childCount; ++i) {
 				
 				Transform child = t.GetChild(i);
-				if (!child.gameObject.active && ug.hideInactive) continue;
+				if (!child.gameObject.active && grid.hideInactive) continue;
 				
 				itemKeys[cellIndexRow, cellIndexCol] = child.GetComponent<UIButtonKeys>();
 				

@@ -76,7 +76,7 @@ public class VideoSettings : MonoBehaviour {
 		string aaPref = PlayerPrefs.GetString("AAEnabled","true");
 		string vsyncPref = PlayerPrefs.GetString("VsyncEnabled","true");
 		
-		int screenResolutionIndex = VideoSettings.StringToResolutionIndex(screenRes);
+		int screenResolutionIndex = StringToResolutionIndex(screenRes);
 		
 		// OSX always reapplies; other platforms only when the size or fullscreen state differs
 		// from the prefs.
@@ -90,14 +90,14 @@ public class VideoSettings : MonoBehaviour {
 			Screen.SetResolution(
 				resolutions[screenResolutionIndex].width,
 				resolutions[screenResolutionIndex].height,
-				(fullscreenPref=="true") ? true : false,
+				fullscreenPref=="true",
 				0);
 
 		}
 		
 		
-		bool aaWanted = (aaPref=="true") ? true : false;
-		bool vsyncWanted = (vsyncPref=="true") ? true : false;
+		bool aaWanted = aaPref=="true";
+		bool vsyncWanted = vsyncPref=="true";
 		// do the AA and VSYNC check on the next frame
 		yield return null;
 		
@@ -126,16 +126,16 @@ public class VideoSettings : MonoBehaviour {
 
 	void OnClick() {
 		settingsDirty=true;
-		ConfirmGraphicsSettings scpt = (ConfirmGraphicsSettings)confirmPanel.GetComponent(typeof(ConfirmGraphicsSettings));
+		ConfirmGraphicsSettings confirmSettings = (ConfirmGraphicsSettings)confirmPanel.GetComponent(typeof(ConfirmGraphicsSettings));
 		// The old state must be captured before ApplySettings runs, since its first part changes
 		// the resolution immediately.
-		scpt.lastFullscreen = Screen.fullScreen;
-		scpt.lastResolution.width = currentResolution.width;
-		scpt.lastResolution.height = currentResolution.height;
-		scpt.lastQualityLevel = QualitySettings.GetQualityLevel();
+		confirmSettings.lastFullscreen = Screen.fullScreen;
+		confirmSettings.lastResolution.width = currentResolution.width;
+		confirmSettings.lastResolution.height = currentResolution.height;
+		confirmSettings.lastQualityLevel = QualitySettings.GetQualityLevel();
 		
 		// Saved before starting ApplySettings, which reads the resolution from this pref.
-		PlayerPrefs.SetString("ResolutionDesc",VideoSettings.ResolutionToString(Screen.resolutions[currentResolutionIndex]));
+		PlayerPrefs.SetString("ResolutionDesc",ResolutionToString(Screen.resolutions[currentResolutionIndex]));
 		StartCoroutine(ApplySettings());
 		NGUITools.SetActive(confirmPanel,true);
 	}
