@@ -38,7 +38,7 @@ using UnityEngine;
 		public virtual void Update() 
 		{
 			// Always true while Update runs, since Unity calls Update only on enabled behaviours.
-			if (this.enabled)
+			if (enabled)
 			{
 				texture.RotateAroundLocal(Vector3.forward, rotationSpeed * Time.deltaTime);
 			}

@@ -17,17 +17,17 @@ public class Boss_js : MonoBehaviour {
 			// each side on x.
 			if(Time.time > bulletTimer + 1.5f)
 			{
-				GameObject obj1 = Instantiate (Bullet, transform.position, Quaternion.identity) as GameObject;
-				obj1.transform.LookAt (Player.transform);
-				obj1.tag = "Enemy";
+				GameObject aimedBullet = Instantiate (Bullet, transform.position, Quaternion.identity) as GameObject;
+				aimedBullet.transform.LookAt (Player.transform);
+				aimedBullet.tag = "Enemy";
 			
-				GameObject obj2 = Instantiate (Bullet, transform.position, Quaternion.identity) as GameObject;
-	 			obj2.transform.LookAt (new Vector3(Player.transform.position.x - 10, Player.transform.position.y,Player.transform.position.z));
-				obj2.tag = "Enemy";
+				GameObject leftBullet = Instantiate (Bullet, transform.position, Quaternion.identity) as GameObject;
+	 			leftBullet.transform.LookAt (new Vector3(Player.transform.position.x - 10, Player.transform.position.y,Player.transform.position.z));
+				leftBullet.tag = "Enemy";
 				
-				GameObject obj3 = Instantiate (Bullet, transform.position, Quaternion.identity) as GameObject;
-				obj3.transform.LookAt (new Vector3(Player.transform.position.x + 10, Player.transform.position.y,Player.transform.position.z));
-				obj3.tag = "Enemy";
+				GameObject rightBullet = Instantiate (Bullet, transform.position, Quaternion.identity) as GameObject;
+				rightBullet.transform.LookAt (new Vector3(Player.transform.position.x + 10, Player.transform.position.y,Player.transform.position.z));
+				rightBullet.tag = "Enemy";
 				
 				bulletTimer = Time.time;
 			}

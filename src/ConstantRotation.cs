@@ -10,7 +10,7 @@ using UnityEngine;
 
 		public virtual void Awake() 
 		{
-			mTrans = this.transform;
+			mTrans = transform;
 		}
 
 		public virtual void Update() 

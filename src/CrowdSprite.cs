@@ -105,7 +105,7 @@ using UnityEngine;
 			}
 			// Dividing by worldScale turns pixels into world units; with 100 px and a world scale
 			// of 25 the quad is 4 units wide.
-			s = _sm.AddSprite(this.gameObject, pixelDimensions.x / worldScale, pixelDimensions.y / worldScale, primaryFrameUVs[0], _sm.PixelSpaceToUVSpace(pixelDimensions), false);
+			s = _sm.AddSprite(gameObject, pixelDimensions.x / worldScale, pixelDimensions.y / worldScale, primaryFrameUVs[0], _sm.PixelSpaceToUVSpace(pixelDimensions), false);
 			_sm.ShowSprite(s);
 			// Each sprite gets a framerate up to 0.4 higher and a random start frame and phase, so
 			// a crowd does not animate in lockstep.

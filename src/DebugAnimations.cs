@@ -36,11 +36,11 @@ using UnityEngine;
 					// names fall back to the index.
 					if (debugObjectNames.Length > i && !String.IsNullOrEmpty(debugObjectNames[i]))
 					{
-						debugText = (debugText + debugObjectNames[i]) + ":\n";
+						debugText = debugText + debugObjectNames[i] + ":\n";
 					}
 					else
 					{
-						debugText = (debugText + "Object ") + i + ":\n";
+						debugText = debugText + "Object " + i + ":\n";
 					}
 					// Every debug object must have an Animation component or this line throws.
 					if (debugObjects[i].animation.isPlaying)
@@ -51,11 +51,11 @@ using UnityEngine;
 					{
 						debugText = debugText + " - NOT PLAYING \n";
 					}
-					foreach (object animState in debugObjects[i].animation)
+					foreach (AnimationState animState in debugObjects[i].animation)
 					{			
-						if (debugObjects[i].animation.IsPlaying(((AnimationState)animState).name))
+						if (debugObjects[i].animation.IsPlaying(animState.name))
 						{
-							debugText = (debugText + GetTextDesc(((AnimationState)animState))) + "\n";
+							debugText = debugText + GetTextDesc(animState) + "\n";
 						}
 					}
 				}

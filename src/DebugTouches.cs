@@ -11,9 +11,8 @@ using UnityEngine;
 		{
 			// Starts as null so the text is cleared when there are no touches.
 			string debugOutput = null;
-			for (int _i = 0; _i < Input.touches.Length; _i++)
+			foreach (Touch touch in Input.touches)
 			{
-				Touch touch = Input.touches[_i];
 				debugOutput = debugOutput + touch.position + " " + touch.phase + "\n";
 			}
 			touchOutputText.text = debugOutput;

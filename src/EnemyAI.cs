@@ -75,7 +75,7 @@ public class EnemyAI : MonoBehaviour
 			//if we have a designated combo,
 			//start it.
 
-			currentCombo = ((string) comboArray[comboIndex]).Split(","[0]);
+			currentCombo = comboArray[comboIndex].Split(","[0]);
 			
 			//push the combo actions into the array so that they can be
 			//executed sequentially as each action is completed
@@ -176,7 +176,7 @@ public class EnemyAI : MonoBehaviour
 			enemyController.ResetHitCounters();
 			//if counterattacking, we want all the combo stuff to ignore the current combo and execute random ones
 			
-			int counterComboIndex = (int)Mathf.Round((float)UnityEngine.Random.Range(0,counterComboArray.Length));
+			int counterComboIndex = UnityEngine.Random.Range(0,counterComboArray.Length);
 
 			currentCombo = counterComboArray[counterComboIndex].Split(","[0]);	
 
@@ -239,7 +239,7 @@ public class EnemyAI : MonoBehaviour
 		else
 		{
 			//start a new combo
-			if(!(customComboCallback == null))
+			if(customComboCallback != null)
 			{
 				customComboCallback.Call(new object[0]);
 			}
@@ -270,7 +270,7 @@ public class EnemyAI : MonoBehaviour
 	{
 		for(int i = 0; i < currentCombo.Length; i++)
 		{
-			string[] tmp = ((string)currentCombo[i]).Split("-"[0]);
+			string[] tmp = currentCombo[i].Split("-"[0]);
 
 			AIAction action = new AIAction();
 

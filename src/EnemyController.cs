@@ -270,7 +270,7 @@ public class EnemyController : MonoBehaviour
 		charAnimation[knockdownName + "_L"].wrapMode = WrapMode.Default;
 		charAnimation[knockdownName + "_R"].wrapMode = WrapMode.Default;
 
-		myTransform = this.transform;
+		myTransform = transform;
 		playerTransform = opponent.transform;
 		
 
@@ -559,7 +559,7 @@ public class EnemyController : MonoBehaviour
 		
 		for(int i = 0; i < fileArray.Length; i ++)
 		{
-			string[] thisLine = (fileArray[i] as string).Split(":"[0]);
+			string[] thisLine = fileArray[i].Split(":"[0]);
 			
 			// For exceptional cases like Skeleton's state-specific jab timing:
 			if(thisLine[0].IndexOf("_"[0]) != -1)
@@ -1035,7 +1035,7 @@ public class EnemyController : MonoBehaviour
 		charAnimation[blockShockName+"_L"].speed = blockShockSpeed;
 		charAnimation[blockShockName+"_R"].speed = blockShockSpeed;
 
-		UpdateModifiableAnimationSpeeds((int) 1);
+		UpdateModifiableAnimationSpeeds(1);
 		
 		jabDamage = EnemyData.instance.GetValue(EnemyData.Characteristic.JAB_DAMAGE,playthrough)*attack_bonus;
 		hookDamage = EnemyData.instance.GetValue(EnemyData.Characteristic.HOOK_DAMAGE,playthrough)*attack_bonus;

@@ -13,9 +13,9 @@ public class Enemy_js : MonoBehaviour {
 		{
 			if(Time.time > bulletTimer + 1.5f)
 			{
-				GameObject obj1 = Instantiate (Bullet, transform.position, Quaternion.identity) as GameObject;
-				obj1.transform.LookAt (Player.transform);
-				obj1.tag = "Enemy";
+				GameObject bullet = Instantiate (Bullet, transform.position, Quaternion.identity) as GameObject;
+				bullet.transform.LookAt (Player.transform);
+				bullet.tag = "Enemy";
 				bulletTimer = Time.time;
 			}
 		}

@@ -13,11 +13,11 @@ public class Fade : MonoBehaviour {
 	
 	public void Awake(){
 	   GameObject spritePrefab = (GameObject)Resources.Load("Prefabs/UI/UIImagePrefab");
-	   GameObject sgameObject = (GameObject)Object.Instantiate(spritePrefab, Vector3.zero, Quaternion.identity);
+	   GameObject spriteObject = (GameObject)Object.Instantiate(spritePrefab, Vector3.zero, Quaternion.identity);
 		// Centred on screen and sized 30 pixels larger than it in each direction so the overlay
 		// edges stay off-screen.
-		sgameObject.transform.position = new Vector3((float)(Screen.width/2), (float)(Screen.height/2), 0);
-	    sprite = _sm.AddSprite(sgameObject, Screen.width + 30, Screen.height + 30, 147, 180, 45, 30, true);
+		spriteObject.transform.position = new Vector3(Screen.width/2, Screen.height/2, 0);
+	    sprite = _sm.AddSprite(spriteObject, Screen.width + 30, Screen.height + 30, 147, 180, 45, 30, true);
 		
 		sprite.SetDrawLayer(10);
         // The sprite's own colour is kept as the base; fades change only its alpha.

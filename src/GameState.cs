@@ -749,7 +749,7 @@ enemyGradualRegenAccel = 50f;}
 		// The near-death win achievement needs 3% health or less at the moment of winning. At a
 		// maximum of 200, that is 6 HP.
 		if( playerHealth / maximumPlayerHealth <= 0.03f ) // 3%
-			achievementManager.UnlockAchievement(491194);
+			achievementManager.UnlockAchievement((int)Achievement.ByAHair);
 		
 		if( fightType == GameType.Challenge )
 		{
@@ -1469,7 +1469,7 @@ public virtual float GetEnemyEnergy () {
 	}
 	else if( fightType == GameType.Rematch )
 	{
-		achievementManager.UnlockAchievement(491174);
+		achievementManager.UnlockAchievement((int)Achievement.AgainAgain);
 			
 		yield return new WaitForSeconds(0.5f);
 		

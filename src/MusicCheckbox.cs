@@ -6,17 +6,17 @@ public class MusicCheckbox : MonoBehaviour
 		// With no saved value, music counts as enabled.
 		if( PlayerPrefs.GetInt( "MusicEnabled", 1 ) == 1 )
 		{
-			this.GetComponent<UICheckbox>().startsChecked = true;
+			GetComponent<UICheckbox>().startsChecked = true;
 		}
 		else
 		{
-			this.GetComponent<UICheckbox>().startsChecked = false;
+			GetComponent<UICheckbox>().startsChecked = false;
 		}
 	}
 
 	public virtual void OnEnable()
 	{
 		// Checkbox events go to the Music object in the scene, so one must exist.
-		this.GetComponent<UICheckbox>().eventReceiver = ( FindObjectOfType(typeof(Music)) as Music ).gameObject;
+		GetComponent<UICheckbox>().eventReceiver = ( FindObjectOfType(typeof(Music)) as Music ).gameObject;
 	}
 }

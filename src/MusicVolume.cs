@@ -4,7 +4,7 @@ public class MusicVolume : MonoBehaviour
 	public virtual void Awake()
 	{
 		// With no saved volume the slider starts at 0.25.
-		this.GetComponent<UISlider>().sliderValue = PlayerPrefs.GetFloat( "MusicVolume", 0.25f );
+		GetComponent<UISlider>().sliderValue = PlayerPrefs.GetFloat( "MusicVolume", 0.25f );
 	}
 
 	public virtual void OnSliderChange( float newValue )

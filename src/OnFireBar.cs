@@ -3,7 +3,7 @@ public class OnFireBar : MonoBehaviour
 {
 	public virtual void Start()
 	{
-		bar = GetComponent<UISlider>() as UISlider;
+		bar = GetComponent<UISlider>();
 		// With a training AI, the bar survives only in training step 4; without one it always
 		// stays.
 		if( trainingAI && ( trainingAI.currentTrainingIndex != 4 ) )

@@ -52,7 +52,7 @@ using UnityEngine;
 		{
 			// pxWide / pxHigh is integer division, so 108 by 36 gives exactly 3, while a ratio
 			// like 100 by 36 truncates to 2.
-			sprite = _sm.AddSprite(this.gameObject, pxWide / pxHigh * metersWide, metersHigh, pxWide * col, pxHigh * (row + 1), pxWide, pxHigh, true);
+			sprite = _sm.AddSprite(gameObject, pxWide / pxHigh * metersWide, metersHigh, pxWide * col, pxHigh * (row + 1), pxWide, pxHigh, true);
 			sprite.SetDrawLayer(drawLayer);
 			myTransform = transform;
 			spritePos = myTransform.position;

@@ -184,7 +184,7 @@ public class RecapScene : MonoBehaviour {
 		ActiveAnimation.Play(recapAnim, "RecapWinAnimateIn", AnimationOrTween.Direction.Reverse, AnimationOrTween.EnableCondition.EnableThenPlay, AnimationOrTween.DisableCondition.DoNothing); 
 		loading.enabled = true;
 		GameHUDAnimation.Play(fadeAnim, "FadeIn", AnimationOrTween.Direction.Reverse, AnimationOrTween.EnableCondition.EnableThenPlay, AnimationOrTween.DisableCondition.DoNothing); 
-		(Music.instance as Music).StartCoroutine((Music.instance as Music).FadeOut(fadeAnim["FadeIn"].length));
+		Music.instance.StartCoroutine(Music.instance.FadeOut(fadeAnim["FadeIn"].length));
         // The scene change waits for the fade and the music fade-out, which share the fade clip's
         // length.
         yield return new WaitForSeconds(fadeAnim["FadeIn"].length);
@@ -198,7 +198,7 @@ public class RecapScene : MonoBehaviour {
 
             // Losses and the final league route through the coach tip scene; other regular wins go
             // straight to scene select.
-            if(gameState.currentMatch >= 9 || this.matchType == "Loss")
+            if(gameState.currentMatch >= 9 || matchType == "Loss")
             {
             Application.LoadLevel(GLO.coachTipLevel);
             }

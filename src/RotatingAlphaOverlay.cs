@@ -49,17 +49,17 @@ using UnityEngine;
 		{
 			// _sm and uiCamera must be assigned in the inspector, since Awake uses them
 			// immediately.
-			sprite = _sm.AddSprite(this.gameObject, dimensions.x, dimensions.y, (int)sheetRect.x, (int)sheetRect.y, (int)sheetRect.width, (int)sheetRect.height, false);
-			myGO = this.gameObject;
+			sprite = _sm.AddSprite(gameObject, dimensions.x, dimensions.y, (int)sheetRect.x, (int)sheetRect.y, (int)sheetRect.width, (int)sheetRect.height, false);
+			myGO = gameObject;
 			sprite.SetDrawLayer(drawLayer);
 			spriteTransform = transform;
 			uiCameraTransform = uiCamera.transform;
-			spritePos = this.transform.position;
+			spritePos = transform.position;
 			// Centres the sprite on a rectangle whose lower-left corner is worldPosition; 480 by
 			// 320 at the origin gives a centre of 240, 160.
 			spritePos.x = worldPosition.x + dimensions.x / 2;
 			spritePos.y = worldPosition.y + dimensions.y / 2;
-			this.transform.position = spritePos;
+			transform.position = spritePos;
 			tempColor = sprite.color;
 			tempColor.a = initialAlpha;
 			sprite.SetColor(tempColor);

@@ -111,7 +111,7 @@ public class SceneSelect : MonoBehaviour
 	/// </summary>
 	public virtual int GetRanking()
 	{
-		if( PlayerProfile.currentMatch != 12 )
+		if( PlayerProfile.currentMatch != GLO.NUM_OPPONENTS )
 			return 3 - ( PlayerProfile.currentMatch % 3 );
 		else
 			return 1;
@@ -177,24 +177,24 @@ public class SceneSelect : MonoBehaviour
 		stats.LoadStats( GameSession.activeProfileIndex );
 		string pStats = string.Empty;
 		pStats = pStats + "[606060]W/L:[FFFFFF] " + stats.GetCareerStat( Stats.RECORD_WINS_KO ) + "/" + stats.GetCareerStat( Stats.RECORD_LOSSES_KO ) + "\n";
-		float tempStat = stats.GetCareerStat( Stats.JABS_HIT );
-		float temp2 = stats.GetCareerStat( Stats.JABS_THROWN );
-		float temp3 = 0.0f;
-		if( temp2 != 0.0f )
-			temp3 = tempStat / temp2;
-		pStats = pStats + "[606060]Jabs:[FFFFFF] " + F( ( int )tempStat ) + " hit / " + F( ( int )temp2 ) + " thrown, " + string.Format("{0:0}%", 100 * temp3 ) + "\n";
-		tempStat = stats.GetCareerStat( Stats.HOOKS_HIT );
-		temp2 = stats.GetCareerStat( Stats.HOOKS_THROWN );
-		temp3 = 0.0f;
-		if( temp2 != 0.0f )
-			temp3 = tempStat / temp2;
-		pStats = pStats + "[606060]Hooks:[FFFFFF] " + F( ( int )tempStat ) + " hit / " + F( ( int )temp2 ) + " thrown, " + string.Format("{0:0}%", 100 * temp3 ) + "\n";
-		tempStat = stats.GetCareerStat( Stats.UPPERCUTS_HIT );
-		temp2 = stats.GetCareerStat( Stats.UPPERCUTS_THROWN );
-		temp3 = 0.0f;
-		if( temp2 != 0.0f )
-			temp3 = tempStat / temp2;
-		pStats = pStats + "[606060]Uppercuts:[FFFFFF] " + F( ( int )tempStat ) + " hit / " + F( ( int )temp2 ) + " thrown, " + string.Format("{0:0}%", 100 * temp3 ) + "\n";
+		float hit = stats.GetCareerStat( Stats.JABS_HIT );
+		float thrown = stats.GetCareerStat( Stats.JABS_THROWN );
+		float percent = 0.0f;
+		if( thrown != 0.0f )
+			percent = hit / thrown;
+		pStats = pStats + "[606060]Jabs:[FFFFFF] " + F( ( int )hit ) + " hit / " + F( ( int )thrown ) + " thrown, " + string.Format("{0:0}%", 100 * percent ) + "\n";
+		hit = stats.GetCareerStat( Stats.HOOKS_HIT );
+		thrown = stats.GetCareerStat( Stats.HOOKS_THROWN );
+		percent = 0.0f;
+		if( thrown != 0.0f )
+			percent = hit / thrown;
+		pStats = pStats + "[606060]Hooks:[FFFFFF] " + F( ( int )hit ) + " hit / " + F( ( int )thrown ) + " thrown, " + string.Format("{0:0}%", 100 * percent ) + "\n";
+		hit = stats.GetCareerStat( Stats.UPPERCUTS_HIT );
+		thrown = stats.GetCareerStat( Stats.UPPERCUTS_THROWN );
+		percent = 0.0f;
+		if( thrown != 0.0f )
+			percent = hit / thrown;
+		pStats = pStats + "[606060]Uppercuts:[FFFFFF] " + F( ( int )hit ) + " hit / " + F( ( int )thrown ) + " thrown, " + string.Format("{0:0}%", 100 * percent ) + "\n";
 		// The percent format multiplies by 100, so 0.7512 shows as "75.12%".
 		pStats = pStats + "[606060]Overall Accuracy:[FFFFFF] " + string.Format("{0:0.00%}", stats.GetComputedStat(  Stats.CAREER_ACCURACY ) ) + "\n\n";
 		playerStats.text = pStats;
@@ -274,7 +274,7 @@ public class SceneSelect : MonoBehaviour
 				{
 					break;
 				}
-				statline = (lines[i] as string).Split(":"[0]); //divide line into seperate chunks with colon as divider
+				statline = lines[i].Split(":"[0]); //divide line into seperate chunks with colon as divider
 				tempString += FormatStat( statline[0], statline[1], statline[2] );
 			}
 			// Steps past the "[Slogan]" marker line so it is not shown.

@@ -45,7 +45,7 @@ public class TutorialFinger : MonoBehaviour {
 	
 	public virtual void Awake () {
 		// Needs a GUITexture on this object and touchBlast assigned, or Awake throws.
-		finger = this.guiTexture;
+		finger = guiTexture;
 		dim = new Vector2(finger.pixelInset.width, finger.pixelInset.height);
 		finger.enabled = false;
 		touchBlast.enabled = false;
@@ -82,7 +82,7 @@ public class TutorialFinger : MonoBehaviour {
 		// The loop exits once elapsed reaches tapDownTime, so the last frame may stop just short
 		// of t = 1.
 		while(timeElapsed < tapDownTime) {		
-			if(thisDrag != this.lastDrag)
+			if(thisDrag != lastDrag)
 				yield break;
 			finger.pixelInset = new Rect(fromPos.x-dim.x/2, Mathfx.EaseIn(fromPos.y + tapHeight, fromPos.y, timeElapsed/tapDownTime), dim.x, dim.y);
 			timeElapsed += Time.deltaTime;
@@ -96,7 +96,7 @@ public class TutorialFinger : MonoBehaviour {
 		
 		timeElapsed = 0;
 		while(timeElapsed < dragTime) {
-			if(thisDrag != this.lastDrag)
+			if(thisDrag != lastDrag)
 				yield break;
 			Rect fingerInset = finger.pixelInset;
 			fingerInset.x = Mathfx.Hermite(fromPos.x-dim.x/2, toPos.x-dim.x/2, timeElapsed/dragTime);
@@ -118,7 +118,7 @@ public class TutorialFinger : MonoBehaviour {
 		timeElapsed = 0;
 		while(timeElapsed < tapUpTime) {
 			
-			if(thisDrag != this.lastDrag)
+			if(thisDrag != lastDrag)
 				yield break;
 			finger.pixelInset = new Rect(toPos.x-dim.x/2, Mathfx.EaseOut(toPos.y, toPos.y + tapHeight, timeElapsed/tapUpTime), dim.x, dim.y);
 			timeElapsed += Time.deltaTime;
@@ -149,7 +149,7 @@ public class TutorialFinger : MonoBehaviour {
 
 		float timeElapsed = 0;
 		while(timeElapsed < tapDownTime) {		
-			if(thisHold != this.lastHold)
+			if(thisHold != lastHold)
 				yield break;
 			
 			// touchPointOffset.y raises the press point by 150 pixels with defaults.
@@ -194,7 +194,7 @@ public class TutorialFinger : MonoBehaviour {
 
 		float timeElapsed = 0;
 		while(timeElapsed < tapDownTime) {		
-			if(thisTap != this.lastTap)
+			if(thisTap != lastTap)
 				yield break;
 			// The finger lands touchPointOffset above pos, while the blast is centred on pos
 			// itself.
@@ -209,7 +209,7 @@ public class TutorialFinger : MonoBehaviour {
 		timeElapsed = 0;
 		while(timeElapsed < tapUpTime) {
 			
-			if(thisTap != this.lastTap)
+			if(thisTap != lastTap)
 				yield break;
 			finger.pixelInset = new Rect(pos.x-dim.x/2, Mathfx.EaseOut(pos.y + touchPointOffset.y, pos.y + tapHeight + touchPointOffset.y, timeElapsed/tapUpTime), dim.x, dim.y);
 			timeElapsed += Time.deltaTime;

@@ -60,10 +60,10 @@ using UnityEngine;
 		public virtual void Awake() 
 		{
 			// Components are cached here, so Show and ShowEased must not run before Awake.
-			animator = (PlaneAnimator)this.GetComponent(typeof(PlaneAnimator));
-			meshRenderer = (MeshRenderer)this.renderer;
+			animator = (PlaneAnimator)GetComponent(typeof(PlaneAnimator));
+			meshRenderer = (MeshRenderer)renderer;
 			mainCamera = Camera.main;
-			myTransform = this.transform;
+			myTransform = transform;
 		}
 
 		public virtual void Start() 
