@@ -11,8 +11,8 @@ public class GUISizer
 	private static float HEIGHT = 768;
 	
 	static float _scale = 1;
-	static System.Collections.Generic.List<Matrix4x4> stack =
-        new System.Collections.Generic.List<Matrix4x4>();
+	static List<Matrix4x4> stack =
+        new List<Matrix4x4>();
 
 	public static float scale
 	{
