@@ -924,7 +924,7 @@ public class EnemyController : MonoBehaviour
 			else
 			if(UnityEngine.Random.value < counterLikelihood)
 			{
-				UnityEngine.Debug.Log(" Unblocking then countering");
+				Debug.Log(" Unblocking then countering");
 				enemyAI.CounterAttack();
 			}
 			else
@@ -950,7 +950,7 @@ public class EnemyController : MonoBehaviour
 		else
 		if(UnityEngine.Random.value < counterLikelihood)
 		{
-			UnityEngine.Debug.Log(" Unblocking then countering");
+			Debug.Log(" Unblocking then countering");
 			enemyAI.CounterAttack();
 		}
 		else
@@ -1926,7 +1926,7 @@ public class EnemyController : MonoBehaviour
 		// later by SkeletonFunKODone.
 		if(modelName == "Skeleton" && gameState.playerRoundsWon == 1 && !skeletonFirstKO)
 		{
-			UnityEngine.Debug.Log("Special Skeleton first KO");
+			Debug.Log("Special Skeleton first KO");
 			skeletonFirstKO = true;
 			DoAnimation("Skeleton_knockDown_01" + sideSuffix, false);
 			// The renderer keeps updating while off screen so the fake fall stays posed.
@@ -2056,7 +2056,7 @@ public class EnemyController : MonoBehaviour
 					// ApplyEnemyDamage returns what remains, and 0.01 or less counts as empty.
 					if(received <= 0.01f && gameState.gameMode != GameMode.Train)
 					{
-						UnityEngine.Debug.Log("Enemy KO through block side damage taken");
+						Debug.Log("Enemy KO through block side damage taken");
 						Knockdown();
 						return;
 					}
@@ -2078,7 +2078,7 @@ public class EnemyController : MonoBehaviour
 					received = gameState.ApplyEnemyDamage(blockDamageModifier * opponentAttackDamage);
 					if(received <= 0.01f && gameState.gameMode != GameMode.Train)
 					{
-						UnityEngine.Debug.Log("Enemy KO through block damage taken");
+						Debug.Log("Enemy KO through block damage taken");
 						Knockdown();
 						return;
 					}

@@ -217,7 +217,7 @@ ENERGY_SCHEME_LINEAR = 1;
 energyRegenExpCoefficient = 1.5f;
 energyRegenScheme = EnergyScheme.Gradual;
 energyReductionModifier = 0.7f;
-difficulty = 3;
+difficulty = (int)Difficulty.Hard;
 gameFOV = 35f;
 playerGradualRegenRateMax = 100f;
 playerGradualRegenAccel = 50f;
@@ -303,7 +303,7 @@ enemyGradualRegenAccel = 50f;}
 		
 	if( trainingAI )
 		{
-			difficulty = 3; // training is super hard
+			difficulty = (int)Difficulty.Hard; // training is super hard
 			currentMatch = GameSession.currentTutorialIndex;
 			currentCharacter = trainingAI.characterModel;
 			coinManager.Init( false );
@@ -364,7 +364,7 @@ enemyGradualRegenAccel = 50f;}
 			// Endless challenge is decided in one round. RoundOver leaves the match directly on
 			// the first knockout, so the rounds-won counters are never used here.
 			roundsToWin = 1;
-			difficulty = 3;
+			difficulty = (int)Difficulty.Hard;
 			
 			NGUITools.SetActive(endlessPanel, true);
 			

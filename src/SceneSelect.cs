@@ -12,7 +12,7 @@ public class SceneSelect : MonoBehaviour
 		Screen.lockCursor = false;
 		BeastBoxingInfo.Instance.LoadCharacterData();
 		PlayerProfile.LoadProfile( GameSession.activeProfileIndex );
-		UnityEngine.Debug.Log( "Loaded character data" );
+		Debug.Log( "Loaded character data" );
 		// Title follows the playthrough count: 0 gives "Career Stats", 1 "NG+ Career Stats", 2
 		// "NG(2+) Career Stats"; the confirm label names the next one, so 2 gives "Begin NG(3+)?".
 		if( PlayerProfile.playthroughs == 0 )
@@ -207,7 +207,7 @@ public class SceneSelect : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator NGPlusYes()
 	{
-		UnityEngine.Debug.Log( "Starting NGPlus!" );
+		Debug.Log( "Starting NGPlus!" );
 		// The profile is advanced first, so the stage and opponent are read for the new
 		// playthrough.
 		PlayerProfile.AdvanceActiveProfileToNewGamePlus();
@@ -227,7 +227,7 @@ public class SceneSelect : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator NormalRestartYes()
 	{
-		UnityEngine.Debug.Log( "Restarting in Hard mode" );
+		Debug.Log( "Restarting in Hard mode" );
 		PlayerProfile.RestartInNormalDifficulty();
 		GameSession.fightType = GameType.TITLE_BOUT;
 		GameSession.currentTutorialIndex = 0;
